@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class DebugVertiTex : MonoBehaviour
+{
+    public bool debug;
+
+    void Awake()
+    {
+        if (debug)
+        {
+            Transform[] childs = transform.GetComponentsInChildren<Transform>();
+            foreach (Transform child in childs)
+            {
+                Debug.Log(child.name + "\n" + child.localPosition.ToString("f3") + "\n" + child.localScale.ToString("f3") + "\n\n");
+            }
+        }
+    }
+}
