@@ -183,7 +183,7 @@ public class AddOns
 [Serializable]
 public class RoofVents
 {
-    public BoolValue[] vents;
+    public VentInfo[] vents;
 }
 
 [Serializable]
@@ -203,6 +203,7 @@ public class Heating
     public ConditionsVector[] backCounts;
     public ConditionsVector[] frontCounts;
     public ConditionsVector backHeight;
+    [JsonIgnore] public int tempuraCountBack, tempuraCountFront;
 }
 
 [Serializable]

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RoofBarAdder : MonoBehaviour
+{
+    public void Add()
+    {
+    }
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class VentInfo
+{
+    public bool selected;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class VertiPlusser : MonoBehaviour
+{
+    public void Set(Vertical[] verticals)
+    {
+    }
+
+    public void Off()
+    {
+    }
+}

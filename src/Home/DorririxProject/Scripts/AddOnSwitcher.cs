@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AddOnSwitcher : MonoBehaviour
+{
+    public void Switch(bool isOn)
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HeatingSwitcher : MonoBehaviour
+{
+    public void Set(int type)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LanguageEntry : MonoBehaviour
+{
+    public string key;
+    public string inlineString;
+}

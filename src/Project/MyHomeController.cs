@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class MyHomeController : MonoBehaviour
+{
+    public static MyHomeController Instance;
+
+    private void Awake()
+    {
+        if (Instance != null && Instance != this)
+        {
+            Destroy(gameObject);
+        }
+        else
+        {
+            Instance = this;
+        }
+    }
+
+    private void OnApplicationQuit()
+    {
+        Instance = null;
+    }
+
+    public void Set(bool isNew)
+    {
+    }
+
+    public void DeactivateHandlers()
+    {
+    }
+
+    public void SunDirection(float value)
+    {
+    }
+
+    public void SunIntensity(float value)
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MyHomeInspector : MonoBehaviour
+{
+    public void Set(MyHome myHome)
+    {
+    }
+}

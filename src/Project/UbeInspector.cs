@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UbeInspector : MonoBehaviour
+{
+    public void Set(Terrazza terrazza)
+    {
+    }
+}

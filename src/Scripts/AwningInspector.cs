@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AwningInspector : MonoBehaviour
+{
+    public void Set(Awning awning)
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Masking : MonoBehaviour
+{
+    public void Init()
+    {
+    }
+
+    public void Stop()
+    {
+    }
+
+    public void StartPainting()
+    {
+    }
+}
