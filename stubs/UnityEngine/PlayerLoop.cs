@@ -60,7 +60,10 @@ namespace UnityEngine
             {
                 if (gameObject.activeInHierarchy && !gameObject.isDestroyed)
                 {
-                    Wake(gameObject.components);
+                    foreach (Component component in gameObject.components.ToArray())
+                    {
+                        Wake(component);
+                    }
                 }
             }
         }
@@ -69,7 +72,7 @@ namespace UnityEngine
         {
             if (!loading && !IsAsset(component.gameObject) && component.gameObject.activeInHierarchy)
             {
-                Wake(new List<Component> { component });
+                Wake(component);
             }
         }
 
@@ -81,18 +84,15 @@ namespace UnityEngine
             }
         }
 
-        static void Wake(List<Component> components)
+        static void Wake(Component component)
         {
-            foreach (Component component in components.ToArray())
+            if (component is MonoBehaviour behaviour && !behaviour.awoken && !behaviour.isDestroyed)
             {
-                if (component is MonoBehaviour behaviour && !behaviour.awoken && !behaviour.isDestroyed)
+                behaviour.awoken = true;
+                Send(behaviour, "Awake");
+                if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
                 {
-                    behaviour.awoken = true;
-                    Send(behaviour, "Awake");
-                    if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
-                    {
-                        Send(behaviour, "OnEnable");
-                    }
+                    Send(behaviour, "OnEnable");
                 }
             }
         }
@@ -107,13 +107,13 @@ namespace UnityEngine
             {
                 foreach (Component component in gameObject.components.ToArray())
                 {
-                    if (component is MonoBehaviour behaviour && !behaviour.awoken)
+                    if (component is MonoBehaviour behaviour && behaviour.awoken && behaviour.enabled)
                     {
-                        Wake(new List<Component> { behaviour });
+                        Send(behaviour, "OnEnable");
                     }
-                    else if (component is MonoBehaviour woken && woken.enabled)
+                    else
                     {
-                        Send(woken, "OnEnable");
+                        Wake(component);
                     }
                 }
             }

@@ -98,11 +98,6 @@ namespace UnityEngine
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
         }
 
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
-        }
-
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             float fm = forward.magnitude;
@@ -170,12 +165,6 @@ namespace UnityEngine
                 float m = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
                 return m < 1e-6f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
             }
-        }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return dot > 1f - 1e-6f ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
         }
 
         private static float Dot(Quaternion a, Quaternion b)
