@@ -5,6 +5,7 @@ public partial class TerrazzaController : MonoBehaviour
 {
     public Terrazza[] Terrazzas;
     public Terrazzas actualTerrazzas;
+    public TerrazzaPrefabs[] Prefabs;
 
     [Space(20)]
     public FabricModel defaultVerticalFabric;

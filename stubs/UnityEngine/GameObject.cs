@@ -169,16 +169,28 @@ namespace UnityEngine
                 ParameterInfo[] parameters = method.GetParameters();
                 if (parameters.Length == 0)
                 {
-                    method.Invoke(target, null);
-                    return true;
+                    return Call(method, target, null);
                 }
                 if (parameters.Length == 1 && !noArgument && (value == null ? !parameters[0].ParameterType.IsValueType : parameters[0].ParameterType.IsInstanceOfType(value)))
                 {
-                    method.Invoke(target, new object[] { value });
-                    return true;
+                    return Call(method, target, new object[] { value });
                 }
             }
             return false;
+        }
+
+        // As in Unity, an exception in the receiver is logged and the sender goes on.
+        static bool Call(MethodInfo method, Component target, object[] arguments)
+        {
+            try
+            {
+                method.Invoke(target, arguments);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
+            return true;
         }
     }
 }

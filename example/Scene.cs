@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Rendering.PostProcessing;
+using UnityEngine.UI;
+
+// The scene the scripts expect, as the Unity editor would hold it: each script on a root object of its name,
+// the head with its camera, the event system, and what Filler gives their fields. The tables below are the
+// scene's own settings; each later part of the app adds its rows.
+public static class Scene
+{
+    // The scripts of the scene, each on a root object named after it.
+    static readonly Type[] roots =
+    {
+        typeof(ProjectController), typeof(LanguageController), typeof(QualityManager), typeof(CoroutineHandler),
+        typeof(Intro), typeof(MenuSwitcher), typeof(AwningsController), typeof(AwningInspector),
+        typeof(VolantController), typeof(TerrazzaController), typeof(TerrazzaInspector), typeof(PillarInspector),
+        typeof(ClickObject), typeof(ShadowingController), typeof(ShadowingInspector), typeof(UbeController),
+        typeof(UbeInspector), typeof(ColorFabricController), typeof(Searcher), typeof(MyHomeController),
+        typeof(MyHomeInspector), typeof(BuildingSystem), typeof(PictureComposer), typeof(ExportDIN),
+        typeof(ExportInfo), typeof(ExportDimensions), typeof(Sharing)
+    };
+
+    // Other objects of the scene, by path, with their components.
+    static readonly (string path, Type[] components)[] objects =
+    {
+        ("Head", new[] { typeof(FreeCamera) }),
+        ("Head/Eye", new[] { typeof(Camera) }),
+        ("EventSystem", new[] { typeof(EventSystem), typeof(TabInput) }),
+        ("ProjectController/LoadingScreen", new[] { typeof(RectTransform), typeof(Spin) })
+    };
+
+    // Fields that point at another object of the scene: by Type.Field, or by Field for every script.
+    public static readonly Dictionary<string, string> References = new Dictionary<string, string>
+    {
+        { "Head", "Head" },
+        { "Eye", "Head/Eye" }
+    };
+
+    // The lengths of arrays and lists, by Type.Field; others are empty.
+    public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    {
+        { "QualityManager.QualityToggles", 4 },
+        { "PictureComposer.PictureButtons", 5 },
+        { "PictureComposer.Icons", 5 },
+        { "PictureComposer.ExampleButtons", 3 },
+        { "PictureComposer.Examples", 3 },
+        { "PictureComposer.FitterRects", 1 },
+        { "PictureComposer.MainPhotos", 1 },
+        { "PictureComposer.Masks", 1 },
+        { "Terrazzas.Systems", 1 },
+        { "Terrazzas.PillarSystems", 1 }
+    };
+
+    // Values set in the editor, prefabs among them, by Type.Field.
+    public static readonly Dictionary<string, Func<object>> Values = new Dictionary<string, Func<object>>
+    {
+        { "ProjectController.ProjectPrefab", () => Filler.Prefab("Project", typeof(RectTransform), typeof(UIProject)) },
+        { "AwningsController.GroupPrefab", () => Filler.Prefab("Group", typeof(RectTransform), typeof(UIGroup)) },
+        { "ColorFabricController.ColorFabricGroupPrefab", () => Filler.Prefab("ColorFabricGroup", typeof(RectTransform), typeof(ColorFabricGroup)) },
+        { "ExportInfo.TextPrefab", () => Filler.Prefab("Text", typeof(RectTransform), typeof(Text)) },
+        { "ExportInfo.EmptyLinePrefab", () => Filler.Prefab("EmptyLine", typeof(RectTransform), typeof(Text)) },
+        { "PictureComposer.UserPrefab", () => Filler.Prefab("UserPicture", typeof(RectTransform), typeof(PictureConfigButton)) },
+        { "AwningsController.AwningPrefabs", () => Prefabs(new[] { typeof(Awnings), typeof(AwningVariables) }, "OpalDesignII", "Kubata", "CassitaII", "I2000", "SeminaLife", "Semina", "Topas") },
+        { "TerrazzaController.Prefabs", () => new[] { Products(), Products(), Products(), Products("PlazaViva"), Products("PergoTexII") } },
+        { "Spin.Curve", () => new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)) },
+        { "QualityManager.Volume", () => PostProcessing("QualityManager/Volume", new Vignette(), new AmbientOcclusion(), new ColorGrading(), new Bloom()) }
+    };
+
+    // Fields the editor leaves empty, by Type.Field.
+    public static readonly HashSet<string> Empty = new HashSet<string>
+    {
+        "AwningsController.actualAwnings",
+        "TerrazzaController.actualTerrazzas"
+    };
+
+    // Scripts whose UI sits in a panel of theirs, the field of that panel.
+    public static readonly Dictionary<Type, string> Panels = new Dictionary<Type, string>
+    {
+        { typeof(PictureComposer), "PictureUI" },
+        { typeof(ExportDIN), "ExportObject" }
+    };
+
+    // Components that come with another, as on its object in the editor.
+    public static readonly Dictionary<Type, Type> Companions = new Dictionary<Type, Type>
+    {
+        { typeof(LanguageEntry), typeof(Text) }
+    };
+
+    // Objects that the scene starts with switched off, by path.
+    static readonly string[] inactive =
+    {
+        "ProjectController/LoadingScreen", "ProjectController/SaveProjectUI", "ProjectController/NameExistsUI",
+        "AwningInspector", "TerrazzaInspector", "ShadowingInspector", "UbeInspector", "MyHomeInspector",
+        "AwningsController/ProductsUI", "ColorFabricController/ColorUI", "ColorFabricController/FabricUI",
+        "ColorFabricController/DecorUI", "PictureComposer/PictureUI", "PillarInspector/PillarUI", "ExportInfo",
+        "ExportDIN/ExportObject"
+    };
+
+    // The scene's one script of each type placed here.
+    public static readonly Dictionary<Type, MonoBehaviour> Scripts = new Dictionary<Type, MonoBehaviour>();
+
+    // Builds the scene and loads it: Awake and OnEnable; the first frame starts the scripts.
+    public static void Build()
+    {
+        Scripts.Clear();
+        foreach (Type root in roots)
+        {
+            Place(root.Name, root);
+        }
+        foreach ((string path, Type[] components) in objects)
+        {
+            Place(path, components);
+        }
+        Find("Head/Eye").tag = "MainCamera";
+        foreach (MonoBehaviour script in new List<MonoBehaviour>(Scripts.Values))
+        {
+            Filler.Fill(script);
+        }
+        foreach (string path in inactive)
+        {
+            Find(path).SetActive(false);
+        }
+        PlayerLoop.LoadScene();
+    }
+
+    static void Place(string path, params Type[] components)
+    {
+        int slash = path.LastIndexOf('/');
+        GameObject gameObject = new GameObject(path.Substring(slash + 1), components);
+        if (slash > 0)
+        {
+            gameObject.transform.SetParent(Find(path.Substring(0, slash)).transform, false);
+        }
+        foreach (MonoBehaviour script in gameObject.GetComponents<MonoBehaviour>())
+        {
+            Scripts[script.GetType()] = script;
+        }
+    }
+
+    // The object at a path of names, from a root of the scene; null when there is none.
+    public static GameObject Find(string path)
+    {
+        Transform found = null;
+        foreach (string name in path.Split('/'))
+        {
+            IEnumerable<Transform> candidates = found == null ? RootTransforms() : Children(found);
+            found = null;
+            foreach (Transform candidate in candidates)
+            {
+                if (candidate.name == name)
+                {
+                    found = candidate;
+                    break;
+                }
+            }
+            if (found == null)
+            {
+                return null;
+            }
+        }
+        return found.gameObject;
+    }
+
+    static IEnumerable<Transform> RootTransforms()
+    {
+        foreach (GameObject root in PlayerLoop.Roots)
+        {
+            yield return root.transform;
+        }
+    }
+
+    static IEnumerable<Transform> Children(Transform parent)
+    {
+        foreach (Transform child in parent)
+        {
+            yield return child;
+        }
+    }
+
+    static PostProcessVolume PostProcessing(string path, params PostProcessEffectSettings[] effects)
+    {
+        Place(path, typeof(PostProcessVolume));
+        PostProcessVolume volume = Find(path).GetComponent<PostProcessVolume>();
+        volume.profile.settings.AddRange(effects);
+        return volume;
+    }
+
+    static GameObject[] Prefabs(Type[] components, params string[] names)
+    {
+        return Array.ConvertAll(names, name => Filler.Prefab(name, components));
+    }
+
+    // One product line's prefabs, by product index.
+    static TerrazzaPrefabs Products(params string[] names)
+    {
+        return new TerrazzaPrefabs { prefabs = Array.ConvertAll(names, name => Filler.Prefab(name, typeof(Terrazzas)).transform) };
+    }
+}

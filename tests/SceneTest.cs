@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// A test through the host's scene, in a data folder of its own: the scene starts, and the test gives the
+// commands a person gives.
+[Collection("Scene")]
+public abstract class SceneTest : IDisposable
+{
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter output = new StringWriter();
+    protected readonly string DataFolder = Path.Combine(Path.GetTempPath(), "fenvero-tests", Guid.NewGuid().ToString("N"));
+    protected readonly string StartOutput;
+
+    protected SceneTest()
+    {
+        Environment.SetEnvironmentVariable("FENVERO_DATA", DataFolder);
+        Console.SetOut(output);
+        Host.Start();
+        StartOutput = output.ToString();
+    }
+
+    // What the commands printed.
+    protected string Do(params string[] commands)
+    {
+        output.GetStringBuilder().Clear();
+        foreach (string command in commands)
+        {
+            Host.Run(command);
+        }
+        return output.ToString();
+    }
+
+    public void Dispose()
+    {
+        Host.Quit();
+        Console.SetOut(console);
+        Environment.SetEnvironmentVariable("FENVERO_DATA", null);
+        if (Directory.Exists(DataFolder))
+        {
+            Directory.Delete(DataFolder, true);
+        }
+    }
+}
