@@ -156,16 +156,10 @@ public static class Filler
     // The holder's child of that name, made if missing; one for UI has a RectTransform.
     static GameObject Child(GameObject holder, string name, Type type)
     {
-        foreach (Transform child in holder.transform)
+        GameObject existing = Scene.Child(holder.transform, name) ?? (holder.name == name ? holder : null);
+        if (existing != null)
         {
-            if (child.name == name)
-            {
-                return child.gameObject;
-            }
-        }
-        if (holder.name == name)
-        {
-            return holder;
+            return existing;
         }
         bool ui = holder.transform is RectTransform || (type != null && (typeof(RectTransform).IsAssignableFrom(type) || typeof(Graphic).IsAssignableFrom(type) || typeof(Selectable).IsAssignableFrom(type) || typeof(ScrollRect).IsAssignableFrom(type)));
         GameObject made = new GameObject(name, ui ? typeof(RectTransform) : typeof(Transform));

@@ -142,41 +142,34 @@ public static class Scene
     // The object at a path of names, from a root of the scene; null when there is none.
     public static GameObject Find(string path)
     {
-        Transform found = null;
-        foreach (string name in path.Split('/'))
-        {
-            IEnumerable<Transform> candidates = found == null ? RootTransforms() : Children(found);
-            found = null;
-            foreach (Transform candidate in candidates)
-            {
-                if (candidate.name == name)
-                {
-                    found = candidate;
-                    break;
-                }
-            }
-            if (found == null)
-            {
-                return null;
-            }
-        }
-        return found.gameObject;
-    }
-
-    static IEnumerable<Transform> RootTransforms()
-    {
+        string[] names = path.Split('/');
+        GameObject found = null;
         foreach (GameObject root in PlayerLoop.Roots)
         {
-            yield return root.transform;
+            if (root.name == names[0])
+            {
+                found = root;
+                break;
+            }
         }
+        for (int i = 1; i < names.Length && found != null; i++)
+        {
+            found = Child(found.transform, names[i]);
+        }
+        return found;
     }
 
-    static IEnumerable<Transform> Children(Transform parent)
+    // The parent's first child of that name; null when there is none.
+    public static GameObject Child(Transform parent, string name)
     {
         foreach (Transform child in parent)
         {
-            yield return child;
+            if (child.name == name)
+            {
+                return child.gameObject;
+            }
         }
+        return null;
     }
 
     static PostProcessVolume PostProcessing(string path, params PostProcessEffectSettings[] effects)
