@@ -296,9 +296,23 @@ public static class Host
         }
     }
 
+    // The names from the root, "name[i]" for one after i others of that name.
     static string PathOf(Transform part)
     {
-        return part.parent == null ? part.name : PathOf(part.parent) + "/" + part.name;
+        if (part.parent == null)
+        {
+            return part.name;
+        }
+        int before = 0;
+        foreach (Transform sibling in part.parent)
+        {
+            if (sibling == part)
+            {
+                break;
+            }
+            before += sibling.name == part.name ? 1 : 0;
+        }
+        return PathOf(part.parent) + "/" + part.name + (before > 0 ? "[" + before + "]" : "");
     }
 
     static string First(string rest)

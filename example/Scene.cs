@@ -28,20 +28,42 @@ public static class Scene
         ("Head", new[] { typeof(FreeCamera) }),
         ("Head/Eye", new[] { typeof(Camera) }),
         ("EventSystem", new[] { typeof(EventSystem), typeof(TabInput) }),
-        ("ProjectController/LoadingScreen", new[] { typeof(RectTransform), typeof(Spin) })
+        ("ProjectController/LoadingScreen", new[] { typeof(RectTransform), typeof(Spin) }),
+        ("ProjectController/ProjectName", new[] { typeof(RectTransform), typeof(Text), typeof(LanguageEntry) }),
+        ("Intro/IntroUI", new[] { typeof(RectTransform) }),
+        ("Intro/IntroUI/AppVersion", new[] { typeof(RectTransform), typeof(Text), typeof(LanguageEntry) }),
+        ("Intro/IntroUI/ProjectParent", new[] { typeof(RectTransform) }),
+        ("Intro/IntroUI/ProjectInfo", new[] { typeof(RectTransform), typeof(Text) }),
+        ("Intro/IntroUI/SelectButton", new[] { typeof(RectTransform), typeof(Button) }),
+        ("AwningsController/GroupParent", new[] { typeof(RectTransform), typeof(VerticalLayoutGroup) })
+    };
+
+    // The language keys of the scene's texts, by path.
+    static readonly (string path, string key)[] keys =
+    {
+        ("ProjectController/ProjectName", "newProject"),
+        ("Intro/IntroUI/AppVersion", "version")
     };
 
     // Fields that point at another object of the scene: by Type.Field, or by Field for every script.
     public static readonly Dictionary<string, string> References = new Dictionary<string, string>
     {
         { "Head", "Head" },
-        { "Eye", "Head/Eye" }
+        { "Eye", "Head/Eye" },
+        { "IntroUI", "Intro/IntroUI" },
+        { "ProjectController.AppVersion", "Intro/IntroUI/AppVersion" },
+        { "ProjectController.ProjectParent", "Intro/IntroUI/ProjectParent" },
+        { "ProjectController.ProjectInfo", "Intro/IntroUI/ProjectInfo" },
+        { "ProjectController.SelectButton", "Intro/IntroUI/SelectButton" }
     };
 
     // The lengths of arrays and lists, by Type.Field; others are empty.
     public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
     {
         { "QualityManager.QualityToggles", 4 },
+        { "MenuSwitcher.MenuButtons", 4 },
+        { "ProjectController.FabricMaterials", 1 },
+        { "ProjectController.VolantMaskMaterials", 1 },
         { "PictureComposer.PictureButtons", 5 },
         { "PictureComposer.Icons", 5 },
         { "PictureComposer.ExampleButtons", 3 },
@@ -64,6 +86,8 @@ public static class Scene
         { "PictureComposer.UserPrefab", () => Filler.Prefab("UserPicture", typeof(RectTransform), typeof(PictureConfigButton)) },
         { "AwningsController.AwningPrefabs", () => Prefabs(new[] { typeof(Awnings), typeof(AwningVariables) }, "OpalDesignII", "Kubata", "CassitaII", "I2000", "SeminaLife", "Semina", "Topas") },
         { "TerrazzaController.Prefabs", () => new[] { Products(), Products(), Products(), Products("PlazaViva"), Products("PergoTexII") } },
+        { "MenuSwitcher.AwningMenus", () => Objects("AwningInspector", "MyHomeInspector") },
+        { "MenuSwitcher.TerrazzaMenus", () => Objects("TerrazzaInspector", "ShadowingInspector", "UbeInspector", "MyHomeInspector") },
         { "Spin.Curve", () => new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)) },
         { "QualityManager.Volume", () => PostProcessing("QualityManager/Volume", new Vignette(), new AmbientOcclusion(), new ColorGrading(), new Bloom()) }
     };
@@ -71,13 +95,14 @@ public static class Scene
     // Fields the editor leaves empty, by Type.Field.
     public static readonly HashSet<string> Empty = new HashSet<string>
     {
-        "AwningsController.actualAwnings",
         "TerrazzaController.actualTerrazzas"
     };
 
     // Scripts whose UI sits in a panel of theirs, the field of that panel.
     public static readonly Dictionary<Type, string> Panels = new Dictionary<Type, string>
     {
+        { typeof(Intro), "IntroUI" },
+        { typeof(MenuSwitcher), "MenuUI" },
         { typeof(PictureComposer), "PictureUI" },
         { typeof(ExportDIN), "ExportObject" }
     };
@@ -91,7 +116,7 @@ public static class Scene
     // Objects that the scene starts with switched off, by path.
     static readonly string[] inactive =
     {
-        "ProjectController/LoadingScreen", "ProjectController/SaveProjectUI", "ProjectController/NameExistsUI",
+        "ProjectController/LoadingScreen", "ProjectController/SaveProjectUI", "MenuSwitcher/MenuUI", "ProjectController/NameExistsUI",
         "AwningInspector", "TerrazzaInspector", "ShadowingInspector", "UbeInspector", "MyHomeInspector",
         "AwningsController/ProductsUI", "ColorFabricController/ColorUI", "ColorFabricController/FabricUI",
         "ColorFabricController/DecorUI", "PictureComposer/PictureUI", "PillarInspector/PillarUI", "ExportInfo",
@@ -114,6 +139,10 @@ public static class Scene
             Place(path, components);
         }
         Find("Head/Eye").tag = "MainCamera";
+        foreach ((string path, string key) in keys)
+        {
+            Find(path).GetComponent<LanguageEntry>().key = key;
+        }
         foreach (MonoBehaviour script in new List<MonoBehaviour>(Scripts.Values))
         {
             Filler.Fill(script);
@@ -135,7 +164,10 @@ public static class Scene
         }
         foreach (MonoBehaviour script in gameObject.GetComponents<MonoBehaviour>())
         {
-            Scripts[script.GetType()] = script;
+            if (script.GetType().Assembly == typeof(ProjectController).Assembly)
+            {
+                Scripts[script.GetType()] = script;
+            }
         }
     }
 
@@ -159,12 +191,19 @@ public static class Scene
         return found;
     }
 
-    // The parent's first child of that name; null when there is none.
+    // The parent's child of that name, the first or, as "name[i]", the one after i others of that name; null
+    // when there is none.
     public static GameObject Child(Transform parent, string name)
     {
+        int skip = 0;
+        int bracket = name.LastIndexOf('[');
+        if (name.EndsWith("]") && bracket > 0 && int.TryParse(name.Substring(bracket + 1, name.Length - bracket - 2), out skip))
+        {
+            name = name.Substring(0, bracket);
+        }
         foreach (Transform child in parent)
         {
-            if (child.name == name)
+            if (child.name == name && skip-- == 0)
             {
                 return child.gameObject;
             }
@@ -178,6 +217,11 @@ public static class Scene
         PostProcessVolume volume = Find(path).GetComponent<PostProcessVolume>();
         volume.profile.settings.AddRange(effects);
         return volume;
+    }
+
+    static GameObject[] Objects(params string[] paths)
+    {
+        return Array.ConvertAll(paths, Find);
     }
 
     static GameObject[] Prefabs(Type[] components, params string[] names)

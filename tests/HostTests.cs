@@ -14,8 +14,8 @@ public class HostTests : SceneTest
 
         Assert.DoesNotContain("Error", StartOutput);
         Assert.DoesNotContain("Exception", StartOutput);
-        Assert.Contains("ProjectController/SelectButton [button, disabled]", screen);
-        Assert.Equal(0, Scene.Find("ProjectController/ProjectParent").transform.childCount);
+        Assert.Contains("Intro/IntroUI/SelectButton [button, disabled]", screen);
+        Assert.Equal(0, Scene.Find("Intro/IntroUI/ProjectParent").transform.childCount);
         Assert.DoesNotContain("PictureComposer", screen);
         Assert.DoesNotContain("LoadingScreen", screen);
     }
@@ -34,7 +34,7 @@ public class HostTests : SceneTest
     public void TabMovesTheSelectionAlongTheFieldsNavigation()
     {
         InputField name = Scene.Find("ProjectController/NameInput").GetComponent<InputField>();
-        name.navigation = new Navigation { selectOnDown = Scene.Find("ProjectController/SelectButton").GetComponent<Button>() };
+        name.navigation = new Navigation { selectOnDown = Scene.Find("Intro/IntroUI/SelectButton").GetComponent<Button>() };
 
         Do("type ProjectController/NameInput Garden", "key down Tab", "key up Tab");
 

@@ -32,6 +32,15 @@ public abstract class SceneTest : IDisposable
         return output.ToString();
     }
 
+    // The program ends and starts again on the same data folder; what the start printed.
+    protected string Restart()
+    {
+        Host.Quit();
+        output.GetStringBuilder().Clear();
+        Host.Start();
+        return output.ToString();
+    }
+
     public void Dispose()
     {
         Host.Quit();

@@ -23,6 +23,10 @@ public class MyHomeController : MonoBehaviour
 
     public void Set(bool isNew)
     {
+        if (isNew)
+        {
+            ProjectController.Instance.actualProject.myHome = new MyHome();
+        }
     }
 
     public void DeactivateHandlers()

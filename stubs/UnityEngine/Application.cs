@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Application (Unity engine): a desktop player whose data folder is FENVERO_DATA
 // (default: fenvero/3D Designer in the user's application data folder).
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -15,6 +16,15 @@ namespace UnityEngine
         LinuxPlayer = 13
     }
 
+    public enum SystemLanguage
+    {
+        Dutch = 6,
+        English = 10,
+        French = 14,
+        German = 15,
+        Unknown = 43
+    }
+
     public static class Application
     {
         public static int targetFrameRate = -1;
@@ -24,9 +34,28 @@ namespace UnityEngine
             get { return "2.0"; }
         }
 
-        public static RuntimePlatform platform
+        // The platform the player runs on; a test may play another.
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+
+        // The machine's language, from its culture.
+        public static SystemLanguage systemLanguage
         {
-            get { return RuntimePlatform.LinuxPlayer; }
+            get
+            {
+                switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+                {
+                    case "nl":
+                        return SystemLanguage.Dutch;
+                    case "en":
+                        return SystemLanguage.English;
+                    case "fr":
+                        return SystemLanguage.French;
+                    case "de":
+                        return SystemLanguage.German;
+                    default:
+                        return SystemLanguage.Unknown;
+                }
+            }
         }
 
         public static string persistentDataPath

@@ -94,6 +94,11 @@ namespace UnityEngine
             get { return rotation * Vector3.forward; }
         }
 
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+        }
+
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, point);

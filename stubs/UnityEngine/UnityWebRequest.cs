@@ -9,6 +9,10 @@ namespace UnityEngine.Networking
         public byte[] data { get; internal set; }
     }
 
+    public class DownloadHandlerBuffer : DownloadHandler
+    {
+    }
+
     public class DownloadHandlerTexture : DownloadHandler
     {
         public Texture2D texture { get; internal set; }
@@ -33,6 +37,16 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler;
         public Result result { get; private set; }
         public string error { get; private set; }
+
+        public UnityWebRequest()
+        {
+        }
+
+        // A file URL is only read, whatever the method.
+        public UnityWebRequest(string url, string method)
+        {
+            this.url = url;
+        }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
