@@ -142,7 +142,8 @@ public static class Host
         field.onEndEdit.Invoke(text);
     }
 
-    // A button wired in the editor to a method of this object, with its one argument: Unity's persistent call.
+    // A button wired in the editor to a method of this object, with its one argument, or to the object's SetActive:
+    // Unity's persistent call.
     static void Call(string[] args)
     {
         if (args.Length < 2)
@@ -156,6 +157,11 @@ public static class Host
             return;
         }
         string argument = string.Join(" ", args, 2, args.Length - 2);
+        if (args[1] == "SetActive")
+        {
+            target.SetActive(Word(args, 2, "true", "false") == "true");
+            return;
+        }
         foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
         {
             foreach (MethodInfo method in script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

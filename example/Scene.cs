@@ -35,7 +35,11 @@ public static class Scene
         ("Intro/IntroUI/ProjectParent", new[] { typeof(RectTransform) }),
         ("Intro/IntroUI/ProjectInfo", new[] { typeof(RectTransform), typeof(Text) }),
         ("Intro/IntroUI/SelectButton", new[] { typeof(RectTransform), typeof(Button) }),
-        ("AwningsController/GroupParent", new[] { typeof(RectTransform), typeof(VerticalLayoutGroup) })
+        ("AwningsController/ProductsUI", new[] { typeof(RectTransform) }),
+        ("AwningsController/ProductsUI/GroupParent", new[] { typeof(RectTransform), typeof(VerticalLayoutGroup) }),
+        ("AwningInspector/Contents", new[] { typeof(InspectorSwitcher) }),
+        ("TerrazzaInspector/Contents", new[] { typeof(InspectorSwitcher) }),
+        ("ShadowingInspector/Contents", new[] { typeof(InspectorSwitcher) })
     };
 
     // The language keys of the scene's texts, by path.
@@ -54,7 +58,11 @@ public static class Scene
         { "ProjectController.AppVersion", "Intro/IntroUI/AppVersion" },
         { "ProjectController.ProjectParent", "Intro/IntroUI/ProjectParent" },
         { "ProjectController.ProjectInfo", "Intro/IntroUI/ProjectInfo" },
-        { "ProjectController.SelectButton", "Intro/IntroUI/SelectButton" }
+        { "ProjectController.SelectButton", "Intro/IntroUI/SelectButton" },
+        { "AwningsController.GroupParent", "AwningsController/ProductsUI/GroupParent" },
+        { "AwningInspector.InspectorSwitcherScript", "AwningInspector/Contents" },
+        { "TerrazzaInspector.InspectorSwitcherScript", "TerrazzaInspector/Contents" },
+        { "ShadowingInspector.InspectorSwitcherScript", "ShadowingInspector/Contents" }
     };
 
     // The lengths of arrays and lists, by Type.Field; others are empty.
@@ -64,6 +72,33 @@ public static class Scene
         { "MenuSwitcher.MenuButtons", 4 },
         { "ProjectController.FabricMaterials", 1 },
         { "ProjectController.VolantMaskMaterials", 1 },
+        { "ProjectController.PlusFrontMaterials", 1 },
+        { "ProjectController.PlusBackMaterials", 1 },
+        { "AwningsController.AwningIcons", 7 },
+        { "AwningsController.PergolaIcons", 2 },
+        { "AwningInspector.Headers", 4 },
+        { "AwningInspector.Contents", 4 },
+        { "VolantController.VolantSprites", 6 },
+        { "UBE.underSystems", 2 },
+        { "Dimensioning.LinePositions", 2 },
+        { "Dimensioning.ArrowLinePositions", 2 },
+        { "AwningVariables.ScaleWithParts", 1 },
+        { "AwningVariables.MoveWithParts", 1 },
+        { "AwningVariables.CenterParts", 1 },
+        { "AwningVariables.ScaleDepthParts", 1 },
+        { "AwningVariables.MoveDepthParts", 1 },
+        { "AwningVariables.RotaryParts", 1 },
+        { "AwningVariables.LedBars", 1 },
+        { "AwningVariables.RoofParts", 1 },
+        { "AwningVariables.Variants", 2 },
+        { "AwningVariables.FrontLowRenderers", 1 },
+        { "AwningVariables.VolantPlusSetters", 1 },
+        { "AwningVariables.Heatings", 1 },
+        { "Variant.Parts", 1 },
+        { "HeatingSwitcher.Heaters", 2 },
+        { "VolantPlusSetter.ExtendedParts", 1 },
+        { "Distributor.Centers", 5 },
+        { "Distributor.AddOnObjects", 1 },
         { "PictureComposer.PictureButtons", 5 },
         { "PictureComposer.Icons", 5 },
         { "PictureComposer.ExampleButtons", 3 },
@@ -80,11 +115,19 @@ public static class Scene
     {
         { "ProjectController.ProjectPrefab", () => Filler.Prefab("Project", typeof(RectTransform), typeof(UIProject)) },
         { "AwningsController.GroupPrefab", () => Filler.Prefab("Group", typeof(RectTransform), typeof(UIGroup)) },
+        { "UIGroup.ProductPrefab", () => ProductButton() },
+        { "AwningsController.AwningDimensions", () => Dimensions("AwningsController/AwningDimensions", ProjectController.Directions.Width, ProjectController.Directions.Depth, ProjectController.Directions.Height, ProjectController.Directions.HeightFront) },
+        { "AwningInspector.BasicItems", () => Items("AwningInspector/Contents/0", 5) },
+        { "AwningInspector.ColorItems", () => Items("AwningInspector/Contents/1", 2) },
+        { "AwningInspector.AddOnItems", () => Items("AwningInspector/Contents/2", 5) },
+        { "AwningInspector.VolantItems", () => Items("AwningInspector/Contents/3", 4) },
+        { "VolantController.TypeItems", () => Items("VolantController/VolantUI", 6) },
+        { "VolantController.volantKeys", () => new[] { "None", "volantShape1", "volantShape2", "volantShape3", "volantShape4", "VolantPlus" } },
         { "ColorFabricController.ColorFabricGroupPrefab", () => Filler.Prefab("ColorFabricGroup", typeof(RectTransform), typeof(ColorFabricGroup)) },
         { "ExportInfo.TextPrefab", () => Filler.Prefab("Text", typeof(RectTransform), typeof(Text)) },
         { "ExportInfo.EmptyLinePrefab", () => Filler.Prefab("EmptyLine", typeof(RectTransform), typeof(Text)) },
         { "PictureComposer.UserPrefab", () => Filler.Prefab("UserPicture", typeof(RectTransform), typeof(PictureConfigButton)) },
-        { "AwningsController.AwningPrefabs", () => Prefabs(new[] { typeof(Awnings), typeof(AwningVariables) }, "OpalDesignII", "Kubata", "CassitaII", "I2000", "SeminaLife", "Semina", "Topas") },
+        { "AwningsController.AwningPrefabs", () => Prefabs(new[] { typeof(AwningVariables) }, "OpalDesignII", "Kubata", "CassitaII", "I2000", "SeminaLife", "Semina", "Topas") },
         { "TerrazzaController.Prefabs", () => new[] { Products(), Products(), Products(), Products("PlazaViva"), Products("PergoTexII") } },
         { "MenuSwitcher.AwningMenus", () => Objects("AwningInspector", "MyHomeInspector") },
         { "MenuSwitcher.TerrazzaMenus", () => Objects("TerrazzaInspector", "ShadowingInspector", "UbeInspector", "MyHomeInspector") },
@@ -95,12 +138,13 @@ public static class Scene
     // Fields the editor leaves empty, by Type.Field.
     public static readonly HashSet<string> Empty = new HashSet<string>
     {
-        "TerrazzaController.actualTerrazzas"
+        "TerrazzaController.actualTerrazzas", "Awnings.AwningVariablesScript"
     };
 
     // Scripts whose UI sits in a panel of theirs, the field of that panel.
     public static readonly Dictionary<Type, string> Panels = new Dictionary<Type, string>
     {
+        { typeof(Dimensioning), "DimensionUI" },
         { typeof(Intro), "IntroUI" },
         { typeof(MenuSwitcher), "MenuUI" },
         { typeof(PictureComposer), "PictureUI" },
@@ -120,16 +164,19 @@ public static class Scene
         "AwningInspector", "TerrazzaInspector", "ShadowingInspector", "UbeInspector", "MyHomeInspector",
         "AwningsController/ProductsUI", "ColorFabricController/ColorUI", "ColorFabricController/FabricUI",
         "ColorFabricController/DecorUI", "PictureComposer/PictureUI", "PillarInspector/PillarUI", "ExportInfo",
-        "ExportDIN/ExportObject"
+        "ExportDIN/ExportObject", "VolantController/VolantUI"
     };
 
-    // The scene's one script of each type placed here.
+    // The scene's one script of each type placed here; null for a type placed more than once.
     public static readonly Dictionary<Type, MonoBehaviour> Scripts = new Dictionary<Type, MonoBehaviour>();
+
+    static readonly List<MonoBehaviour> placed = new List<MonoBehaviour>();
 
     // Builds the scene and loads it: Awake and OnEnable; the first frame starts the scripts.
     public static void Build()
     {
         Scripts.Clear();
+        placed.Clear();
         foreach (Type root in roots)
         {
             Place(root.Name, root);
@@ -143,7 +190,7 @@ public static class Scene
         {
             Find(path).GetComponent<LanguageEntry>().key = key;
         }
-        foreach (MonoBehaviour script in new List<MonoBehaviour>(Scripts.Values))
+        foreach (MonoBehaviour script in new List<MonoBehaviour>(placed))
         {
             Filler.Fill(script);
         }
@@ -166,7 +213,8 @@ public static class Scene
         {
             if (script.GetType().Assembly == typeof(ProjectController).Assembly)
             {
-                Scripts[script.GetType()] = script;
+                placed.Add(script);
+                Scripts[script.GetType()] = Scripts.ContainsKey(script.GetType()) ? null : script;
             }
         }
     }
@@ -227,6 +275,52 @@ public static class Scene
     static GameObject[] Prefabs(Type[] components, params string[] names)
     {
         return Array.ConvertAll(names, name => Filler.Prefab(name, components));
+    }
+
+    // A product button of the catalog: its icon, and its name below.
+    static GameObject ProductButton()
+    {
+        GameObject button = Filler.Prefab("Product", typeof(RectTransform), typeof(Button), typeof(Image));
+        new GameObject("Name", typeof(RectTransform), typeof(Text)).transform.SetParent(button.transform, false);
+        PlayerLoop.MakeAsset(button);
+        return button;
+    }
+
+    // Inspector rows in a section, named by their index.
+    static InspectorItem[] Items(string section, int count)
+    {
+        return Array.ConvertAll(Under(section, count, typeof(RectTransform), typeof(InspectorItem)), row => row.GetComponent<InspectorItem>());
+    }
+
+    // Dimension lines under a parent, one for each direction.
+    static Dimensioning[] Dimensions(string parent, params ProjectController.Directions[] directions)
+    {
+        Dimensioning[] dimensions = Array.ConvertAll(Under(parent, directions.Length, typeof(Dimensioning)), line => line.GetComponent<Dimensioning>());
+        for (int i = 0; i < directions.Length; i++)
+        {
+            dimensions[i].direction = directions[i];
+        }
+        return dimensions;
+    }
+
+    // Objects of a field's own, named by their index under the parent (made if missing), their scripts filled.
+    static GameObject[] Under(string parent, int count, params Type[] components)
+    {
+        if (Find(parent) == null)
+        {
+            Place(parent);
+        }
+        GameObject[] made = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            made[i] = new GameObject(i.ToString(), components);
+            made[i].transform.SetParent(Find(parent).transform, false);
+            foreach (MonoBehaviour script in made[i].GetComponents<MonoBehaviour>())
+            {
+                Filler.Fill(script);
+            }
+        }
+        return made;
     }
 
     // One product line's prefabs, by product index.

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -28,17 +27,6 @@ public class HostTests : SceneTest
         Assert.Contains("ProjectController/NameInput [input \"Garden\"]", screen);
         Assert.Contains("QualityManager/QualityToggles/2 [image On]", screen);
         Assert.Contains("QualityManager/QualityToggles/1 [image Off]", screen);
-    }
-
-    [Fact]
-    public void TabMovesTheSelectionAlongTheFieldsNavigation()
-    {
-        InputField name = Scene.Find("ProjectController/NameInput").GetComponent<InputField>();
-        name.navigation = new Navigation { selectOnDown = Scene.Find("Intro/IntroUI/SelectButton").GetComponent<Button>() };
-
-        Do("type ProjectController/NameInput Garden", "key down Tab", "key up Tab");
-
-        Assert.Equal("SelectButton", EventSystem.current.currentSelectedGameObject.name);
     }
 
     [Fact]

@@ -10,12 +10,6 @@ public class ProjectTests : SceneTest
 {
     const string List = "Intro/IntroUI/ProjectParent/";
 
-    // A new project with the awning of that catalog index, configured.
-    string NewAwning(int index)
-    {
-        return Do("call ProjectController CreateNew", "call AwningsController AwningsStart 0", "call AwningsController SelectProduct " + index);
-    }
-
     // Saved as a new project of that name, dated, and back at the intro.
     void Saved(int index, string name, string date)
     {

@@ -32,6 +32,12 @@ public abstract class SceneTest : IDisposable
         return output.ToString();
     }
 
+    // A new project with the awning of that catalog index, configured.
+    protected string NewAwning(int index)
+    {
+        return Do("call ProjectController CreateNew", "call AwningsController AwningsStart 0", "call AwningsController SelectProduct " + index);
+    }
+
     // The program ends and starts again on the same data folder; what the start printed.
     protected string Restart()
     {

@@ -1009,7 +1009,7 @@ public class AwningsController : MonoBehaviour
 
                         if (ProjectController.Instance.actualProject.awning.width.z > v3)
                         {
-                            ProjectController.Instance.basicsClamped.Add(0);
+                            ProjectController.Instance.basicsClamped.Add(1);
                             ProjectController.Instance.actualProject.awning.width.z = v3;
                         }
                     }

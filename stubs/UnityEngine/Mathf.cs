@@ -33,6 +33,7 @@ namespace UnityEngine
         public static int Abs(int value) { return Math.Abs(value); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
+        public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Tan(float f) { return (float)Math.Tan(f); }
         public static float Atan(float f) { return (float)Math.Atan(f); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }

@@ -36,6 +36,16 @@ namespace UnityEngine
                     default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
                 }
             }
+            set
+            {
+                switch (index)
+                {
+                    case 0: x = value; break;
+                    case 1: y = value; break;
+                    case 2: z = value; break;
+                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+                }
+            }
         }
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }

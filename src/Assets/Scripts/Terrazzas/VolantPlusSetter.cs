@@ -1,5 +1,24 @@
 using UnityEngine;
 
+// The roll-down volant (VolantPlus) under a front profile: its fabric rolls out to the preview height.
 public class VolantPlusSetter : MonoBehaviour
 {
+    public Transform Pivot;
+    public Transform Fabric;
+    public GameObject[] ExtendedParts;
+
+    public void Show(bool isOn, bool extended, int inOut)
+    {
+        gameObject.SetActive(isOn);
+        for (int i = 0; i < ExtendedParts.Length; i++)
+        {
+            ExtendedParts[i].SetActive(extended);
+        }
+        Fabric.localScale = new Vector3(Fabric.localScale.x, inOut * 0.001f, Fabric.localScale.z);
+    }
+
+    public void SetVertical(float angle)
+    {
+        Pivot.localEulerAngles = Vector3.forward * angle;
+    }
 }

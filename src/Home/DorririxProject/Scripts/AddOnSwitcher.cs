@@ -1,8 +1,15 @@
 using UnityEngine;
 
+// The light of an add-on, on or off.
 public class AddOnSwitcher : MonoBehaviour
 {
+    public Light[] Lights;
+
     public void Switch(bool isOn)
     {
+        for (int i = 0; i < Lights.Length; i++)
+        {
+            Lights[i].enabled = isOn;
+        }
     }
 }
