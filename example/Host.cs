@@ -274,7 +274,8 @@ public static class Host
     {
         Walk(target, part => Console.WriteLine(PathOf(part) + (part.gameObject.activeSelf ? " active" : " inactive")
             + " position " + part.localPosition.ToString("0.###") + " angles " + part.localEulerAngles.ToString("0.###")
-            + " scale " + part.localScale.ToString("0.###")), false);
+            + " scale " + part.localScale.ToString("0.###")
+            + (part.gameObject.activeInHierarchy && part.GetComponent<Collider>() != null ? " clickable at " + Camera.main.WorldToScreenPoint(part.position).ToString("0") : "")), false);
     }
 
     // The live lines that are drawn, with their points.

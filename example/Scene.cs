@@ -79,7 +79,6 @@ public static class Scene
         { "AwningInspector.Headers", 4 },
         { "AwningInspector.Contents", 4 },
         { "VolantController.VolantSprites", 6 },
-        { "UBE.underSystems", 2 },
         { "Dimensioning.LinePositions", 2 },
         { "Dimensioning.ArrowLinePositions", 2 },
         { "AwningVariables.ScaleWithParts", 1 },
@@ -107,7 +106,43 @@ public static class Scene
         { "PictureComposer.MainPhotos", 1 },
         { "PictureComposer.Masks", 1 },
         { "Terrazzas.Systems", 1 },
-        { "Terrazzas.PillarSystems", 1 }
+        { "Terrazzas.PillarSystems", 1 },
+        { "Terrazzas.Standards", 1 },
+        { "Terrazzas.Specials", 1 },
+        { "Terrazzas.FabricBarTop", 1 },
+        { "Terrazzas.FabricBarLow", 1 },
+        { "Terrazzas.PVSystems", 1 },
+        { "Terrazzas.Housing", 1 },
+        { "FormObject.objects", 1 },
+        { "PVSystem.objects", 1 },
+        { "VerticalShadow.twoFronts", 1 },
+        { "VerticalShadow.twoExtenderFronts", 1 },
+        { "ProjectController.VerticalMaterials", 3 },
+        { "ProjectController.TopMaterials", 1 },
+        { "ProjectController.SubMaterials", 1 },
+        { "TerrazzaSystem.parts", 7 },
+        { "TerrazzaSystem.distributedLeds", 1 },
+        { "TerrazzaSystem.distributedDesignLeds", 1 },
+        { "TerrazzaSystem.distributedHeatingsBack", 1 },
+        { "TerrazzaSystem.distributedHeatingsFront", 1 },
+        { "TerrazzaSystem.rotationPivots", 1 },
+        { "TerrazzaSystem.Dimensions", 4 },
+        { "TerrazzaSystem.heatings", 1 },
+        { "WallSystem.Walls", 3 },
+        { "PillarSystem.Pillars", 3 },
+        { "PillarSystem.Types", 3 },
+        { "PillarSystem.Selects", 3 },
+        { "PillarType.meshes", 2 },
+        { "PillarType.discharges", 1 },
+        { "PillarType.noDischarges", 1 },
+        { "CabrioRoof.Bars", 11 },
+        { "CabrioRoof.Wobbles", 9 },
+        { "ShadowingController.PlazaVivaCombis", 9 },
+        { "ShadowingController.combiKeys", 9 },
+        { "ShadowingInspector.Headers", 5 },
+        { "ShadowingInspector.Contents", 5 },
+        { "TerrazzaInspector.Headers", 10 },
+        { "TerrazzaInspector.Contents", 10 }
     };
 
     // Values set in the editor, prefabs among them, by Type.Field.
@@ -122,13 +157,27 @@ public static class Scene
         { "AwningInspector.AddOnItems", () => Items("AwningInspector/Contents/2", 5) },
         { "AwningInspector.VolantItems", () => Items("AwningInspector/Contents/3", 4) },
         { "VolantController.TypeItems", () => Items("VolantController/VolantUI", 6) },
+        { "TerrazzaInspector.BasicItems", () => Items("TerrazzaInspector/Contents/0", 15) },
+        { "TerrazzaInspector.PillarItems", () => Items("TerrazzaInspector/Contents/1", 7) },
+        { "TerrazzaInspector.RoofframeItems", () => Items("TerrazzaInspector/Contents/2", 2) },
+        { "TerrazzaInspector.ColorItem", () => Items("TerrazzaInspector/Contents/3", 1)[0] },
+        { "TerrazzaInspector.ProductModelItems", () => Items("TerrazzaInspector/Contents/5", 3) },
+        { "TerrazzaInspector.RoofItems", () => Items("TerrazzaInspector/Contents/6", 2) },
+        { "TerrazzaInspector.PergoTexItems", () => Items("TerrazzaInspector/Contents/7", 7) },
+        { "TerrazzaInspector.AddOnItems", () => Items("TerrazzaInspector/Contents/8", 37) },
+        { "TerrazzaInspector.WallItems", () => Items("TerrazzaInspector/Contents/9", 3) },
+        { "ShadowingInspector.VerticalItems", () => Items("ShadowingInspector/Contents/0", 12) },
+        { "ShadowingInspector.PlazaVivaItems", () => Items("ShadowingInspector/Contents/1", 6) },
+        { "ShadowingInspector.RoofItems", () => Items("ShadowingInspector/Contents/4", 11) },
+        { "PillarInspector.PillarItems", () => Items("PillarInspector/PillarUI", 3) },
+        { "ClickObject.LayerMasks", () => new LayerMask[] { 1 << pillarLayer, 1 << ventLayer } },
         { "VolantController.volantKeys", () => new[] { "None", "volantShape1", "volantShape2", "volantShape3", "volantShape4", "VolantPlus" } },
         { "ColorFabricController.ColorFabricGroupPrefab", () => Filler.Prefab("ColorFabricGroup", typeof(RectTransform), typeof(ColorFabricGroup)) },
         { "ExportInfo.TextPrefab", () => Filler.Prefab("Text", typeof(RectTransform), typeof(Text)) },
         { "ExportInfo.EmptyLinePrefab", () => Filler.Prefab("EmptyLine", typeof(RectTransform), typeof(Text)) },
         { "PictureComposer.UserPrefab", () => Filler.Prefab("UserPicture", typeof(RectTransform), typeof(PictureConfigButton)) },
         { "AwningsController.AwningPrefabs", () => Prefabs(new[] { typeof(AwningVariables) }, "OpalDesignII", "Kubata", "CassitaII", "I2000", "SeminaLife", "Semina", "Topas") },
-        { "TerrazzaController.Prefabs", () => new[] { Products(), Products(), Products(), Products("PlazaViva"), Products("PergoTexII") } },
+        { "TerrazzaController.Prefabs", () => new[] { Products(), Products(), Products(), Products(Pergola("PlazaViva", false)), Products(Pergola("PergoTexII", true)) } },
         { "MenuSwitcher.AwningMenus", () => Objects("AwningInspector", "MyHomeInspector") },
         { "MenuSwitcher.TerrazzaMenus", () => Objects("TerrazzaInspector", "ShadowingInspector", "UbeInspector", "MyHomeInspector") },
         { "Spin.Curve", () => new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)) },
@@ -138,7 +187,7 @@ public static class Scene
     // Fields the editor leaves empty, by Type.Field.
     public static readonly HashSet<string> Empty = new HashSet<string>
     {
-        "TerrazzaController.actualTerrazzas", "Awnings.AwningVariablesScript"
+        "TerrazzaController.actualTerrazzas", "Awnings.AwningVariablesScript", "TerrazzaSystem.roof", "TerrazzaSystem.roofBarAdder"
     };
 
     // Scripts whose UI sits in a panel of theirs, the field of that panel.
@@ -324,8 +373,72 @@ public static class Scene
     }
 
     // One product line's prefabs, by product index.
-    static TerrazzaPrefabs Products(params string[] names)
+    static TerrazzaPrefabs Products(params Transform[] prefabs)
     {
-        return new TerrazzaPrefabs { prefabs = Array.ConvertAll(names, name => Filler.Prefab(name, typeof(Terrazzas)).transform) };
+        return new TerrazzaPrefabs { prefabs = prefabs };
+    }
+
+    // The layers ClickObject hits: the pillars' settings icons, the roof vents' icons.
+    const int pillarLayer = 8;
+    const int ventLayer = 9;
+
+    static readonly ProjectController.Directions[] partDirections =
+    {
+        ProjectController.Directions.Width, ProjectController.Directions.Extend, ProjectController.Directions.RoofExtend,
+        ProjectController.Directions.ExtendInOut, ProjectController.Directions.Depth, ProjectController.Directions.Height,
+        ProjectController.Directions.HeightFront
+    };
+
+    static readonly ProjectController.Directions[] dimensionDirections =
+    {
+        ProjectController.Directions.Width, ProjectController.Directions.Depth, ProjectController.Directions.Height,
+        ProjectController.Directions.HeightFront
+    };
+
+    // A pergola's prefab, its parts as the editor holds them: its parts and dimension lines each along a
+    // direction, its walls and pillar systems (if it has them) with each pillar's settings icon on the pillar,
+    // clickable, and the CabrioRoof's wobbles on the bars they hang from.
+    static Transform Pergola(string name, bool wallsAndPillars)
+    {
+        GameObject prefab = Filler.Prefab(name, typeof(Terrazzas));
+        Terrazzas terrazzas = prefab.GetComponent<Terrazzas>();
+        foreach (TerrazzaSystem system in terrazzas.Systems)
+        {
+            if (!wallsAndPillars)
+            {
+                UnityEngine.Object.DestroyImmediate(system.walls.gameObject);
+                system.walls = null;
+            }
+            for (int i = 0; i < system.parts.Length; i++)
+            {
+                system.parts[i].direction = partDirections[i];
+            }
+            for (int i = 0; i < system.Dimensions.Length; i++)
+            {
+                system.Dimensions[i].direction = dimensionDirections[i];
+            }
+        }
+        if (!wallsAndPillars)
+        {
+            UnityEngine.Object.DestroyImmediate(terrazzas.PillarSystems[0].transform.parent.gameObject);
+            terrazzas.PillarSystems = new PillarSystem[0];
+        }
+        foreach (PillarSystem pillars in terrazzas.PillarSystems)
+        {
+            for (int i = 0; i < pillars.Pillars.Length; i++)
+            {
+                pillars.Selects[i].transform.SetParent(pillars.Pillars[i], false);
+                pillars.Selects[i].gameObject.layer = pillarLayer;
+                pillars.Selects[i].gameObject.AddComponent<BoxCollider>();
+            }
+        }
+        CabrioRoof roof = terrazzas.PergoTexRoof;
+        for (int i = 0; i < roof.Wobbles.Length; i++)
+        {
+            roof.Wobbles[i].transform.SetParent(roof.Bars[i + 1], false);
+        }
+        roof.FrontWobble.transform.SetParent(roof.FrontBar, false);
+        roof.WallbarFabricPos.SetParent(roof.Bars[0], false);
+        return prefab.transform;
     }
 }

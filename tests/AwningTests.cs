@@ -1,5 +1,3 @@
-using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -20,12 +18,6 @@ public class AwningTests : SceneTest
     string Typed(string row, string value)
     {
         return Do("type " + row + "ValueInput " + value, "screen AwningInspector");
-    }
-
-    string Saved()
-    {
-        Do("call ProjectController SetTempName Patio", "call ProjectController SaveActualProject false");
-        return File.ReadAllText(Directory.GetFiles(DataFolder, "*.wko2").Single());
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +37,13 @@ public abstract class SceneTest : IDisposable
     protected string NewAwning(int index)
     {
         return Do("call ProjectController CreateNew", "call AwningsController AwningsStart 0", "call AwningsController SelectProduct " + index);
+    }
+
+    // The project saved under a name; the file's text.
+    protected string Saved()
+    {
+        Do("call ProjectController SetTempName Patio", "call ProjectController SaveActualProject false");
+        return File.ReadAllText(Directory.GetFiles(DataFolder, "*.wko2").Single());
     }
 
     // The program ends and starts again on the same data folder; what the start printed.

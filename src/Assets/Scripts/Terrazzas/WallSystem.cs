@@ -1,12 +1,25 @@
 using UnityEngine;
 
+// The walls of a pergola system, left, front and right, as high as their values; 0 mm is no wall.
+// Of several systems, only the outer ones have the side walls.
 public class WallSystem : MonoBehaviour
 {
+    public Transform[] Walls;
+
+    bool[] sides = { true, true, true };
+
     public void Init(int systemsCount, int system)
     {
+        sides = new bool[] { system == 0, true, system == systemsCount - 1 };
     }
 
     public void Set(ConditionsVector[] walls)
     {
+        for (int i = 0; i < Walls.Length; i++)
+        {
+            int height = i < walls.Length ? walls[i].vector.z : 0;
+            Walls[i].gameObject.SetActive(sides[i] && height > 0);
+            Walls[i].localScale = new Vector3(Walls[i].localScale.x, height * 0.001f, Walls[i].localScale.z);
+        }
     }
 }
