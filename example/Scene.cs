@@ -111,12 +111,22 @@ public static class Scene
         { "Terrazzas.Specials", 1 },
         { "Terrazzas.FabricBarTop", 1 },
         { "Terrazzas.FabricBarLow", 1 },
-        { "Terrazzas.PVSystems", 1 },
+        { "Terrazzas.PVSystems", 9 },
         { "Terrazzas.Housing", 1 },
         { "FormObject.objects", 1 },
         { "PVSystem.objects", 1 },
         { "VerticalShadow.twoFronts", 1 },
         { "VerticalShadow.twoExtenderFronts", 1 },
+        { "VerticalShadow.VertiPlusSetter", 1 },
+        { "VertiPlusser.Parts", 3 },
+        { "Verticaller.Types", 3 },
+        { "Verticaller.PlusObjects", 1 },
+        { "VerticalObject.mainObjects", 1 },
+        { "VerticalObject.formObjects", 2 },
+        { "Extender.Scalers", 2 },
+        { "Extender.Lasts", 1 },
+        { "Extender.PlusRenderers", 1 },
+        { "TerrazzaUBE.Sides", 2 },
         { "ProjectController.VerticalMaterials", 3 },
         { "ProjectController.TopMaterials", 1 },
         { "ProjectController.SubMaterials", 1 },
@@ -138,7 +148,6 @@ public static class Scene
         { "CabrioRoof.Bars", 11 },
         { "CabrioRoof.Wobbles", 9 },
         { "ShadowingController.PlazaVivaCombis", 9 },
-        { "ShadowingController.combiKeys", 9 },
         { "ShadowingInspector.Headers", 5 },
         { "ShadowingInspector.Contents", 5 },
         { "TerrazzaInspector.Headers", 10 },
@@ -170,6 +179,10 @@ public static class Scene
         { "ShadowingInspector.PlazaVivaItems", () => Items("ShadowingInspector/Contents/1", 6) },
         { "ShadowingInspector.RoofItems", () => Items("ShadowingInspector/Contents/4", 11) },
         { "PillarInspector.PillarItems", () => Items("PillarInspector/PillarUI", 3) },
+        { "ShadowingController.CombiItems", () => Items("ShadowingController/CombiUI", 9) },
+        { "ShadowingController.combiKeys", () => new[] { "None", "combiFrontLeftRight", "combiLeftRight", "combiFrontLeft", "combiFrontRight", "left", "right", "front", "combiFront2" } },
+        { "ShadowingController.verticalSliderOffset", () => 200f },
+        { "UbeInspector.UbeItems", () => Items("UbeInspector/Content", 44) },
         { "ClickObject.LayerMasks", () => new LayerMask[] { 1 << pillarLayer, 1 << ventLayer } },
         { "VolantController.volantKeys", () => new[] { "None", "volantShape1", "volantShape2", "volantShape3", "volantShape4", "VolantPlus" } },
         { "ColorFabricController.ColorFabricGroupPrefab", () => Filler.Prefab("ColorFabricGroup", typeof(RectTransform), typeof(ColorFabricGroup)) },
@@ -213,7 +226,7 @@ public static class Scene
         "AwningInspector", "TerrazzaInspector", "ShadowingInspector", "UbeInspector", "MyHomeInspector",
         "AwningsController/ProductsUI", "ColorFabricController/ColorUI", "ColorFabricController/FabricUI",
         "ColorFabricController/DecorUI", "PictureComposer/PictureUI", "PillarInspector/PillarUI", "ExportInfo",
-        "ExportDIN/ExportObject", "VolantController/VolantUI"
+        "ExportDIN/ExportObject", "VolantController/VolantUI", "ShadowingController/CombiUI"
     };
 
     // The scene's one script of each type placed here; null for a type placed more than once.
@@ -395,9 +408,15 @@ public static class Scene
         ProjectController.Directions.HeightFront
     };
 
+    // Plaza Viva's combinations: the verticals (left 0, right 1, front 2) of each.
+    static readonly int[][] combiVerticals =
+    {
+        new int[0], new[] { 0, 1, 2 }, new[] { 0, 1 }, new[] { 0, 2 }, new[] { 1, 2 }, new[] { 0 }, new[] { 1 }, new[] { 2 }, new[] { 2 }
+    };
+
     // A pergola's prefab, its parts as the editor holds them: its parts and dimension lines each along a
-    // direction, its walls and pillar systems (if it has them) with each pillar's settings icon on the pillar,
-    // clickable, and the CabrioRoof's wobbles on the bars they hang from.
+    // direction, its walls, pillar systems and glazing elements (if it has them) with each pillar's settings icon on
+    // the pillar, clickable, its verticals, and the CabrioRoof's wobbles on the bars they hang from.
     static Transform Pergola(string name, bool wallsAndPillars)
     {
         GameObject prefab = Filler.Prefab(name, typeof(Terrazzas));
@@ -431,6 +450,31 @@ public static class Scene
                 pillars.Selects[i].gameObject.layer = pillarLayer;
                 pillars.Selects[i].gameObject.AddComponent<BoxCollider>();
             }
+        }
+        // Each vertical's fabric rolls down from its Scaler; Plaza Viva's combinations show the verticals their rows
+        // have, PergoTex II has the glazing elements' pane
+        VerticalShadow shadow = terrazzas.VerticalShadowSystem;
+        Verticaller[] verticals = { shadow.twoLeft, shadow.twoRight, shadow.twoFronts[0] };
+        Extender[] fabrics = { shadow.twoExtenderLeft, shadow.twoExtenderRight, shadow.twoExtenderFronts[0] };
+        for (int i = 0; i < verticals.Length; i++)
+        {
+            fabrics[i].transform.SetParent(verticals[i].Scaler, false);
+            fabrics[i].Scalers[0] = verticals[i].Scaler;
+            fabrics[i].vertical = true;
+            fabrics[i].activeOnEnable = true;
+        }
+        for (int i = 0; i < terrazzas.PVSystems.Length; i++)
+        {
+            terrazzas.PVSystems[i].objects = Array.ConvertAll(combiVerticals[i], vertical => verticals[vertical].gameObject);
+        }
+        if (wallsAndPillars)
+        {
+            terrazzas.ube.Pane.gameObject.SetActive(false);
+        }
+        else
+        {
+            UnityEngine.Object.DestroyImmediate(terrazzas.ube.gameObject);
+            terrazzas.ube = null;
         }
         CabrioRoof roof = terrazzas.PergoTexRoof;
         for (int i = 0; i < roof.Wobbles.Length; i++)

@@ -15,18 +15,6 @@ public class PergolaTests : SceneTest
 
     static Terrazza Actual => ProjectController.Instance.actualProject.terrazza;
 
-    string NewPergola(int index)
-    {
-        return Do("call ProjectController CreateNew", "call AwningsController AwningsStart 1", "call TerrazzaController SelectProduct " + index);
-    }
-
-    // A click where the object is seen.
-    void Click(string path)
-    {
-        Vector3 point = Camera.main.WorldToScreenPoint(Scene.Find(path).transform.position);
-        Do("mouse " + (int)point.x + " " + (int)point.y, "mouse down 0", "mouse up 0");
-    }
-
     [Theory]
     [InlineData(0, "PlazaViva", "7.9")]
     [InlineData(1, "PergoTexII", "4.0")]

@@ -39,6 +39,19 @@ public abstract class SceneTest : IDisposable
         return Do("call ProjectController CreateNew", "call AwningsController AwningsStart 0", "call AwningsController SelectProduct " + index);
     }
 
+    // A new project with the pergola of that catalog index, configured.
+    protected string NewPergola(int index)
+    {
+        return Do("call ProjectController CreateNew", "call AwningsController AwningsStart 1", "call TerrazzaController SelectProduct " + index);
+    }
+
+    // A click where the object is seen.
+    protected void Click(string path)
+    {
+        Vector3 point = Camera.main.WorldToScreenPoint(Scene.Find(path).transform.position);
+        Do("mouse " + (int)point.x + " " + (int)point.y, "mouse down 0", "mouse up 0");
+    }
+
     // The project saved under a name; the file's text.
     protected string Saved()
     {

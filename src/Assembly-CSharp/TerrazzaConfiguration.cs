@@ -49,12 +49,25 @@ public partial class TerrazzaController : MonoBehaviour
         defaultSubFabric = new FabricModel { fabric = awnings.defaultFabricName, fabricGroupKeys = awnings.defaultfabricGroupKeys, tiling = 4 };
         defaultTopFabric = new FabricModel { fabric = awnings.defaultFabricName, fabricGroupKeys = awnings.defaultfabricGroupKeys, tiling = 4 };
 
-        // Left, right and front
+        // Left, right and front, each with the count of each type
         singleFrontUBE = new UBE { underSystems = new UnderSystem[3] };
         for (int i = 0; i < singleFrontUBE.underSystems.Length; i++)
         {
-            singleFrontUBE.underSystems[i] = new UnderSystem { possibleClassics = new int[] { 0 }, possibleLowers = new int[] { 0 }, frontTypes = new int[0] };
+            singleFrontUBE.underSystems[i] = new UnderSystem
+            {
+                possibleClassics = new int[] { 0 },
+                possibleLowers = new int[] { 0 },
+                frontTypes = new int[0],
+                classics = new UbeClassic[] { new UbeClassic { count = ElementCount() } },
+                sevenTeens = new WSevenTeen[] { new WSevenTeen { useStulp = new BoolValue { available = true }, count = ElementCount() } },
+                fiftys = new WFifty[] { new WFifty { count = ElementCount(), elements = new WFiftyElement[0], possibleTypes = new int[] { 0 } } }
+            };
         }
+    }
+
+    ConditionsVector ElementCount()
+    {
+        return new ConditionsVector { key = "nrOfElements", vector = new Vector3Int(1, 6, 2) };
     }
 
     public void SelectProduct(int index)
@@ -106,12 +119,18 @@ public partial class TerrazzaController : MonoBehaviour
         return new Vector3Int(vector.x, vector.y, Mathf.Clamp(value, vector.x, vector.y));
     }
 
-    // A change from the inspector: undo, the change, then the model and the inspectors refreshed
-    void Change(Action<Terrazza> change)
+    // A change from the inspectors: undo, the change, then the model and the inspectors refreshed
+    public void Change(Action<Terrazza> change)
     {
         ProjectController.Instance.AddUndo();
         change(ProjectController.Instance.actualProject.terrazza);
         ProjectController.Instance.RefreshTerrazza(true);
+    }
+
+    // Guides, cassette and VertiPlus are alike on all verticals
+    void ChangeVerticals(Action<Vertical> change)
+    {
+        Change(terrazza => Array.ForEach(terrazza.shadowing.verticals, change));
     }
 
     // A typed value, clamped to its vector
@@ -165,14 +184,17 @@ public partial class TerrazzaController : MonoBehaviour
 
     public void VerticalsType(int index)
     {
+        ChangeVerticals(vertical => vertical.type = index);
     }
 
     public void VerticalsForm(int index)
     {
+        ChangeVerticals(vertical => vertical.form = index);
     }
 
     public void VerticalsFormPV(int index)
     {
+        Change(terrazza => terrazza.shadowing.pvCombi.form = index);
     }
 
     public void ToggleSteelInGutter(bool isOn)
@@ -217,6 +239,7 @@ public partial class TerrazzaController : MonoBehaviour
 
     public void VertiPlus(bool isOn)
     {
+        ChangeVerticals(vertical => vertical.plus.selected = isOn);
     }
 
     public void LedColor(float value)
@@ -331,5 +354,8 @@ public partial class TerrazzaController : MonoBehaviour
 
     public void SelectVertical(object[] message)
     {
+        int index = (int)message[0];
+        bool isOn = (bool)message[1];
+        Change(terrazza => terrazza.shadowing.verticals[index].selected = isOn);
     }
 }

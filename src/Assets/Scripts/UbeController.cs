@@ -2,9 +2,25 @@ using UnityEngine;
 
 public class UbeController : MonoBehaviour
 {
-    public string[][] classicTypes;
-    public string[][] lowerTypes;
-    public string[][] frontTypes;
+    // By language, the types' names: none, then the systems UbeClassic, WSevenTeen and WFifty
+    public readonly string[][] classicTypes = new string[][] {
+        new string[] { "None", "Classic", "W17", "W50" },
+        new string[] { "Keine", "Classic", "W17", "W50" },
+        new string[] { "Aucun", "Classic", "W17", "W50" },
+        new string[] { "Geen", "Classic", "W17", "W50" }
+    };
+    public readonly string[][] lowerTypes = new string[][] {
+        new string[] { "None", "Lower part" },
+        new string[] { "Keine", "Unterteil" },
+        new string[] { "Aucun", "Partie basse" },
+        new string[] { "Geen", "Onderstuk" }
+    };
+    public readonly string[][] frontTypes = new string[][] {
+        new string[] { "None", "Classic", "W17", "W50" },
+        new string[] { "Keine", "Classic", "W17", "W50" },
+        new string[] { "Aucun", "Classic", "W17", "W50" },
+        new string[] { "Geen", "Classic", "W17", "W50" }
+    };
 
     public static UbeController Instance;
 
