@@ -72,27 +72,21 @@ public class PillarInspector : MonoBehaviour
 
     void UseOffset(bool isOn)
     {
-        ProjectController.Instance.AddUndo();
-        ActualPillar().useOffset.selected = isOn;
-        ProjectController.Instance.RefreshTerrazza(true);
+        TerrazzaController.Instance.Change(terrazza => ActualPillar().useOffset.selected = isOn);
     }
 
     void SideOffset(string value)
     {
         if (!string.IsNullOrEmpty(value))
         {
-            ProjectController.Instance.AddUndo();
             Pillar actual = ActualPillar();
-            actual.sideOffset.vector = TerrazzaController.Instance.SetDefaultInVector(actual.sideOffset.vector, value, pillar, ProjectController.Instance.pillarSideOffsetClamped);
-            ProjectController.Instance.RefreshTerrazza(true);
+            TerrazzaController.Instance.Change(terrazza => actual.sideOffset.vector = TerrazzaController.Instance.SetDefaultInVector(actual.sideOffset.vector, value, pillar, ProjectController.Instance.pillarSideOffsetClamped));
         }
     }
 
     void UseDischarge(bool isOn)
     {
-        ProjectController.Instance.AddUndo();
-        ActualPillar().useDischarge.selected = isOn;
-        ProjectController.Instance.RefreshTerrazza(true);
+        TerrazzaController.Instance.Change(terrazza => ActualPillar().useDischarge.selected = isOn);
     }
 
     Pillar ActualPillar()

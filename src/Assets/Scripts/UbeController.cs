@@ -2,25 +2,21 @@ using UnityEngine;
 
 public class UbeController : MonoBehaviour
 {
-    // By language, the types' names: none, then the systems UbeClassic, WSevenTeen and WFifty
-    public readonly string[][] classicTypes = new string[][] {
+    // By language, the types' names: none, then the systems UbeClassic, WSevenTeen and WFifty; the front's are alike
+    private static readonly string[][] systemTypes = new string[][] {
         new string[] { "None", "Classic", "W17", "W50" },
         new string[] { "Keine", "Classic", "W17", "W50" },
         new string[] { "Aucun", "Classic", "W17", "W50" },
         new string[] { "Geen", "Classic", "W17", "W50" }
     };
+    public readonly string[][] classicTypes = systemTypes;
     public readonly string[][] lowerTypes = new string[][] {
         new string[] { "None", "Lower part" },
         new string[] { "Keine", "Unterteil" },
         new string[] { "Aucun", "Partie basse" },
         new string[] { "Geen", "Onderstuk" }
     };
-    public readonly string[][] frontTypes = new string[][] {
-        new string[] { "None", "Classic", "W17", "W50" },
-        new string[] { "Keine", "Classic", "W17", "W50" },
-        new string[] { "Aucun", "Classic", "W17", "W50" },
-        new string[] { "Geen", "Classic", "W17", "W50" }
-    };
+    public readonly string[][] frontTypes = systemTypes;
 
     public static UbeController Instance;
 
