@@ -259,7 +259,9 @@ public static class Host
                     looks.Add("\"" + text.text.Replace("\n", " | ") + "\"");
                     break;
                 case Image image:
-                    looks.Add("[image " + (image.sprite == null ? "none" : image.sprite.name) + (image.fillAmount < 1 ? ", filled " + image.fillAmount.ToString("0.00", invariant) + "]" : "]"));
+                    Color32 tint = image.color;
+                    looks.Add("[image " + (image.sprite == null ? "none" : image.sprite.name) + (image.fillAmount < 1 ? ", filled " + image.fillAmount.ToString("0.00", invariant) : "")
+                        + (image.color == Color.white ? "]" : ", colour " + tint.r + " " + tint.g + " " + tint.b + "]"));
                     break;
                 case RawImage picture:
                     looks.Add("[picture " + (picture.texture == null ? "none" : picture.texture.width + "x" + picture.texture.height) + "]");

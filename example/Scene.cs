@@ -39,7 +39,15 @@ public static class Scene
         ("AwningsController/ProductsUI/GroupParent", new[] { typeof(RectTransform), typeof(VerticalLayoutGroup) }),
         ("AwningInspector/Contents", new[] { typeof(InspectorSwitcher) }),
         ("TerrazzaInspector/Contents", new[] { typeof(InspectorSwitcher) }),
-        ("ShadowingInspector/Contents", new[] { typeof(InspectorSwitcher) })
+        ("ShadowingInspector/Contents", new[] { typeof(InspectorSwitcher) }),
+        ("ColorFabricController/ColorUI", new[] { typeof(RectTransform) }),
+        ("ColorFabricController/ColorUI/ColorSearch", new[] { typeof(RectTransform), typeof(InputField) }),
+        ("ColorFabricController/ColorUI/ColorScroller", new[] { typeof(RectTransform), typeof(ScrollRect) }),
+        ("ColorFabricController/ColorUI/ColorScroller/ColorGroupParent", new[] { typeof(RectTransform), typeof(VerticalLayoutGroup) }),
+        ("ColorFabricController/FabricUI", new[] { typeof(RectTransform) }),
+        ("ColorFabricController/FabricUI/FabricSearch", new[] { typeof(RectTransform), typeof(InputField) }),
+        ("ColorFabricController/FabricUI/FabricScroller", new[] { typeof(RectTransform), typeof(ScrollRect) }),
+        ("ColorFabricController/FabricUI/FabricScroller/FabricGroupParent", new[] { typeof(RectTransform) })
     };
 
     // The language keys of the scene's texts, by path.
@@ -62,7 +70,13 @@ public static class Scene
         { "AwningsController.GroupParent", "AwningsController/ProductsUI/GroupParent" },
         { "AwningInspector.InspectorSwitcherScript", "AwningInspector/Contents" },
         { "TerrazzaInspector.InspectorSwitcherScript", "TerrazzaInspector/Contents" },
-        { "ShadowingInspector.InspectorSwitcherScript", "ShadowingInspector/Contents" }
+        { "ShadowingInspector.InspectorSwitcherScript", "ShadowingInspector/Contents" },
+        { "ColorFabricController.ColorScroller", "ColorFabricController/ColorUI/ColorScroller" },
+        { "ColorFabricController.ColorGroupParent", "ColorFabricController/ColorUI/ColorScroller/ColorGroupParent" },
+        { "ColorFabricController.FabricScroller", "ColorFabricController/FabricUI/FabricScroller" },
+        { "ColorFabricController.FabricGroupParent", "ColorFabricController/FabricUI/FabricScroller/FabricGroupParent" },
+        { "Searcher.ColorSearch", "ColorFabricController/ColorUI/ColorSearch" },
+        { "Searcher.FabricSearch", "ColorFabricController/FabricUI/FabricSearch" }
     };
 
     // The lengths of arrays and lists, by Type.Field; others are empty.
@@ -159,7 +173,7 @@ public static class Scene
     {
         { "ProjectController.ProjectPrefab", () => Filler.Prefab("Project", typeof(RectTransform), typeof(UIProject)) },
         { "AwningsController.GroupPrefab", () => Filler.Prefab("Group", typeof(RectTransform), typeof(UIGroup)) },
-        { "UIGroup.ProductPrefab", () => ProductButton() },
+        { "UIGroup.ProductPrefab", () => ItemButton("Product", typeof(Image)) },
         { "AwningsController.AwningDimensions", () => Dimensions("AwningsController/AwningDimensions", ProjectController.Directions.Width, ProjectController.Directions.Depth, ProjectController.Directions.Height, ProjectController.Directions.HeightFront) },
         { "AwningInspector.BasicItems", () => Items("AwningInspector/Contents/0", 5) },
         { "AwningInspector.ColorItems", () => Items("AwningInspector/Contents/1", 2) },
@@ -186,6 +200,8 @@ public static class Scene
         { "ClickObject.LayerMasks", () => new LayerMask[] { 1 << pillarLayer, 1 << ventLayer } },
         { "VolantController.volantKeys", () => new[] { "None", "volantShape1", "volantShape2", "volantShape3", "volantShape4", "VolantPlus" } },
         { "ColorFabricController.ColorFabricGroupPrefab", () => Filler.Prefab("ColorFabricGroup", typeof(RectTransform), typeof(ColorFabricGroup)) },
+        { "ColorFabricGroup.ColorPrefab", () => ItemButton("Color", typeof(Image)) },
+        { "ColorFabricGroup.FabricPrefab", () => ItemButton("Fabric", typeof(RawImage)) },
         { "ExportInfo.TextPrefab", () => Filler.Prefab("Text", typeof(RectTransform), typeof(Text)) },
         { "ExportInfo.EmptyLinePrefab", () => Filler.Prefab("EmptyLine", typeof(RectTransform), typeof(Text)) },
         { "PictureComposer.UserPrefab", () => Filler.Prefab("UserPicture", typeof(RectTransform), typeof(PictureConfigButton)) },
@@ -339,10 +355,10 @@ public static class Scene
         return Array.ConvertAll(names, name => Filler.Prefab(name, components));
     }
 
-    // A product button of the catalog: its icon, and its name below.
-    static GameObject ProductButton()
+    // A button of a list, the catalog's products or the colours and fabrics: its picture, and its name below.
+    static GameObject ItemButton(string name, Type picture)
     {
-        GameObject button = Filler.Prefab("Product", typeof(RectTransform), typeof(Button), typeof(Image));
+        GameObject button = Filler.Prefab(name, typeof(RectTransform), typeof(Button), picture);
         new GameObject("Name", typeof(RectTransform), typeof(Text)).transform.SetParent(button.transform, false);
         PlayerLoop.MakeAsset(button);
         return button;

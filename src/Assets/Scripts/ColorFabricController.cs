@@ -758,7 +758,7 @@ public class ColorFabricController : MonoBehaviour
             fabricFile = AwningsControllerScript.defaultFabricName;
         }
 
-        string plusFrontFile;
+        string plusFrontFile = null;
         string plusPath = null;
         string plusBackFile = "";
         if (awning.volant.plus)
@@ -779,12 +779,13 @@ public class ColorFabricController : MonoBehaviour
             }
             else
             {
-                plusFrontFile = AwningsControllerScript.defaultFabricName;
+                plusFrontFile = AwningsControllerScript.defaultVolantFabricName;
+                plusBackFile = plusFrontFile;
             }
-
-            LoadOnProjectStart(fabricPath, fabricFile, ProjectController.Instance.FabricMaterials, plusPath, plusFrontFile, ProjectController.Instance.PlusFrontMaterials, plusBackFile, ProjectController.Instance.PlusBackMaterials);
-            ProjectController.Instance.VolantMaskMaterials[0].mainTexture = ProjectController.Instance.FabricMaterials[0].mainTexture;
         }
+
+        LoadOnProjectStart(fabricPath, fabricFile, ProjectController.Instance.FabricMaterials, plusPath, plusFrontFile, ProjectController.Instance.PlusFrontMaterials, plusBackFile, ProjectController.Instance.PlusBackMaterials);
+        ProjectController.Instance.VolantMaskMaterials[0].mainTexture = ProjectController.Instance.FabricMaterials[0].mainTexture;
     }
 
     // Apply fabric to terrazza
@@ -830,7 +831,7 @@ public class ColorFabricController : MonoBehaviour
     string CheckPathAndFabric(string fabricName, string defaultFabricName, out string path)
     {
         string fabricFile = defaultFabricName;
-        path = GetFabricGroupPath(fabricName, defaultFabricName);
+        path = GetFabricGroupPath(fabricName, GetFabricGroupPath(defaultFabricName, defaultFabricName));
 
         FenveroFabric fabricGroup;
         if (GetFabric(fabricName, out fabricGroup))
