@@ -47,7 +47,36 @@ public static class Scene
         ("ColorFabricController/FabricUI", new[] { typeof(RectTransform) }),
         ("ColorFabricController/FabricUI/FabricSearch", new[] { typeof(RectTransform), typeof(InputField) }),
         ("ColorFabricController/FabricUI/FabricScroller", new[] { typeof(RectTransform), typeof(ScrollRect) }),
-        ("ColorFabricController/FabricUI/FabricScroller/FabricGroupParent", new[] { typeof(RectTransform) })
+        ("ColorFabricController/FabricUI/FabricScroller/FabricGroupParent", new[] { typeof(RectTransform) }),
+        ("BuildingSystem/GroundPlus", new Type[0]),
+        ("BuildingSystem/GroundMinus", new Type[0]),
+        ("PictureHead", new[] { typeof(PictureThis), typeof(PictureCam) }),
+        ("PictureHead/PictureEye", new[] { typeof(Camera) }),
+        ("PictureComposer/PictureUI", new[] { typeof(RectTransform) }),
+        ("PictureComposer/PictureUI/ThumbsScroller", new[] { typeof(RectTransform), typeof(ScrollRect) }),
+        ("PictureComposer/PictureUI/ThumbsScroller/MainContent", new[] { typeof(RectTransform) }),
+        ("PictureComposer/PictureUI/ThumbsScroller/MainContent/UserContent", new[] { typeof(RectTransform) }),
+        ("PictureComposer/Menu", new[] { typeof(RectTransform) }),
+        ("PictureComposer/Menu/HelpImage", new[] { typeof(RectTransform), typeof(Image) }),
+        ("PictureComposer/Menu/FOV", new[] { typeof(RectTransform), typeof(Slider) }),
+        ("PictureComposer/Menu/EraseToggle", new[] { typeof(RectTransform), typeof(Toggle) }),
+        ("PictureComposer/Menu/BrushSlider", new[] { typeof(RectTransform), typeof(Slider) }),
+        ("PictureComposer/PhotoView", new[] { typeof(RectTransform) }),
+        ("PictureComposer/PhotoView/Fitter", new[] { typeof(RectTransform) }),
+        ("PictureComposer/PhotoView/Fitter/Photo", new[] { typeof(RectTransform), typeof(RawImage) }),
+        ("PictureComposer/PhotoView/Fitter/Mask", new[] { typeof(RectTransform), typeof(RawImage), typeof(Masking) })
+    };
+
+    // UI elements placed on the 1920 x 1080 screen: the photo view's fitter fills the middle.
+    static readonly (string path, Vector2 position, Vector2 size)[] rects =
+    {
+        ("PictureComposer/PhotoView/Fitter", new Vector2(960, 540), new Vector2(1600, 900))
+    };
+
+    // Sliders wired in the editor to a method of a script, by path: the photo's field of view.
+    static readonly (string path, string target, string method)[] sliders =
+    {
+        ("PictureComposer/Menu/FOV", "PictureComposer", "Distort")
     };
 
     // The language keys of the scene's texts, by path.
@@ -76,7 +105,23 @@ public static class Scene
         { "ColorFabricController.FabricScroller", "ColorFabricController/FabricUI/FabricScroller" },
         { "ColorFabricController.FabricGroupParent", "ColorFabricController/FabricUI/FabricScroller/FabricGroupParent" },
         { "Searcher.ColorSearch", "ColorFabricController/ColorUI/ColorSearch" },
-        { "Searcher.FabricSearch", "ColorFabricController/FabricUI/FabricSearch" }
+        { "Searcher.FabricSearch", "ColorFabricController/FabricUI/FabricSearch" },
+        { "BuildingSystem.GroundPlus", "BuildingSystem/GroundPlus" },
+        { "BuildingSystem.GroundMinus", "BuildingSystem/GroundMinus" },
+        { "PictureComposer.PictureHead", "PictureHead" },
+        { "PictureComposer.PictureEye", "PictureHead/PictureEye" },
+        { "PictureComposer.PictureCamScript", "PictureHead" },
+        { "PictureComposer.MaskingScript", "PictureComposer/PhotoView/Fitter/Mask" },
+        { "PictureComposer.HelpImage", "PictureComposer/Menu/HelpImage" },
+        { "PictureComposer.FOV", "PictureComposer/Menu/FOV" },
+        { "PictureComposer.BrushButton", "PictureComposer/Menu/PictureButtons/4" },
+        { "EraseToggle", "PictureComposer/Menu/EraseToggle" },
+        { "BrushSlider", "PictureComposer/Menu/BrushSlider" },
+        { "Masking.BrushSize", "PictureComposer/Menu/BrushSlider" },
+        { "Masking.Area", "PictureComposer/PhotoView/Fitter" },
+        { "PictureComposer.ThumbsScroller", "PictureComposer/PictureUI/ThumbsScroller" },
+        { "PictureComposer.MainContent", "PictureComposer/PictureUI/ThumbsScroller/MainContent" },
+        { "PictureComposer.UserContent", "PictureComposer/PictureUI/ThumbsScroller/MainContent/UserContent" }
     };
 
     // The lengths of arrays and lists, by Type.Field; others are empty.
@@ -112,13 +157,14 @@ public static class Scene
         { "VolantPlusSetter.ExtendedParts", 1 },
         { "Distributor.Centers", 5 },
         { "Distributor.AddOnObjects", 1 },
-        { "PictureComposer.PictureButtons", 5 },
         { "PictureComposer.Icons", 5 },
-        { "PictureComposer.ExampleButtons", 3 },
+        { "PictureComposer.HelpSprites", 5 },
         { "PictureComposer.Examples", 3 },
-        { "PictureComposer.FitterRects", 1 },
-        { "PictureComposer.MainPhotos", 1 },
-        { "PictureComposer.Masks", 1 },
+        { "BuildingSystem.Scalers", 1 },
+        { "BuildingSystem.OffsetScalers", 1 },
+        { "BuildingSystem.OuterWalls", 2 },
+        { "BuildingSystem.Slidedoors", 8 },
+        { "BuildingSystem.WindowDoors", 8 },
         { "Terrazzas.Systems", 1 },
         { "Terrazzas.PillarSystems", 1 },
         { "Terrazzas.Standards", 1 },
@@ -204,7 +250,20 @@ public static class Scene
         { "ColorFabricGroup.FabricPrefab", () => ItemButton("Fabric", typeof(RawImage)) },
         { "ExportInfo.TextPrefab", () => Filler.Prefab("Text", typeof(RectTransform), typeof(Text)) },
         { "ExportInfo.EmptyLinePrefab", () => Filler.Prefab("EmptyLine", typeof(RectTransform), typeof(Text)) },
-        { "PictureComposer.UserPrefab", () => Filler.Prefab("UserPicture", typeof(RectTransform), typeof(PictureConfigButton)) },
+        { "PictureComposer.UserPrefab", () => UserPicture() },
+        { "PictureComposer.PictureButtons", () => Under("PictureComposer/Menu/PictureButtons", 5, typeof(RectTransform), typeof(PictureButton)) },
+        { "PictureComposer.ExampleButtons", () => Under("PictureComposer/PictureUI/ThumbsScroller/MainContent/Examples", 3, typeof(RectTransform), typeof(PictureConfigButton)) },
+        { "PictureComposer.FitterRects", () => Objects("PictureComposer/PhotoView/Fitter") },
+        { "PictureComposer.MainPhotos", () => Objects("PictureComposer/PhotoView/Fitter/Photo") },
+        { "PictureComposer.Masks", () => Objects("PictureComposer/PhotoView/Fitter/Mask") },
+        { "PictureComposer.MyHomeObjects", () => Objects("BuildingSystem") },
+        { "PictureThis.imageWidth", () => 4f },
+        { "PictureThis.imageHeight", () => 3f },
+        { "BuildingSystem.hasWindows", () => true },
+        { "MyHomeInspector.Items", () => Items("MyHomeInspector/Content", 8) },
+        { "MyHomeController.WallTextures", () => new[] { Textures("plaster", "White plaster", "Grey plaster"), Textures("brick", "Red brick", "Clinker") } },
+        { "MyHomeController.GroundTextures", () => new[] { Textures("stone", "Grey tiles", "Sandstone"), Textures("wood", "Wooden deck"), Textures("grass", "Lawn") } },
+        { "MyHomeController.DecorationPrefabs", () => new[] { Decoration("Plant"), Decoration("Lounger"), Decoration("Table") } },
         { "AwningsController.AwningPrefabs", () => Prefabs(new[] { typeof(AwningVariables) }, "OpalDesignII", "Kubata", "CassitaII", "I2000", "SeminaLife", "Semina", "Topas") },
         { "TerrazzaController.Prefabs", () => new[] { Products(), Products(), Products(), Products(Pergola("PlazaViva", false)), Products(Pergola("PergoTexII", true)) } },
         { "MenuSwitcher.AwningMenus", () => Objects("AwningInspector", "MyHomeInspector") },
@@ -225,7 +284,7 @@ public static class Scene
         { typeof(Dimensioning), "DimensionUI" },
         { typeof(Intro), "IntroUI" },
         { typeof(MenuSwitcher), "MenuUI" },
-        { typeof(PictureComposer), "PictureUI" },
+        { typeof(BuildingSystem), "Building" },
         { typeof(ExportDIN), "ExportObject" }
     };
 
@@ -241,7 +300,7 @@ public static class Scene
         "ProjectController/LoadingScreen", "ProjectController/SaveProjectUI", "MenuSwitcher/MenuUI", "ProjectController/NameExistsUI",
         "AwningInspector", "TerrazzaInspector", "ShadowingInspector", "UbeInspector", "MyHomeInspector",
         "AwningsController/ProductsUI", "ColorFabricController/ColorUI", "ColorFabricController/FabricUI",
-        "ColorFabricController/DecorUI", "PictureComposer/PictureUI", "PillarInspector/PillarUI", "ExportInfo",
+        "ColorFabricController/DecorUI", "PictureComposer/PictureUI", "PictureComposer/Menu", "PillarInspector/PillarUI", "ExportInfo",
         "ExportDIN/ExportObject", "VolantController/VolantUI", "ShadowingController/CombiUI"
     };
 
@@ -268,9 +327,18 @@ public static class Scene
         {
             Find(path).GetComponent<LanguageEntry>().key = key;
         }
+        foreach ((string path, Vector2 position, Vector2 size) in rects)
+        {
+            Find(path).transform.position = position;
+            ((RectTransform)Find(path).transform).sizeDelta = size;
+        }
         foreach (MonoBehaviour script in new List<MonoBehaviour>(placed))
         {
             Filler.Fill(script);
+        }
+        foreach ((string path, string target, string method) in sliders)
+        {
+            Find(path).GetComponent<Slider>().onValueChanged.AddListener(value => Find(target).SendMessage(method, value));
         }
         foreach (string path in inactive)
         {
@@ -362,6 +430,29 @@ public static class Scene
         new GameObject("Name", typeof(RectTransform), typeof(Text)).transform.SetParent(button.transform, false);
         PlayerLoop.MakeAsset(button);
         return button;
+    }
+
+    // A button of the user's photos: its picture and its name, without an example's language label.
+    static GameObject UserPicture()
+    {
+        GameObject button = Filler.Prefab("UserPicture", typeof(RectTransform), typeof(PictureConfigButton));
+        button.GetComponent<PictureConfigButton>().Label.gameObject.SetActive(false);
+        return button;
+    }
+
+    // A group of the house's textures, each a blank placeholder named after its look.
+    static TextureGroup Textures(string key, params string[] names)
+    {
+        return new TextureGroup { key = key, textures = Array.ConvertAll(names, name => (Texture)new Texture2D(2, 2) { name = name }) };
+    }
+
+    // A decoration of the house, with its handle to move it.
+    static GameObject Decoration(string name)
+    {
+        GameObject decoration = Filler.Prefab(name);
+        new GameObject("Handle").transform.SetParent(decoration.transform, false);
+        PlayerLoop.MakeAsset(decoration);
+        return decoration;
     }
 
     // Inspector rows in a section, named by their index.

@@ -43,7 +43,7 @@ public class HostTests : SceneTest
     [Fact]
     public void WrongCommandsPrintAnErrorAndTheHostGoesOn()
     {
-        string output = Do("jump", "show Nowhere", "click PictureComposer/PictureUI/PictureButtons/0/MainButton", "call QualityManager Set high", "type ProjectController/NameInput Still");
+        string output = Do("jump", "show Nowhere", "click PictureComposer/Menu/PictureButtons/0/MainButton", "call QualityManager Set high", "type ProjectController/NameInput Still");
 
         Assert.Contains("Error: unknown command jump", output);
         Assert.Contains("Error: no object Nowhere", output);

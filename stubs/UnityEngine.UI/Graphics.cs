@@ -9,7 +9,15 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = "";
+        [SerializeField] string m_Text = "";
+
+        // As in Unity, null is taken as empty.
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+
         public Font font;
     }
 
