@@ -201,7 +201,8 @@ public static class Host
         }
     }
 
-    // Every active UI element under the target, a line each: its path, and its text, value, state or image.
+    // Every active UI element under the target, a line each: its path, and its text, value, state or image, as far
+    // as they are switched on.
     static void Screen(GameObject target)
     {
         List<Transform> tops = new List<Transform>();
@@ -234,6 +235,10 @@ public static class Host
         List<string> looks = new List<string>();
         foreach (Component component in element.GetComponents<Component>())
         {
+            if (component is Behaviour behaviour && !behaviour.enabled)
+            {
+                continue;
+            }
             switch (component)
             {
                 case Button button:

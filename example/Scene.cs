@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Rendering.PostProcessing;
@@ -64,7 +65,10 @@ public static class Scene
         ("PictureComposer/PhotoView", new[] { typeof(RectTransform) }),
         ("PictureComposer/PhotoView/Fitter", new[] { typeof(RectTransform) }),
         ("PictureComposer/PhotoView/Fitter/Photo", new[] { typeof(RectTransform), typeof(RawImage) }),
-        ("PictureComposer/PhotoView/Fitter/Mask", new[] { typeof(RectTransform), typeof(RawImage), typeof(Masking) })
+        ("PictureComposer/PhotoView/Fitter/Mask", new[] { typeof(RectTransform), typeof(RawImage), typeof(Masking) }),
+        ("ExportDIN/ViewHead", new Type[0]),
+        ("ExportDIN/ViewHead/ViewEye", new[] { typeof(Camera) }),
+        ("Sharing/Spinner", new[] { typeof(RectTransform), typeof(Spin) })
     };
 
     // UI elements placed on the 1920 x 1080 screen: the photo view's fitter fills the middle.
@@ -121,7 +125,10 @@ public static class Scene
         { "Masking.Area", "PictureComposer/PhotoView/Fitter" },
         { "PictureComposer.ThumbsScroller", "PictureComposer/PictureUI/ThumbsScroller" },
         { "PictureComposer.MainContent", "PictureComposer/PictureUI/ThumbsScroller/MainContent" },
-        { "PictureComposer.UserContent", "PictureComposer/PictureUI/ThumbsScroller/MainContent/UserContent" }
+        { "PictureComposer.UserContent", "PictureComposer/PictureUI/ThumbsScroller/MainContent/UserContent" },
+        { "ExportDIN.Head", "ExportDIN/ViewHead" },
+        { "ExportDIN.Eye", "ExportDIN/ViewHead/ViewEye" },
+        { "ExportDIN.MyHomeObject", "BuildingSystem" }
     };
 
     // The lengths of arrays and lists, by Type.Field; others are empty.
@@ -211,7 +218,11 @@ public static class Scene
         { "ShadowingInspector.Headers", 5 },
         { "ShadowingInspector.Contents", 5 },
         { "TerrazzaInspector.Headers", 10 },
-        { "TerrazzaInspector.Contents", 10 }
+        { "TerrazzaInspector.Contents", 10 },
+        { "ExportDIN.Views", 5 },
+        { "ExportDIN.ProjectInfos", 5 },
+        { "ExportDIN.LogoSprites", 4 },
+        { "Sharing.Thumbs", 4 }
     };
 
     // Values set in the editor, prefabs among them, by Type.Field.
@@ -248,8 +259,11 @@ public static class Scene
         { "ColorFabricController.ColorFabricGroupPrefab", () => Filler.Prefab("ColorFabricGroup", typeof(RectTransform), typeof(ColorFabricGroup)) },
         { "ColorFabricGroup.ColorPrefab", () => ItemButton("Color", typeof(Image)) },
         { "ColorFabricGroup.FabricPrefab", () => ItemButton("Fabric", typeof(RawImage)) },
-        { "ExportInfo.TextPrefab", () => Filler.Prefab("Text", typeof(RectTransform), typeof(Text)) },
-        { "ExportInfo.EmptyLinePrefab", () => Filler.Prefab("EmptyLine", typeof(RectTransform), typeof(Text)) },
+        { "ExportInfo.TextPrefab", () => Filler.Prefab("Text", typeof(RectTransform), typeof(Text), typeof(LanguageEntry)) },
+        { "ExportInfo.EmptyLinePrefab", () => Filler.Prefab("EmptyLine", typeof(RectTransform)) },
+        { "ExportDimensions.Texts", () => Under("ExportDimensions/Texts", 8, typeof(TMP_Text)) },
+        { "ExportDimensions.TextTransforms", () => Array.ConvertAll(((ExportDimensions)Scripts[typeof(ExportDimensions)]).Texts, text => text.transform) },
+        { "Sharing.Thumbs", () => ShareThumbs(4) },
         { "PictureComposer.UserPrefab", () => UserPicture() },
         { "PictureComposer.PictureButtons", () => Under("PictureComposer/Menu/PictureButtons", 5, typeof(RectTransform), typeof(PictureButton)) },
         { "PictureComposer.ExampleButtons", () => Under("PictureComposer/PictureUI/ThumbsScroller/MainContent/Examples", 3, typeof(RectTransform), typeof(PictureConfigButton)) },
@@ -300,7 +314,7 @@ public static class Scene
         "ProjectController/LoadingScreen", "ProjectController/SaveProjectUI", "MenuSwitcher/MenuUI", "ProjectController/NameExistsUI",
         "AwningInspector", "TerrazzaInspector", "ShadowingInspector", "UbeInspector", "MyHomeInspector",
         "AwningsController/ProductsUI", "ColorFabricController/ColorUI", "ColorFabricController/FabricUI",
-        "ColorFabricController/DecorUI", "PictureComposer/PictureUI", "PictureComposer/Menu", "PillarInspector/PillarUI", "ExportInfo",
+        "ColorFabricController/DecorUI", "PictureComposer/PictureUI", "PictureComposer/Menu", "PillarInspector/PillarUI", "Sharing/Spinner",
         "ExportDIN/ExportObject", "VolantController/VolantUI", "ShadowingController/CombiUI"
     };
 
@@ -323,6 +337,7 @@ public static class Scene
             Place(path, components);
         }
         Find("Head/Eye").tag = "MainCamera";
+        Find("ExportDIN/ViewHead/ViewEye").GetComponent<Camera>().orthographic = true;
         foreach ((string path, string key) in keys)
         {
             Find(path).GetComponent<LanguageEntry>().key = key;
@@ -455,6 +470,19 @@ public static class Scene
         return decoration;
     }
 
+    // The thumbs of the images to share, each with its add sign, and its picture inside its preview.
+    static GameObject[] ShareThumbs(int count)
+    {
+        GameObject[] thumbs = Under("Sharing/Thumbs", count, typeof(RectTransform), typeof(ShareThumb));
+        foreach (GameObject thumb in thumbs)
+        {
+            ShareThumb parts = thumb.GetComponent<ShareThumb>();
+            parts.Add.AddComponent<Image>();
+            parts.PreviewImage.transform.SetParent(parts.Preview.transform, false);
+        }
+        return thumbs;
+    }
+
     // Inspector rows in a section, named by their index.
     static InspectorItem[] Items(string section, int count)
     {
@@ -515,6 +543,16 @@ public static class Scene
         ProjectController.Directions.HeightFront
     };
 
+    // The ends of each dimension line on the part whose scale places them: the Depth part (4) sits in the Width part
+    // (0), the Height (5) and HeightFront (6) parts in it. Along the front, the depth, the height and the front height.
+    static readonly (int part, Vector3 from, Vector3 to)[] dimensionEnds =
+    {
+        (6, new Vector3(1, 1, 0), new Vector3(1, 1, 1)),
+        (5, new Vector3(0, 0, 1), new Vector3(1, 0, 1)),
+        (5, new Vector3(0, 0, 1), new Vector3(0, 1, 1)),
+        (6, new Vector3(1, 0, 1), new Vector3(1, 1, 1))
+    };
+
     // Plaza Viva's combinations: the verticals (left 0, right 1, front 2) of each.
     static readonly int[][] combiVerticals =
     {
@@ -522,8 +560,9 @@ public static class Scene
     };
 
     // A pergola's prefab, its parts as the editor holds them: its parts and dimension lines each along a
-    // direction, its walls, pillar systems and glazing elements (if it has them) with each pillar's settings icon on
-    // the pillar, clickable, its verticals, and the CabrioRoof's wobbles on the bars they hang from.
+    // direction, the lines' ends on the parts, its walls, pillar systems and glazing elements (if it has them) with
+    // each pillar's settings icon on the pillar, clickable, its verticals, and the CabrioRoof's wobbles on the bars
+    // they hang from.
     static Transform Pergola(string name, bool wallsAndPillars)
     {
         GameObject prefab = Filler.Prefab(name, typeof(Terrazzas));
@@ -539,9 +578,21 @@ public static class Scene
             {
                 system.parts[i].direction = partDirections[i];
             }
+            system.parts[4].transform.SetParent(system.parts[0].transform, false);
+            system.parts[5].transform.SetParent(system.parts[4].transform, false);
+            system.parts[6].transform.SetParent(system.parts[4].transform, false);
             for (int i = 0; i < system.Dimensions.Length; i++)
             {
                 system.Dimensions[i].direction = dimensionDirections[i];
+                (int part, Vector3 from, Vector3 to) = dimensionEnds[i];
+                foreach (Transform[] ends in new[] { system.Dimensions[i].LinePositions, system.Dimensions[i].ArrowLinePositions })
+                {
+                    for (int j = 0; j < ends.Length; j++)
+                    {
+                        ends[j].SetParent(system.parts[part].transform, false);
+                        ends[j].localPosition = j % 2 == 0 ? from : to;
+                    }
+                }
             }
         }
         if (!wallsAndPillars)

@@ -5,8 +5,12 @@ public class LanguageEntry : MonoBehaviour
     public string key;
     public string inlineString;
 
+    // A text without a key keeps its own text
     private void Start()
     {
-        LanguageController.Instance.AddEntry(this);
+        if (!string.IsNullOrEmpty(key))
+        {
+            LanguageController.Instance.AddEntry(this);
+        }
     }
 }

@@ -1,8 +1,16 @@
 using UnityEngine;
+using UnityEngine.UI;
 
+// One view of the DIN sheet: its title in the project's language, and its image.
 public class ViewDIN : MonoBehaviour
 {
+    public LanguageEntry Title;
+    public RawImage View;
+
     public void Set(string key, Texture2D view)
     {
+        Title.key = key;
+        LanguageController.Instance.AddEntry(Title);
+        View.texture = view;
     }
 }

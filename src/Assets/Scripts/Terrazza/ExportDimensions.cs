@@ -31,7 +31,7 @@ public class ExportDimensions : MonoBehaviour
         float offset = 0;
         Remove();
 
-        if (index == 3) return offset;
+        if (index == 3 || !ProjectController.Instance.isTerrazza) return offset;
 
         if (ProjectController.Instance.isTerrazza)
         {
