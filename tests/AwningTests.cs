@@ -159,10 +159,12 @@ public class AwningTests : SceneTest
     {
         NewAwning(0);
         string narrower = Typed(Basics + "0/", "7000");
+        float rolledOut = Scene.Find("AwningsController/OpalDesignII(Clone)/ScaleDepthParts/0").transform.localScale.x;
         string unmarked = Typed(Basics + "2/", "2500");
         string deeper = Typed(Basics + "1/", "3500");
 
         Assert.Contains(Basics + "1/ValueInput [input \"2500\"]\n" + Basics + "1/ClampedMark", narrower);
+        Assert.Equal(2.5f, rolledOut);
         Assert.DoesNotContain("ClampedMark", unmarked);
         Assert.Contains(Basics + "0/ValueInput [input \"8010\"]\n" + Basics + "0/ClampedMark", deeper);
         Assert.Equal(3500, Actual.inOut);

@@ -35,8 +35,10 @@ public class ProjectTests : SceneTest
 
         string start = Restart();
         string screen = Do("screen Intro");
+        string selected = Do("click " + List + "Project(Clone)[2]/ProjectButton", "screen Intro");
 
         Assert.Contains("Unexpected character", start);
+        Assert.Matches("ProjectInfo \"Terrace .*\nIntro/IntroUI/SelectButton \\[button\\]", selected);
         Assert.Equal(3, Scene.Find("Intro/IntroUI/ProjectParent").transform.childCount);
         Assert.Contains(List + "Project(Clone)/Title \"AUTOSAVE\"\n" + List + "Project(Clone)/Icon [image AutoSaveIcon]", screen);
         Assert.Contains(List + "Project(Clone)[1]/Title \"Balcony\"\n" + List + "Project(Clone)[1]/Icon [image DefaultIcon]", screen);
@@ -106,7 +108,7 @@ public class ProjectTests : SceneTest
         string text = File.ReadAllText(Path.Combine(DataFolder, first[0]));
         Do("wait 119");
         string[] beforeAutosave = SavedFiles();
-        Do("wait 1");
+        Do("wait 1", "call AwningsController Height 2100", "call ProjectController SaveActualProject false");
 
         Assert.Single(first);
         Assert.Matches("^[0-9a-f-]{36}\\.wko2$", first[0]);
@@ -116,6 +118,7 @@ public class ProjectTests : SceneTest
         Assert.DoesNotContain("\"terrazza\"", text);
         Assert.Equal(first, beforeAutosave);
         Assert.Contains("\"name\":\"AUTOSAVE\"", File.ReadAllText(Path.Combine(DataFolder, "autosave.wko2")));
+        Assert.Matches("\"name\":\"Garden\".*\"height\":{[^}]*\"z\":2100", File.ReadAllText(Path.Combine(DataFolder, first[0])));
     }
 
     [Fact]
@@ -197,7 +200,7 @@ public class ProjectTests : SceneTest
         bool[] low = { quality.Probe.enabled, quality.isVignette, quality.isAO, quality.isCC, quality.isBloom };
         string screen = Do("call QualityManager Max", "screen QualityManager");
         bool[] max = { quality.Probe.enabled, quality.isVignette, quality.isAO, quality.isCC, quality.isBloom };
-        Do("call QualityManager Set 1");
+        Do("call QualityManager Set 1", "call ProjectController DeleteAll");
         Restart();
         NewAwning(1);
 

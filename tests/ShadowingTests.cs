@@ -175,11 +175,13 @@ public class ShadowingTests : SceneTest
         Do("type " + Ube + "4/ValueInput 5000");
         string height = Do("screen UbeInspector");
         string next = Do("toggle " + Ube + "2/ValueToggle off", "screen UbeInspector");
+        string right = Do("choose " + Ube + "20/ValueDropdown 2", "toggle " + Ube + "22/ValueToggle off", "type " + Ube + "23/ValueInput 9999", "screen UbeInspector");
 
         Assert.Contains(Ube + "1/ValueInput [input \"6\"]\n" + Ube + "1/ClampedMark", count);
         Assert.Contains(Ube + "3/ValueInput [input \"500\", read-only]", count);
         Assert.Contains(Ube + "4/ValueInput [input \"1500\"]\n" + Ube + "4/ClampedMark", height);
         Assert.DoesNotContain("ClampedMark", next);
         Assert.Contains(Ube + "3/ValueInput [input \"500\"]", next);
+        Assert.Contains(Ube + "23/ValueInput [input \"3000\"]\n" + Ube + "23/ClampedMark", right);
     }
 }

@@ -236,6 +236,7 @@ public class ProjectController : MonoBehaviour
         }
 
         float projectParentSizeY = 40 + Mathf.Ceil((float)AllProjects.Count * 0.5f) * 180;
+        ProjectButtons = new UIProject[AllProjects.Count];
 
         for (int i = 0; i < AllProjects.Count; i++)
         {
@@ -369,6 +370,7 @@ public class ProjectController : MonoBehaviour
             }
 
             string oldName = actualProject.name;
+            string oldFileName = actualProject.fileName;
 
             if (!String.IsNullOrEmpty(tempName))
                 SaveName();
@@ -407,6 +409,13 @@ public class ProjectController : MonoBehaviour
 
             filePath = Path.Combine(Application.persistentDataPath, fileName + fileExtension);
             File.WriteAllText(filePath, jsonString);
+
+            // The autosave leaves the open project its own name and file
+            if (autosave)
+            {
+                actualProject.name = oldName;
+                actualProject.fileName = oldFileName;
+            }
         }
 
         if (restart)

@@ -69,9 +69,11 @@ public class UbeInspector : MonoBehaviour
                 {
                     WFiftyElement element = under.fiftys[0].elements[i];
                     string number = "# " + (i + 1);
+                    // Marked by side and element
+                    int clamped = i * underSystemKeys.Length + system;
                     Next().SetToggle(isOn => TerrazzaController.Instance.Change(terrazza => element.autoWidth = isOn), element.autoWidth, "autoWidth", number);
-                    Input(element.width, element.autoWidth, ProjectController.Instance.ubeElementWidthClamped, i, number + " [mm]");
-                    Input(element.height, false, ProjectController.Instance.ubeElementHeightClamped, i, number + " [mm]");
+                    Input(element.width, element.autoWidth, ProjectController.Instance.ubeElementWidthClamped, clamped, number + " [mm]");
+                    Input(element.height, false, ProjectController.Instance.ubeElementHeightClamped, clamped, number + " [mm]");
                 }
                 break;
         }

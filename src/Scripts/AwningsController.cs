@@ -894,6 +894,7 @@ public class AwningsController : MonoBehaviour
                 }
             }
 
+            ProjectController.Instance.actualProject.awning.inOut = Mathf.Min(ProjectController.Instance.actualProject.awning.inOut, ProjectController.Instance.actualProject.awning.ext.z);
             ProjectController.Instance.RefreshAwning(true);
         }
     }

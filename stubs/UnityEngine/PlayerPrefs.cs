@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.PlayerPrefs (Unity engine): kept in playerprefs.json in the data folder.
+// Stand-in for UnityEngine.PlayerPrefs (Unity engine): kept in prefs/playerprefs.json under the data folder, out of
+// reach of the app's file lists, as Unity keeps them apart from the app's files.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -11,7 +12,7 @@ namespace UnityEngine
 
         static string FilePath
         {
-            get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); }
+            get { return Path.Combine(Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "prefs")).FullName, "playerprefs.json"); }
         }
 
         static Dictionary<string, int> Ints
