@@ -12,7 +12,7 @@ namespace UnityEngine
 
         static string FilePath
         {
-            get { return Path.Combine(Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "prefs")).FullName, "playerprefs.json"); }
+            get { return Path.Combine(Application.persistentDataPath, "prefs", "playerprefs.json"); }
         }
 
         static Dictionary<string, int> Ints
@@ -39,6 +39,7 @@ namespace UnityEngine
 
         public static void Save()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Ints));
         }
 
