@@ -5,6 +5,7 @@ using System.Reflection;
 using SFB;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Vectrosity;
 
@@ -202,7 +203,7 @@ public static class Host
     }
 
     // Every active UI element under the target, a line each: its path, and its text, value, state or image, as far
-    // as they are switched on.
+    // as they are switched on, and the focus.
     static void Screen(GameObject target)
     {
         List<Transform> tops = new List<Transform>();
@@ -273,15 +274,20 @@ public static class Host
                     break;
             }
         }
+        if (EventSystem.current != null && EventSystem.current.currentSelectedGameObject == element)
+        {
+            looks.Add("[focused]");
+        }
         return string.Join(" ", looks);
     }
 
-    // The object and all under it: active state, local position, euler angles and scale.
+    // The object and all under it: active state, local position, euler angles and scale, and a light's state.
     static void Show(Transform target)
     {
         Walk(target, part => Console.WriteLine(PathOf(part) + (part.gameObject.activeSelf ? " active" : " inactive")
             + " position " + part.localPosition.ToString("0.###") + " angles " + part.localEulerAngles.ToString("0.###")
             + " scale " + part.localScale.ToString("0.###")
+            + (part.GetComponent<Light>() is Light light ? " light " + (light.enabled ? "on" : "off") + " intensity " + light.intensity.ToString(invariant) : "")
             + (part.gameObject.activeInHierarchy && part.GetComponent<Collider>() != null ? " clickable at " + Camera.main.WorldToScreenPoint(part.position).ToString("0") : "")), false);
     }
 

@@ -77,10 +77,13 @@ public static class Scene
         ("PictureComposer/PhotoView/Fitter", new Vector2(960, 540), new Vector2(1600, 900))
     };
 
-    // Sliders wired in the editor to a method of a script, by path: the photo's field of view.
-    static readonly (string path, string target, string method)[] sliders =
+    // Controls wired in the editor to a method of a script, by path: the photo's field of view, the intro's select
+    // button and the project's name field.
+    static readonly (string path, string target, string method)[] wired =
     {
-        ("PictureComposer/Menu/FOV", "PictureComposer", "Distort")
+        ("PictureComposer/Menu/FOV", "PictureComposer", "Distort"),
+        ("Intro/IntroUI/SelectButton", "ProjectController", "StartConfiguration"),
+        ("ProjectController/NameInput", "ProjectController", "SetTempName")
     };
 
     // The language keys of the scene's texts, by path.
@@ -251,11 +254,8 @@ public static class Scene
         { "ShadowingInspector.RoofItems", () => Items("ShadowingInspector/Contents/4", 11) },
         { "PillarInspector.PillarItems", () => Items("PillarInspector/PillarUI", 3) },
         { "ShadowingController.CombiItems", () => Items("ShadowingController/CombiUI", 9) },
-        { "ShadowingController.combiKeys", () => new[] { "None", "combiFrontLeftRight", "combiLeftRight", "combiFrontLeft", "combiFrontRight", "left", "right", "front", "combiFront2" } },
-        { "ShadowingController.verticalSliderOffset", () => 200f },
         { "UbeInspector.UbeItems", () => Items("UbeInspector/Content", 44) },
         { "ClickObject.LayerMasks", () => new LayerMask[] { 1 << pillarLayer, 1 << ventLayer } },
-        { "VolantController.volantKeys", () => new[] { "None", "volantShape1", "volantShape2", "volantShape3", "volantShape4", "VolantPlus" } },
         { "ColorFabricController.ColorFabricGroupPrefab", () => Filler.Prefab("ColorFabricGroup", typeof(RectTransform), typeof(ColorFabricGroup)) },
         { "ColorFabricGroup.ColorPrefab", () => ItemButton("Color", typeof(Image)) },
         { "ColorFabricGroup.FabricPrefab", () => ItemButton("Fabric", typeof(RawImage)) },
@@ -351,9 +351,11 @@ public static class Scene
         {
             Filler.Fill(script);
         }
-        foreach ((string path, string target, string method) in sliders)
+        foreach ((string path, string target, string method) in wired)
         {
-            Find(path).GetComponent<Slider>().onValueChanged.AddListener(value => Find(target).SendMessage(method, value));
+            Find(path).GetComponent<Slider>()?.onValueChanged.AddListener(value => Find(target).SendMessage(method, value));
+            Find(path).GetComponent<Button>()?.onClick.AddListener(() => Find(target).SendMessage(method));
+            Find(path).GetComponent<InputField>()?.onEndEdit.AddListener(text => Find(target).SendMessage(method, text));
         }
         foreach (string path in inactive)
         {
@@ -577,6 +579,15 @@ public static class Scene
             for (int i = 0; i < system.parts.Length; i++)
             {
                 system.parts[i].direction = partDirections[i];
+            }
+            // Each LED row switches its light, which is off until the LEDs are switched on
+            foreach (Distributor leds in new[] { system.distributedLeds[0], system.distributedDesignLeds[0] })
+            {
+                AddOnSwitcher switcher = new GameObject("Light", typeof(Light), typeof(AddOnSwitcher)).GetComponent<AddOnSwitcher>();
+                switcher.transform.SetParent(leds.transform, false);
+                switcher.Lights = new[] { switcher.GetComponent<Light>() };
+                switcher.Lights[0].enabled = false;
+                leds.AddOnSwitchers = new[] { switcher };
             }
             system.parts[4].transform.SetParent(system.parts[0].transform, false);
             system.parts[5].transform.SetParent(system.parts[4].transform, false);

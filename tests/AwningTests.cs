@@ -1,6 +1,5 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 // The awnings: the catalog, the model's setup, the inspector and its rows, the volant, and the products' rules.
@@ -141,14 +140,12 @@ public class AwningTests : SceneTest
     public void TabAndShiftTabGoRoundTheTypedRowsAndOnlyAvailableSectionsOpen()
     {
         NewAwning(1);
-        Do("type " + Basics + "0/ValueInput 5000", "key down Tab", "key up Tab", "key down Tab", "key up Tab");
-        string second = EventSystem.current.currentSelectedGameObject.transform.parent.name;
-        Do("key down LeftShift", "key down Tab", "key up Tab", "key down Tab", "key up Tab", "key down Tab", "key up Tab", "key up LeftShift");
-        string back = EventSystem.current.currentSelectedGameObject.transform.parent.name;
+        string second = Do("type " + Basics + "0/ValueInput 5000", "key down Tab", "key up Tab", "key down Tab", "key up Tab", "screen AwningInspector");
+        string back = Do("key down LeftShift", "key down Tab", "key up Tab", "key down Tab", "key up Tab", "key down Tab", "key up Tab", "key up LeftShift", "screen AwningInspector");
         string volant = Do("call AwningInspector/Contents Open 3", "screen AwningInspector");
 
-        Assert.Equal("2", second);
-        Assert.Equal("3", back);
+        Assert.Contains(Basics + "2/ValueInput [input \"2400\"] [focused]", second);
+        Assert.Contains(Basics + "3/ValueInput [input \"7\"] [focused]", back);
         Assert.Contains(Basics + "0/ValueInput [input \"5000\"]", volant);
         Assert.DoesNotContain("Contents/3", volant);
         Assert.False(Scene.Find("AwningInspector/Headers/3").activeSelf);
@@ -179,7 +176,7 @@ public class AwningTests : SceneTest
 
         Assert.Contains(Basics + "1/ValueInput [input \"2000\"]\n" + Basics + "1/ClampedMark", narrow);
         Assert.Contains(Basics + "0/ValueInput [input \"3500\"]\n" + Basics + "0/ClampedMark", deep);
-        Assert.Contains(Basics + "1/ValueInput [input \"3000\"]\n" + Basics + "1/ClampedMark", deep);
+        Assert.Contains(Basics + "1/ValueInput [input \"3000\"] [focused]\n" + Basics + "1/ClampedMark", deep);
     }
 
     [Fact]
@@ -225,6 +222,6 @@ public class AwningTests : SceneTest
         Assert.Equal((1, 5500), (type, width));
         Assert.Contains("Variants/0/Parts/0 inactive", model);
         Assert.Contains("Variants/1/Parts/0 active", model);
-        Assert.Contains(Basics + "0/ValueInput [input \"12000\"]\n" + Basics + "0/ClampedMark", wide);
+        Assert.Contains(Basics + "0/ValueInput [input \"12000\"] [focused]\n" + Basics + "0/ClampedMark", wide);
     }
 }

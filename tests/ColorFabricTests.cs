@@ -123,7 +123,7 @@ public class ColorFabricTests : SceneTest
         Do("call AwningInspector/Contents Open 1", "click " + AwningColors + "1/ValueButton", "frames 2", "click " + Fabrics + "my_collections_2_mbb/ItemParent/3-831");
         Saved();
         Restart();
-        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "call ProjectController StartConfiguration");
+        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "click Intro/IntroUI/SelectButton");
 
         Assert.Equal("3-831", Actual.awning.fabric);
         Assert.Equal("3-831", Texture(ProjectController.Instance.FabricMaterials[0]));
@@ -137,7 +137,7 @@ public class ColorFabricTests : SceneTest
         string saved = pergola ? NewPergola(0) + Saved() : NewAwning(0) + Saved();
         File.WriteAllText(Directory.GetFiles(DataFolder, "*.wko2").Single(), Regex.Replace(saved, "\"fabric\":\"[^\"]*\"", "\"fabric\":\"retired\""));
         Restart();
-        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "call ProjectController StartConfiguration");
+        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "click Intro/IntroUI/SelectButton");
         ProjectController projects = ProjectController.Instance;
         Material[] materials = pergola ? new[] { projects.FabricMaterials[0], projects.VerticalMaterials[0] }
             : new[] { projects.FabricMaterials[0], projects.PlusFrontMaterials[0], projects.PlusBackMaterials[0] };

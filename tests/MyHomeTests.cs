@@ -45,7 +45,7 @@ public class MyHomeTests : SceneTest
         string saved = Saved().Replace("\"decos\":[]", "\"decos\":[{\"type\":1,\"pos\":{\"x\":1500,\"y\":0,\"z\":2000},\"angle\":90,\"scale\":50}]");
         System.IO.File.WriteAllText(System.IO.Directory.GetFiles(DataFolder, "*.wko2").Single(), saved);
         Restart();
-        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "call ProjectController StartConfiguration");
+        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "click Intro/IntroUI/SelectButton");
         string placed = Do("show MyHomeController/Decorations");
         Do("click MenuSwitcher/MenuUI/MenuButtons/1", "click " + Rows + "3/ValueButton", "frames 2");
         string handles = Do("show MyHomeController/Decorations");

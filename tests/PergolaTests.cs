@@ -23,9 +23,9 @@ public class PergolaTests : SceneTest
         NewPergola(index);
         string model = Do("show TerrazzaController/" + name + "(Clone)/Systems/0/parts");
         string rows = Do("screen TerrazzaInspector");
-        Do("type " + Basics + "0/ValueInput 5000", "call ProjectController SetTempName Patio", "call ProjectController SaveProjectAndRestart");
+        Do("type " + Basics + "0/ValueInput 5000", "type ProjectController/NameInput Patio", "call ProjectController SaveProjectAndRestart");
         bool clearedOnRestart = Scene.Find("TerrazzaController/" + name + "(Clone)") == null;
-        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "call ProjectController StartConfiguration");
+        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "click Intro/IntroUI/SelectButton");
         string opened = Do("show TerrazzaController/" + name + "(Clone)/Systems/0/parts/0", "screen TerrazzaInspector");
 
         Assert.Contains("parts/0 active position (0, 0, 0) angles (0, 0, 0) scale (1, 1, 4)", model);
@@ -60,6 +60,7 @@ public class PergolaTests : SceneTest
         Assert.DoesNotContain(AddOns + "23/", rows);
         Assert.Contains(AddOns + "36/ValueToggle [toggle on]", rows);
         Assert.Contains("distributedLeds/0/AddOnObjects/0 active", model);
+        Assert.Contains("distributedLeds/0/Light active position (0, 0, 0) angles (0, 0, 0) scale (1, 1, 1) light on", model);
         Assert.Contains("heatings/0/Heaters/1 active", model);
         Assert.Contains("distributedHeatingsBack/0/Centers/2 active position (0, 0, 3)", model);
         Assert.Contains("distributedHeatingsBack/0/Centers/3 inactive", model);
@@ -119,7 +120,7 @@ public class PergolaTests : SceneTest
         Assert.Contains("PillarInspector/PillarUI/0/Label \"Post offset\"\nPillarInspector/PillarUI/0/ValueToggle [toggle off]", rows);
         Assert.Contains("PillarInspector/PillarUI/2/Label \"Water drain\"\nPillarInspector/PillarUI/2/ValueToggle [toggle off]", rows);
         Assert.DoesNotContain("PillarUI/1/", rows);
-        Assert.Contains("PillarInspector/PillarUI/1/ValueInput [input \"-1200\"]\nPillarInspector/PillarUI/1/ClampedMark", clamped);
+        Assert.Contains("PillarInspector/PillarUI/1/ValueInput [input \"-1200\"] [focused]\nPillarInspector/PillarUI/1/ClampedMark", clamped);
         Assert.Contains("Pillars/0 active position (3, 0, 0)", model);
         Assert.Contains("Pillars/1 active position (3, 0, 2.8)", model);
         Assert.Contains("Types/1/discharges/0 active", model);
@@ -135,9 +136,9 @@ public class PergolaTests : SceneTest
         string clamped = Do("type " + Basics + "0/ValueInput 9000", "screen TerrazzaInspector");
         string next = Do("type " + Basics + "9/ValueInput 2500", "screen TerrazzaInspector");
 
-        Assert.Contains(Basics + "0/ValueInput [input \"7000\"]\n" + Basics + "0/ClampedMark", clamped);
+        Assert.Contains(Basics + "0/ValueInput [input \"7000\"] [focused]\n" + Basics + "0/ClampedMark", clamped);
         Assert.Contains(Basics + "0/ValueInput [input \"7000\"]\n" + Basics + "6/", next);
-        Assert.Contains(Basics + "9/ValueInput [input \"2500\"]\n" + Basics + "10/", next);
+        Assert.Contains(Basics + "9/ValueInput [input \"2500\"] [focused]\n" + Basics + "10/", next);
     }
 
     [Fact]
@@ -164,7 +165,7 @@ public class PergolaTests : SceneTest
             "type " + AddOns + "32/ValueInput -9000", "screen TerrazzaInspector");
 
         Assert.DoesNotContain(AddOns + "32/", narrow);
-        Assert.Contains(AddOns + "32/Label \"Post offset\"\n" + AddOns + "32/ValueInput [input \"-2600\"]\n" + AddOns + "32/ClampedMark", wide);
+        Assert.Contains(AddOns + "32/Label \"Post offset\"\n" + AddOns + "32/ValueInput [input \"-2600\"] [focused]\n" + AddOns + "32/ClampedMark", wide);
         Assert.Contains("Centers/0 active position (0, 0, 0)", Do("show " + PergoTexModel + "Systems/0/distributedBearing/Centers/0"));
     }
 

@@ -101,7 +101,7 @@ public class PictureTests : SceneTest
         Do("call PictureComposer Close");
         Saved();
         Restart();
-        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "call ProjectController StartConfiguration");
+        Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "click Intro/IntroUI/SelectButton");
         string thumbs = Do("click MenuSwitcher/MenuUI/MenuButtons/1", "click MyHomeInspector/Content/7/ValueButton", "screen " + Thumbs + "UserContent");
         Do("click " + Thumbs + "UserContent/UserPicture(Clone)/MainButton", "call PictureComposer Select");
         Vector3 opened = Head.localPosition;
@@ -151,7 +151,7 @@ public class PictureTests : SceneTest
         Assert.Same(empty, Comps[0].mask);
 
         Do("click PictureComposer/Menu/PictureButtons/4/MainButton", "slide PictureComposer/Menu/BrushSlider 0.2", "mouse 960 540", "mouse down 0", "mouse up 0",
-            "call ProjectController SetTempName Garden",
+            "type ProjectController/NameInput Garden",
             "call ProjectController SaveActualProject false", "call PictureComposer Close");
         Assert.Same(empty, Comps[0].mask);
     }

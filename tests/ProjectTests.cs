@@ -14,7 +14,7 @@ public class ProjectTests : SceneTest
     void Saved(int index, string name, string date)
     {
         NewAwning(index);
-        Do("call ProjectController SetTempName " + name, "call ProjectController SaveProjectAndRestart");
+        Do("type ProjectController/NameInput " + name, "call ProjectController SaveProjectAndRestart");
         string file = Directory.GetFiles(DataFolder, "*.wko2").Single(path => File.ReadAllText(path).Contains("\"name\":\"" + name + "\""));
         File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "\"date\":\"[^\"]*\"", "\"date\":\"" + date + "\""));
     }
@@ -102,7 +102,7 @@ public class ProjectTests : SceneTest
     {
         NewAwning(1);
 
-        Do("call ProjectController SetTempName Garden", "call ProjectController SaveActualProject false");
+        Do("type ProjectController/NameInput Garden", "call ProjectController SaveActualProject false");
         string[] first = SavedFiles();
         Do("call ProjectController SaveActualProject false");
         string text = File.ReadAllText(Path.Combine(DataFolder, first[0]));
@@ -126,7 +126,7 @@ public class ProjectTests : SceneTest
     {
         NewAwning(1);
 
-        string screen = Do("call ProjectController SetTempName Garden", "call ProjectController SaveProjectAndRestart", "screen");
+        string screen = Do("type ProjectController/NameInput Garden", "call ProjectController SaveProjectAndRestart", "screen");
 
         Assert.Null(ProjectController.Instance.actualProject);
         Assert.Null(Scene.Find("AwningsController/Kubata(Clone)"));
@@ -138,10 +138,10 @@ public class ProjectTests : SceneTest
     public void OpeningASavedProjectBringsBackItsProductAndName()
     {
         NewAwning(2);
-        Do("call AwningsController Height 2100", "call ProjectController SetTempName Patio", "call ProjectController SaveProjectAndRestart");
+        Do("call AwningsController Height 2100", "type ProjectController/NameInput Patio", "call ProjectController SaveProjectAndRestart");
         Restart();
 
-        string screen = Do("click " + List + "Project(Clone)/ProjectButton", "call ProjectController StartConfiguration", "screen");
+        string screen = Do("click " + List + "Project(Clone)/ProjectButton", "click Intro/IntroUI/SelectButton", "screen");
 
         Assert.NotNull(Scene.Find("AwningsController/CassitaII(Clone)"));
         Assert.Equal(2100, ProjectController.Instance.actualProject.awning.height.z);
@@ -248,7 +248,7 @@ public class ProjectTests : SceneTest
         }
 
         string german = Do("click " + List + "Project(Clone)/ProjectButton", "screen Intro");
-        Do("call ProjectController StartConfiguration", "call AwningsController Height 2100,0");
+        Do("click Intro/IntroUI/SelectButton", "call AwningsController Height 2100,0");
 
         Assert.Contains("ProjectController/ProjectName \"New project\"", english);
         Assert.Equal(1, LanguageController.Instance.actualLng);

@@ -55,7 +55,7 @@ public abstract class SceneTest : IDisposable
     // The project saved under a name; the file's text.
     protected string Saved()
     {
-        Do("call ProjectController SetTempName Patio", "call ProjectController SaveActualProject false");
+        Do("type ProjectController/NameInput Patio", "call ProjectController SaveActualProject false");
         return File.ReadAllText(Directory.GetFiles(DataFolder, "*.wko2").Single());
     }
 

@@ -22,7 +22,7 @@ public class ShadowingTests : SceneTest
         string rows = Do("screen ShadowingInspector");
         string model = Do("show " + Shadow);
         string file = Saved();
-        Do("call ProjectController SaveProjectAndRestart", "click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "call ProjectController StartConfiguration");
+        Do("call ProjectController SaveProjectAndRestart", "click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "click Intro/IntroUI/SelectButton");
         string opened = Do("show " + Shadow + "/twoFronts/0/Scaler/0/Scalers/1");
 
         Assert.Contains(Verticals + "0/ValueDropdown [dropdown 1 \"Rail\" of 3]", rows);
@@ -177,11 +177,11 @@ public class ShadowingTests : SceneTest
         string next = Do("toggle " + Ube + "2/ValueToggle off", "screen UbeInspector");
         string right = Do("choose " + Ube + "20/ValueDropdown 2", "toggle " + Ube + "22/ValueToggle off", "type " + Ube + "23/ValueInput 9999", "screen UbeInspector");
 
-        Assert.Contains(Ube + "1/ValueInput [input \"6\"]\n" + Ube + "1/ClampedMark", count);
+        Assert.Contains(Ube + "1/ValueInput [input \"6\"] [focused]\n" + Ube + "1/ClampedMark", count);
         Assert.Contains(Ube + "3/ValueInput [input \"500\", read-only]", count);
-        Assert.Contains(Ube + "4/ValueInput [input \"1500\"]\n" + Ube + "4/ClampedMark", height);
+        Assert.Contains(Ube + "4/ValueInput [input \"1500\"] [focused]\n" + Ube + "4/ClampedMark", height);
         Assert.DoesNotContain("ClampedMark", next);
         Assert.Contains(Ube + "3/ValueInput [input \"500\"]", next);
-        Assert.Contains(Ube + "23/ValueInput [input \"3000\"]\n" + Ube + "23/ClampedMark", right);
+        Assert.Contains(Ube + "23/ValueInput [input \"3000\"] [focused]\n" + Ube + "23/ClampedMark", right);
     }
 }

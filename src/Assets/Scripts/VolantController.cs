@@ -4,7 +4,7 @@ public class VolantController : MonoBehaviour
 {
     public VolantPlusSetter[] PlusSetters;
     public Sprite[] VolantSprites;
-    public string[] volantKeys;
+    public readonly string[] volantKeys = new string[] { "None", "volantShape1", "volantShape2", "volantShape3", "volantShape4", "VolantPlus" };
     [Space(20)]
     public GameObject VolantUI;
     public InspectorItem[] TypeItems;

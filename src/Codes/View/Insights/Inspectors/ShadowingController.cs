@@ -3,8 +3,8 @@ using UnityEngine;
 public class ShadowingController : MonoBehaviour
 {
     public Sprite[] PlazaVivaCombis;
-    public string[] combiKeys;
-    public float verticalSliderOffset;
+    public readonly string[] combiKeys = new string[] { "None", "combiFrontLeftRight", "combiLeftRight", "combiFrontLeft", "combiFrontRight", "left", "right", "front", "combiFront2" };
+    public readonly float verticalSliderOffset = 200;
     [Space(20)]
     public GameObject CombiUI;
     public InspectorItem[] CombiItems;
