@@ -353,9 +353,10 @@ public static class Scene
         }
         foreach ((string path, string target, string method) in wired)
         {
-            Find(path).GetComponent<Slider>()?.onValueChanged.AddListener(value => Find(target).SendMessage(method, value));
-            Find(path).GetComponent<Button>()?.onClick.AddListener(() => Find(target).SendMessage(method));
-            Find(path).GetComponent<InputField>()?.onEndEdit.AddListener(text => Find(target).SendMessage(method, text));
+            GameObject control = Find(path);
+            control.GetComponent<Slider>()?.onValueChanged.AddListener(value => Find(target).SendMessage(method, value));
+            control.GetComponent<Button>()?.onClick.AddListener(() => Find(target).SendMessage(method));
+            control.GetComponent<InputField>()?.onEndEdit.AddListener(text => Find(target).SendMessage(method, text));
         }
         foreach (string path in inactive)
         {
