@@ -146,7 +146,6 @@ public static class Scene
         { "AwningsController.AwningIcons", 7 },
         { "AwningsController.PergolaIcons", 2 },
         { "AwningInspector.Headers", 4 },
-        { "AwningInspector.Contents", 4 },
         { "VolantController.VolantSprites", 6 },
         { "Dimensioning.LinePositions", 2 },
         { "Dimensioning.ArrowLinePositions", 2 },

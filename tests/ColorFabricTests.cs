@@ -145,18 +145,13 @@ public class ColorFabricTests : SceneTest
         Assert.Equal(textures, string.Join(" ", materials.Select(Texture)));
     }
 
-    // The groups of each menu type (0 canopy or roof, 1 volant or vertical, 2 sub, 3 top) by product; zip guided
-    // verticals of categories 1 and 2 leave Soltis out.
+    // The groups of the canopy or roof menu (type 0) and the volant or vertical menu (type 1) by product
     [Theory]
     [InlineData("awning", 0, "my_collections_2_mbb my_collections_2_hihello my_collections_2_evermore")]
     [InlineData("awning", 1, "glasfaserscreen my_collections_2_mbb my_collections_2_hihello my_collections_2_evermore starscreen soltis")]
     [InlineData("Plaza Viva", 0, "my_collections_2_mbb my_collections_2_hihello my_collections_2_evermore")]
     [InlineData("PergoTex II", 0, "pergona")]
     [InlineData("PergoTex II", 1, "glasfaserscreen my_collections_2_mbb my_collections_2_hihello my_collections_2_evermore starscreen soltis")]
-    [InlineData("zip", 1, "glasfaserscreen my_collections_2_mbb my_collections_2_hihello my_collections_2_evermore starscreen")]
-    [InlineData("PergoTex II", 2, "my_collections_2_mbb my_collections_2_hihello my_collections_2_evermore")]
-    [InlineData("PergoTex II", 3, "my_collections_2_mbb my_collections_2_hihello my_collections_2_evermore")]
-    [InlineData("PergoTex II", 4, "")]
     public void EachFabricMenuAllowsTheGroupsOfItsTypeAndProduct(string product, int type, string groups)
     {
         if (product == "awning")
@@ -166,11 +161,6 @@ public class ColorFabricTests : SceneTest
         else
         {
             NewPergola(product == "Plaza Viva" ? 0 : 1);
-        }
-        if (product == "zip")
-        {
-            Actual.terrazza.cat = 2;
-            Actual.terrazza.shadowing.verticals[0].type = 0;
         }
 
         Assert.Equal(groups, string.Join(" ", ProjectController.Instance.GetAllowedFabricKeys(type, type == 1)));

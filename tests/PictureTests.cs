@@ -126,9 +126,8 @@ public class PictureTests : SceneTest
         Assert.DoesNotContain("8x6", thumbs);
     }
 
-    // Move up and side, move in depth, tilt, rotate: each changes its own coordinates
+    // Move in depth, tilt, rotate: each changes its own coordinates (moving up and side is the drag above)
     [Theory]
-    [InlineData(0, "(-0.4, 0.15, 0) (0, 0, 0)")]
     [InlineData(1, "(0, 0, -1.4) (0, 0, 0)")]
     [InlineData(2, "(0, 0, 0) (0.8, 0, 0.6)")]
     [InlineData(3, "(0, 0, 0) (0, -0.4, 0)")]

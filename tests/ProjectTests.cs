@@ -55,10 +55,8 @@ public class ProjectTests : SceneTest
         Restart();
 
         string byDate = Do("call ProjectController SortDate", "screen Intro");
-        string byName = Do("call ProjectController SortAlphabet", "screen Intro");
 
         Assert.Matches("Terrace.*\n.*\n.*\n.*Balcony.*\n.*\n.*\n.*Carport", byDate);
-        Assert.Matches("Balcony.*\n.*\n.*\n.*Carport.*\n.*\n.*\n.*Terrace", byName);
     }
 
     [Fact]

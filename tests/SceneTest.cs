@@ -12,14 +12,12 @@ public abstract class SceneTest : IDisposable
     readonly TextWriter console = Console.Out;
     readonly StringWriter output = new StringWriter();
     protected readonly string DataFolder = Path.Combine(Path.GetTempPath(), "fenvero-tests", Guid.NewGuid().ToString("N"));
-    protected readonly string StartOutput;
 
     protected SceneTest()
     {
         Environment.SetEnvironmentVariable("FENVERO_DATA", DataFolder);
         Console.SetOut(output);
         Host.Start();
-        StartOutput = output.ToString();
     }
 
     // What the commands printed.

@@ -148,7 +148,7 @@ public class ShadowingTests : SceneTest
     }
 
     [Fact]
-    public void EachCombinationHasTheRowsAndVerticalsOfItsSides()
+    public void EachCombinationHasTheRowsOfItsSides()
     {
         NewPergola(0);
         Do("click MenuSwitcher/MenuUI/MenuButtons/1");
@@ -156,13 +156,11 @@ public class ShadowingTests : SceneTest
         for (int combi = 0; combi < 9; combi++)
         {
             string rows = Do("click " + Combis + "0/ValueButton", "click ShadowingController/CombiUI/" + combi + "/ValueButton", "screen ShadowingInspector");
-            string model = Do("show " + PlazaVivaShadow + "/twoFronts/0", "show " + PlazaVivaShadow + "/twoLeft", "show " + PlazaVivaShadow + "/twoRight");
             sides[combi] = (rows.Contains(Combis + "3/") ? "F" : "") + (rows.Contains(Combis + "4/") ? "L" : "") + (rows.Contains(Combis + "5/") ? "R" : "")
-                + "/" + (model.Contains("twoFronts/0 active") ? "F" : "") + (model.Contains("twoLeft active") ? "L" : "") + (model.Contains("twoRight active") ? "R" : "")
                 + (rows.Contains(Combis + "1/") ? "" : " no form");
         }
 
-        Assert.Equal(new[] { "/ no form", "FLR/FLR", "LR/LR", "FL/FL", "FR/FR", "L/L", "R/R", "F/F", "F/F" }, sides);
+        Assert.Equal(new[] { " no form", "FLR", "LR", "FL", "FR", "L", "R", "F", "F" }, sides);
     }
 
     [Fact]

@@ -6,7 +6,7 @@ public static class AsyncLoader
 {
     public static IEnumerator GetBytesAsync(string path, string method, Action<byte[]> done)
     {
-        string url = path.Contains("://") ? path : "file://" + path;
+        string url = "file://" + path;
 
         UnityWebRequest request = new UnityWebRequest(url, method);
         request.downloadHandler = new DownloadHandlerBuffer();

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-// The images to share, each in a thumb; when all thumbs are taken, a new image takes the oldest one's.
 public class Sharing : MonoBehaviour
 {
     public ExportInfo ExportInfoScript;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// The glazing elements (UBE) of a pergola, row after row: for each under-system (left, right, front) the type among its
-// possible ones, its lower part, its front fields, then the count of its type and, for W50, each element's size.
 public class UbeInspector : MonoBehaviour
 {
     public InspectorItem[] UbeItems;

@@ -7,7 +7,6 @@ public class AwningInspector : MonoBehaviour
     public InspectorSwitcher InspectorSwitcherScript;
     [Space(20)]
     public GameObject[] Headers;
-    public GameObject[] Contents;
     [Space(20)]
     public InspectorItem[] BasicItems;
     public InspectorItem[] ColorItems;

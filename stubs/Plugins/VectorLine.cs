@@ -1,5 +1,5 @@
-// Stand-in for Vectrosity (line drawing plug-in): each VectorLine keeps its points, end cap, width, layer and active
-// state, and the live lines can be listed; nothing is drawn.
+// Stand-in for Vectrosity (line drawing plug-in): each VectorLine keeps its points, end cap, layer and active state,
+// and the live lines can be listed; nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,28 +13,19 @@ namespace Vectrosity
 
     public enum EndCap
     {
-        Front,
         Back,
-        Both,
-        Mirror,
-        None
+        Mirror
     }
 
     public class VectorLine
     {
         static readonly List<VectorLine> liveLines = new List<VectorLine>();
         static readonly Dictionary<string, EndCap> endCaps = new Dictionary<string, EndCap>();
-        static Camera camera3D;
 
         public string name;
         public List<Vector3> points3;
-        public Texture texture;
-        public float lineWidth;
-        public LineType lineType;
         public bool active = true;
         public int layer;
-        public bool drawn;
-        public bool drawnAuto;
         string cap = "";
 
         public VectorLine(string name, List<Vector3> points, float width, LineType lineType) : this(name, points, null, width, lineType)
@@ -45,9 +36,6 @@ namespace Vectrosity
         {
             this.name = name;
             points3 = points;
-            this.texture = texture;
-            lineWidth = width;
-            this.lineType = lineType;
             liveLines.Add(this);
         }
 
@@ -73,18 +61,14 @@ namespace Vectrosity
 
         public void Draw3D()
         {
-            drawn = camera3D != null;
         }
 
         public void Draw3DAuto()
         {
-            drawnAuto = true;
-            Draw3D();
         }
 
         public static void SetCamera3D(Camera camera)
         {
-            camera3D = camera;
         }
 
         public static void SetEndCap(string name, EndCap capType, float offset, params Texture2D[] textures)
@@ -110,7 +94,6 @@ namespace Vectrosity
         {
             liveLines.Clear();
             endCaps.Clear();
-            camera3D = null;
         }
     }
 }

@@ -21,11 +21,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public T[] GetComponents<T>()
-        {
-            return gameObject.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return gameObject.GetComponentInChildren<T>(includeInactive);

@@ -87,7 +87,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Tab,
         LeftShift,
         RightShift

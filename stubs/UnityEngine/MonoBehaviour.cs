@@ -35,11 +35,6 @@ namespace UnityEngine
             PlayerLoop.StopCoroutines(this, c => c.methodName == methodName);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            PlayerLoop.StopCoroutines(this, c => c == routine);
-        }
-
         public void StopAllCoroutines()
         {
             PlayerLoop.StopCoroutines(this, c => true);

@@ -50,11 +50,6 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)SceneCopier.Copy(original, null);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)SceneCopier.Copy(original, parent);

@@ -16,7 +16,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
     }
 
@@ -93,7 +92,7 @@ namespace UnityEngine
                     && box.Intersect(ray, out float distance) && distance <= maxDistance && (!hit || distance < hitInfo.distance))
                 {
                     hit = true;
-                    hitInfo = new RaycastHit { collider = box, distance = distance, point = ray.origin + ray.direction * distance };
+                    hitInfo = new RaycastHit { collider = box, distance = distance };
                 }
             }
             return hit;

@@ -1,5 +1,5 @@
 // Stand-in for Unity's rendering components (Unity engine): Material, Renderer, Mesh, MeshFilter, LineRenderer,
-// Light, ReflectionProbe, Sprite, Font and QualitySettings hold their settings; nothing is drawn.
+// Light, ReflectionProbe, Sprite and Font hold their settings; nothing is drawn, so a quality level changes nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -89,11 +89,8 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        internal static int level;
-
         public static void SetQualityLevel(int index)
         {
-            level = index;
         }
     }
 

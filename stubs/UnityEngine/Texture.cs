@@ -12,7 +12,6 @@ namespace UnityEngine
 
     public enum FilterMode
     {
-        Point,
         Bilinear,
         Trilinear
     }

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World,
         Self
     }
 

@@ -26,10 +26,8 @@ namespace UnityEngine.Networking
     {
         public enum Result
         {
-            InProgress,
             Success,
             ConnectionError,
-            ProtocolError,
             DataProcessingError
         }
 

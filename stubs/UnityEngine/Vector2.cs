@@ -19,7 +19,6 @@ namespace UnityEngine
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 
         public static bool operator ==(Vector2 a, Vector2 b)
         {

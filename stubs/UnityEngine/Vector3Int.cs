@@ -18,7 +18,6 @@ namespace UnityEngine
         }
 
         public static Vector3Int zero { get { return new Vector3Int(0, 0, 0); } }
-        public static Vector3Int one { get { return new Vector3Int(1, 1, 1); } }
 
         public static bool operator ==(Vector3Int a, Vector3Int b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
         public static bool operator !=(Vector3Int a, Vector3Int b) { return !(a == b); }

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-// Sits on the parent of an inspector's section contents, its children in the order of the sections: one
-// section is open at a time, and only an available one opens.
 public class InspectorSwitcher : MonoBehaviour
 {
     bool[] availables = new bool[0];
@@ -28,7 +26,7 @@ public class InspectorSwitcher : MonoBehaviour
     // A section's header, clicked
     public void Open(int index)
     {
-        if (index >= 0 && index < availables.Length && availables[index])
+        if (availables[index])
         {
             actualIndex = index;
             Switch();

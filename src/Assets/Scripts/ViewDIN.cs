@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// One view of the DIN sheet: its title in the project's language, and its image.
 public class ViewDIN : MonoBehaviour
 {
     public LanguageEntry Title;

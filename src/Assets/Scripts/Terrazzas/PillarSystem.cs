@@ -1,7 +1,5 @@
 using UnityEngine;
 
-// The posts of a pergola system: spread along the front between the outer roof bars (or along a side), standing on
-// the front wall, each with the mesh of its type, its discharge and the icon that opens its settings.
 public class PillarSystem : MonoBehaviour
 {
     public Transform[] Pillars;
@@ -21,7 +19,7 @@ public class PillarSystem : MonoBehaviour
     public void Set(Terrazza terrazza, PillarSet pillarSet, bool steelInGutter, int width, int depth, int height, int wallHeight, int typeIndex,
         int[] roofBarOffsets, bool cornerLeft, bool cornerRight, out float[] pillarOffsets)
     {
-        int count = Mathf.Min(pillarSet.count.vector.z, Pillars.Length);
+        int count = pillarSet.count.vector.z;
         float first = roofBarOffsets != null ? roofBarOffsets[0] : 0;
         float last = roofBarOffsets != null ? width + roofBarOffsets[1] : width;
         bool side = cornerLeft || cornerRight;
@@ -29,12 +27,13 @@ public class PillarSystem : MonoBehaviour
 
         for (int i = 0; i < Pillars.Length; i++)
         {
-            Pillar pillar = pillarSet.pillars[Mathf.Min(i, pillarSet.pillars.Length - 1)];
-            Pillars[i].gameObject.SetActive(i < count && !pillar.hidden);
+            Pillars[i].gameObject.SetActive(i < count && !pillarSet.pillars[i].hidden);
             if (i >= count)
             {
                 continue;
             }
+
+            Pillar pillar = pillarSet.pillars[i];
 
             float offset = side ? depth * (i + 1f) / count : (count > 1 ? Mathf.Lerp(first, last, (float)i / (count - 1)) : first);
             if (pillar.useOffset.selected)

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Puts a copy of the roof bar on each center of its distributor.
 public class RoofBarAdder : MonoBehaviour
 {
     public Transform Bar;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// The roof of a pergola system: its frames, shared front profile and vents.
 public class RoofSystem : MonoBehaviour
 {
     public Distributor Frames;
@@ -31,7 +30,7 @@ public class RoofSystem : MonoBehaviour
 
         for (int i = 0; i < Vents.Length; i++)
         {
-            Vents[i].SetActive(vents != null && i < vents.Length && vents[i].selected);
+            Vents[i].SetActive(vents[i].selected);
         }
     }
 }

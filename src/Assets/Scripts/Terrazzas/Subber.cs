@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A fabric shade under the roof, rolled out along its rails.
 public class Subber : MonoBehaviour
 {
     public Distributor LedDistributor;

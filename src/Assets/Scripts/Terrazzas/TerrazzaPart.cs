@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A part of a pergola system sized along its direction: width on z, heights on y, depths and extends on x.
 public class TerrazzaPart : MonoBehaviour
 {
     public ProjectController.Directions direction;

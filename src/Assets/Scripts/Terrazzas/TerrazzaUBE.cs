@@ -1,8 +1,5 @@
 using UnityEngine;
 
-// The glazing elements (UBE) under a pergola's roof: on the left and the right side, from the house to the outer
-// pillar, the panes of the side's type standing on its wall up to the front height, each made from Pane (its pivot at
-// its lower back corner). Classic and W17 panes share the depth; W50 has its elements' sizes.
 public class TerrazzaUBE : MonoBehaviour
 {
     public Transform[] Sides;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A fabric shade on top of the roof, rolled out along its rails up to its front stripe.
 public class Topper : MonoBehaviour
 {
     public Renderer FabricRenderer;

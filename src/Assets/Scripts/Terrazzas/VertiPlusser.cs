@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// VertiPlus of the verticals: a part for each vertical, shown where that vertical is selected.
 public class VertiPlusser : MonoBehaviour
 {
     public GameObject[] Parts;
@@ -9,7 +8,7 @@ public class VertiPlusser : MonoBehaviour
     {
         for (int i = 0; i < Parts.Length; i++)
         {
-            Parts[i].SetActive(i < verticals.Length && verticals[i].selected);
+            Parts[i].SetActive(verticals[i].selected);
         }
     }
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-// A VertiTex vertical: the guides of its type, the cassette of its form and the VertiPlus parts, and the Scaler that
-// spans its width, its fabric (an Extender) on it.
 public class Verticaller : MonoBehaviour
 {
     public Transform Scaler;
@@ -13,16 +11,11 @@ public class Verticaller : MonoBehaviour
         gameObject.SetActive(isOn);
     }
 
-    // From the first to the last pillar, or over the whole width without two of them
+    // From the first to the last pillar
     public void ScaleWidth(float[] pillarOffsets, Vertical vertical, float width)
     {
-        float first = 0;
-        float last = width;
-        if (pillarOffsets != null && pillarOffsets.Length > 1)
-        {
-            first = pillarOffsets[0];
-            last = pillarOffsets[pillarOffsets.Length - 1];
-        }
+        float first = pillarOffsets[0];
+        float last = pillarOffsets[pillarOffsets.Length - 1];
 
         Show(true);
         Scaler.localPosition = new Vector3(Scaler.localPosition.x, Scaler.localPosition.y, first);

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// The roll-down volant (VolantPlus) under a front profile: its fabric rolls out to the preview height.
 public class VolantPlusSetter : MonoBehaviour
 {
     public Transform Pivot;

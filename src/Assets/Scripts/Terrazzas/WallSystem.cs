@@ -1,7 +1,5 @@
 using UnityEngine;
 
-// The walls of a pergola system, left, front and right, as high as their values; 0 mm is no wall.
-// Of several systems, only the outer ones have the side walls.
 public class WallSystem : MonoBehaviour
 {
     public Transform[] Walls;
@@ -17,7 +15,7 @@ public class WallSystem : MonoBehaviour
     {
         for (int i = 0; i < Walls.Length; i++)
         {
-            int height = i < walls.Length ? walls[i].vector.z : 0;
+            int height = walls[i].vector.z;
             Walls[i].gameObject.SetActive(sides[i] && height > 0);
             Walls[i].localScale = new Vector3(Walls[i].localScale.x, height * 0.001f, Walls[i].localScale.z);
         }

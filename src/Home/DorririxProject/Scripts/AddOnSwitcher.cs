@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// The light of an add-on, on or off.
 public class AddOnSwitcher : MonoBehaviour
 {
     public Light[] Lights;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A heater's place: shows the heater of the chosen type, Heaters[0] being type 1 (type 0 is none).
 public class HeatingSwitcher : MonoBehaviour
 {
     public GameObject[] Heaters;

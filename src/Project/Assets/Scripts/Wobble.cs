@@ -1,7 +1,5 @@
 using UnityEngine;
 
-// The fabric between a bar of the CabrioRoof and the next one towards the wall: as wide as the roof, spanning
-// from this bar's fabric position to the next one's, and sagging where the bars stand closer than its length.
 public class Wobble : MonoBehaviour
 {
     public Transform MyLastFabricPosition;
