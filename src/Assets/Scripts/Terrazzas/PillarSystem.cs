@@ -27,13 +27,14 @@ public class PillarSystem : MonoBehaviour
 
         for (int i = 0; i < Pillars.Length; i++)
         {
-            Pillars[i].gameObject.SetActive(i < count && !pillarSet.pillars[i].hidden);
             if (i >= count)
             {
+                Pillars[i].gameObject.SetActive(false);
                 continue;
             }
 
             Pillar pillar = pillarSet.pillars[i];
+            Pillars[i].gameObject.SetActive(!pillar.hidden);
 
             float offset = side ? depth * (i + 1f) / count : (count > 1 ? Mathf.Lerp(first, last, (float)i / (count - 1)) : first);
             if (pillar.useOffset.selected)
