@@ -13,14 +13,14 @@ public static class Filler
     const int maxDepth = 10;
 
     // A script's fields; those of a script with a panel go under the panel.
-    public static void Fill(Component component)
+    public static void Fill(Component component, int depth = 0)
     {
         GameObject holder = component.gameObject;
         if (Scene.Panels.TryGetValue(component.GetType(), out string panel))
         {
             holder = Child(holder, panel, null);
         }
-        Fill(component, new Lazy<GameObject>(holder), 0);
+        Fill(component, new Lazy<GameObject>(holder), depth);
     }
 
     // A prefab: an object out of the scene, with its components filled; only Instantiate copies it.
@@ -101,7 +101,7 @@ public static class Filler
         }
         if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
         {
-            return Reference(type, key, name, holder);
+            return Reference(type, key, name, holder, depth);
         }
         if (typeof(UnityEngine.Object).IsAssignableFrom(type))
         {
@@ -122,7 +122,7 @@ public static class Filler
 
     // A component or object: the one a row of Scene.References points at, a script beside the field's own, the
     // scene's one script of that type, or the holder's child of the field's name.
-    static object Reference(Type type, string key, string name, Lazy<GameObject> holder)
+    static object Reference(Type type, string key, string name, Lazy<GameObject> holder, int depth)
     {
         if (Scene.References.TryGetValue(key, out string path) || Scene.References.TryGetValue(name, out path))
         {
@@ -145,9 +145,9 @@ public static class Filler
             {
                 renderer.sharedMaterial = (Material)Art(typeof(Material), name);
             }
-            if (component is MonoBehaviour)
+            if (component is MonoBehaviour && depth < maxDepth)
             {
-                Fill(component);
+                Fill(component, depth + 1);
             }
         }
         return Convert(child, type);

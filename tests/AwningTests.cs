@@ -58,7 +58,7 @@ public class AwningTests : SceneTest
         Assert.Contains("VolantPlusSetters/0 inactive", model);
         Assert.Contains("LedParent inactive", model);
         Assert.Contains("Heatings/0/Heaters/0 inactive", model);
-        Assert.Equal(150 / 256f, ProjectController.Instance.MetalMaterial.color.g, 4);
+        Assert.Equal(150 / 255f, ProjectController.Instance.MetalMaterial.color.g, 4);
         Assert.Equal(22, tiling.x, 3);
         Assert.Equal(12, tiling.y, 3);
         Assert.Contains("AwningDimensions/0/DimensionUI/DimensionText \"5500\"", dimensions);
@@ -118,6 +118,8 @@ public class AwningTests : SceneTest
         string rows = Do("screen AwningInspector");
         string model = Do("show AwningsController/OpalDesignII(Clone)");
         string file = Saved();
+        ColorFabricController.Instance.SetTiling(1, 3000, 1000);
+        Vector2 tiling = ProjectController.Instance.PlusFrontMaterials[0].GetTextureScale("_MainTex");
 
         Assert.Contains("VolantController/VolantUI/0/Label \"None\"", menu);
         Assert.Contains("VolantController/VolantUI/5/Label \"Volant Plus\"\nVolantController/VolantUI/5/ValueButton [button]\nVolantController/VolantUI/5/ButtonIcon [image 5]", menu);
@@ -134,6 +136,8 @@ public class AwningTests : SceneTest
         Assert.Contains("VolantStandard inactive", model);
         Assert.False(Scene.Find("AwningsController/OpalDesignII(Clone)/FrontLowRenderers/0").GetComponent<Renderer>().enabled);
         Assert.Contains("\"type\":5,\"allowedTypes\":[0,5],\"ext\":2,\"possibleExt\":[1000,1500,2100],\"inOut\":1200", file);
+        Assert.Equal(12, tiling.x, 3);
+        Assert.Equal(4, tiling.y, 3);
     }
 
     [Fact]
@@ -210,7 +214,7 @@ public class AwningTests : SceneTest
     }
 
     [Fact]
-    public void SwitchingIToK2000ResetsTheSizesWithinItsLimits()
+    public void SwitchingIToK2000ResetsTheSizesWithinItsLimitsAndOpeningKeepsThem()
     {
         NewAwning(3);
         Typed(Basics + "0/", "8000");
@@ -218,10 +222,16 @@ public class AwningTests : SceneTest
         string model = Do("show AwningsController/I2000(Clone)/Variants");
         (int type, int width) = (Actual.type, Actual.width.z);
         string wide = Do("call AwningInspector/Contents Open 0") + Typed(Basics + "0/", "13000");
+        Saved();
+        Restart();
+        string opened = Do("click Intro/IntroUI/ProjectParent/Project(Clone)/ProjectButton", "click Intro/IntroUI/SelectButton", "show AwningsController/I2000(Clone)/Variants");
 
         Assert.Equal((1, 5500), (type, width));
         Assert.Contains("Variants/0/Parts/0 inactive", model);
         Assert.Contains("Variants/1/Parts/0 active", model);
         Assert.Contains(Basics + "0/ValueInput [input \"12000\"] [focused]\n" + Basics + "0/ClampedMark", wide);
+        Assert.Equal((1, 12000), (Actual.type, Actual.width.z));
+        Assert.Contains("Variants/1/Parts/0 active", opened);
+        Assert.Equal("soltis", ProjectController.Instance.actualVolantPath);
     }
 }

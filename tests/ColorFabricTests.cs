@@ -24,7 +24,7 @@ public class ColorFabricTests : SceneTest
         string rows = Do("click " + Colors + "standardColors/ItemParent/RAL 7016", "screen AwningInspector/Contents/1");
 
         Assert.Contains(Colors + "standardColors/GroupName \"Standard colours\"", menu);
-        Assert.Contains(Colors + "standardColors/ItemParent/RAL 7319 [button] [image none, colour 142 149 152]", menu);
+        Assert.Contains(Colors + "standardColors/ItemParent/RAL 7319 [button] [image none, colour 143 150 153]", menu);
         Assert.Contains(Colors + "ralColors/GroupName \"RAL colours\"", menu);
         Assert.Contains(Colors + "dbColors/GroupName \"DB colours\"", menu);
         Assert.False(Scene.Find("ColorFabricController/ColorUI").activeSelf);
@@ -104,7 +104,7 @@ public class ColorFabricTests : SceneTest
     {
         ColorFabricController colors = ColorFabricController.Instance;
 
-        Assert.Equal(new Color(128 / 256f, 64 / 256f, 0, 1), colors.GetColor(new FenveroColor { r = 128, g = 64, b = 0 }));
+        Assert.Equal(new Color(128 / 255f, 64 / 255f, 0, 1), colors.GetColor(new FenveroColor { r = 128, g = 64, b = 0 }));
         Assert.Equal((Color)new Color32(0xF2, 0xFB, 0xFF, 255), colors.HexToColor("#F2FBFF"));
         Assert.Equal((Color)new Color32(0x83, 0x43, 0x2B, 0x80), colors.HexToColor("0x83432b80"));
     }

@@ -45,8 +45,10 @@ public class ExportTests : SceneTest
     {
         Do("type Intro/IntroUI/CustomerName Jansen");
         NewAwning(0);
-        string started = Do("call Sharing DinExport", "screen ExportDIN", "screen Sharing/Spinner");
-        string done = Do("frames 4", "screen ExportInfo", "screen Sharing");
+        string started = Do("call Sharing DinExport", "screen ExportDIN", "screen Sharing/Spinner", "show ExportDIN/ViewHead");
+        Do("frames 1");
+        float sideView = Scene.Find("ExportDIN/ViewHead/ViewEye").GetComponent<Camera>().orthographicSize;
+        string done = Do("frames 3", "screen ExportInfo", "screen Sharing");
         string today = System.DateTime.Today.ToString("d", LanguageController.Instance.culture);
 
         Assert.Contains("ExportObject/ProjectInfos/0 \"Opal Design II / LED\"\nExportDIN/ExportObject/ProjectInfos/1 \"RAL 7319\"\n"
@@ -54,6 +56,8 @@ public class ExportTests : SceneTest
             + "ExportDIN/ExportObject/ProjectInfos/4 \"Jansen\"", started);
         Assert.Contains("ExportDIN/ExportObject/Views/0/Title \"Side view left\"", started);
         Assert.Contains("Sharing/Spinner [image", started);
+        Assert.Contains("ExportDIN/ViewHead active position (101.489, 1.2, 0.75)", started);
+        Assert.Equal(2.978f, sideView, 3);
         Assert.Equal("Top view", Text("ExportDIN/ExportObject/Views/4/Title"));
         Assert.Contains("ExportInfo/Left/Text(Clone)[2] \"Width × projection\"", done);
         Assert.Contains("ExportInfo/Right/Text(Clone)[2] \"5500 mm × 3000 mm\"", done);

@@ -181,6 +181,7 @@ public class PergolaTests : SceneTest
         Assert.Equal(150, Actual.shadowing.roof.extend.vector.z);
         Assert.Equal(4834, Actual.depths[0].vector.z);
         Assert.Equal(5000, Actual.shadowing.roof.overall.vector.z);
+        Assert.Contains("rotationPivots/0 active position (0, 0, 0) angles (0, 0, 355.141)", Do("show " + PlazaVivaModel + "Systems/0/rotationPivots/0"));
     }
 
     [Fact]

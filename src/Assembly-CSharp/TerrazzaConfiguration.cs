@@ -279,7 +279,7 @@ public partial class TerrazzaController : MonoBehaviour
                 }
                 if (overallWidth > maxOverallWidths[terrazza.cat])
                 {
-                    terrazza.widths[index].vector.z -= overallWidth - maxOverallWidths[terrazza.cat];
+                    terrazza.widths[index].vector.z = Mathf.Max(terrazza.widths[index].vector.x, terrazza.widths[index].vector.z - (overallWidth - maxOverallWidths[terrazza.cat]));
                     if (!ProjectController.Instance.basicsClamped.Contains(index))
                     {
                         ProjectController.Instance.basicsClamped.Add(index);

@@ -21,5 +21,6 @@ public static class AsyncLoader
         {
             done(null);
         }
+        request.Dispose();
     }
 }

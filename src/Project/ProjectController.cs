@@ -132,7 +132,7 @@ public class ProjectController : MonoBehaviour
         Application.targetFrameRate = 60;
         Physics.queriesHitBackfaces = true;
 
-        if (Application.platform == RuntimePlatform.WindowsPlayer && Application.platform == RuntimePlatform.OSXEditor)
+        if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXEditor)
         {
             isTablet = false;
         }
@@ -538,8 +538,8 @@ public class ProjectController : MonoBehaviour
             {
                 if (actualProject.awning.volant.available)
                 {
-                    actualFabricPath = ColorFabricController.Instance.GetFabricGroupPath(
-                        actualProject.awning.volant.fabric, AwningsControllerScript.defaultVolantFabricName);
+                    actualVolantPath = ColorFabricController.Instance.GetFabricGroupPath(
+                        actualProject.awning.volant.fabric, AwningsControllerScript.defaultVolantPath);
 
                     VolantController.Instance.Set();
                 }

@@ -51,14 +51,14 @@ public class QualityManager : MonoBehaviour
         if (Application.platform == RuntimePlatform.OSXPlayer)
         {
             MaxToggle.SetActive(false);
-            Menu.sizeDelta = new Vector2(Menu.sizeDelta.x, 334);
+            Menu.sizeDelta = new Vector2(Menu.sizeDelta.x, 250);
 
             max = 2;
         }
         else
         {
             MaxToggle.SetActive(true);
-            Menu.sizeDelta = new Vector2(Menu.sizeDelta.x, 250);
+            Menu.sizeDelta = new Vector2(Menu.sizeDelta.x, 334);
 
             max = 3;
         }

@@ -63,7 +63,7 @@ public class AwningInspector : MonoBehaviour
             options[j] = AwningsControllerScript.tempuraTypes[LanguageController.Instance.actualLng][awning.heating.allowedTypes[j]];
         }
         AddOnItems[3].gameObject.SetActive(true);
-        AddOnItems[3].SetDropdown(AwningsControllerScript.SelectHeating, options, awning.heating.type, "heatingSystem");
+        AddOnItems[3].SetDropdown(AwningsControllerScript.SelectHeating, options, System.Array.IndexOf(awning.heating.allowedTypes, awning.heating.type), "heatingSystem");
         if (awning.heating.type > 0)
         {
             bool clamp = IsClamped(ProjectController.Instance.heatingsBackClamped, 0);

@@ -709,7 +709,7 @@ public class AwningsController : MonoBehaviour
         AwningSetup(awning, true);
         if (awning.index == 3)
         {
-            SwitchIKN(0);
+            actualAwnings.SwitchVariants(awning.type);
         }
     }
 
@@ -1045,7 +1045,7 @@ public class AwningsController : MonoBehaviour
     public void SelectHeating(int type)
     {
         ProjectController.Instance.AddUndo();
-        ProjectController.Instance.actualProject.awning.heating.type = type;
+        ProjectController.Instance.actualProject.awning.heating.type = ProjectController.Instance.actualProject.awning.heating.allowedTypes[type];
         ProjectController.Instance.RefreshAwning(true);
     }
 

@@ -305,6 +305,7 @@ public class PictureComposer : MonoBehaviour
       {
          ShowNewUserImage(((DownloadHandlerTexture)request.downloadHandler).texture);
       }
+      request.Dispose();
    }
 
    public void SelectExample(int index)

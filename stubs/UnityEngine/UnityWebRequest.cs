@@ -22,7 +22,7 @@ namespace UnityEngine.Networking
     {
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result
         {
@@ -74,6 +74,12 @@ namespace UnityEngine.Networking
                 error = exception.Message;
             }
             return new UnityWebRequestAsyncOperation { isDone = true };
+        }
+
+        // The request lets go of its handler and the bytes it read.
+        public void Dispose()
+        {
+            downloadHandler = null;
         }
     }
 

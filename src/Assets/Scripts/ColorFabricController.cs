@@ -93,6 +93,8 @@ public class ColorFabricController : MonoBehaviour
         {
             ColorUI.SetActive(true);
             ProjectController.Instance.RemoveTask(); // Remove loading
+            if (type == 1)
+                MyHomeController.Instance.DeactivateHandlers();
         }
         else // Color list is not generated
         {
@@ -610,7 +612,7 @@ public class ColorFabricController : MonoBehaviour
 
     public Color GetColor(FenveroColor fenveroColor)
     {
-        return new Color(fenveroColor.r / 256f, fenveroColor.g / 256f, fenveroColor.b / 256f, 1f);
+        return new Color(fenveroColor.r / 255f, fenveroColor.g / 255f, fenveroColor.b / 255f, 1f);
     }
 
     /// <summary>
@@ -863,7 +865,7 @@ public class ColorFabricController : MonoBehaviour
 
     public void SetTiling(int type, int x, int y)
     {
-        Material material = null;
+        Material material = ProjectController.Instance.PlusFrontMaterials[0];
         // Default volant tiling
         int defaultTiling = 4;
 

@@ -95,6 +95,8 @@ public class ExportDIN : MonoBehaviour
 
             width = width * 0.001f;
             height = height * 0.001f;
+            depth = depth * 0.001f;
+            overallDepth = depth;
         }
 
         VectorLine.SetCamera3D(Eye);
@@ -185,7 +187,7 @@ public class ExportDIN : MonoBehaviour
 
     Texture2D TakePhoto()
     {
-        int y0 = Mathf.FloorToInt((1 - (float)Screen.height / (float)Screen.width) * 0.5f);
+        int y0 = Mathf.FloorToInt(Mathf.Max(0, 1 - (float)Screen.height / (float)Screen.width) * 0.5f);
         int max = 0;
         if (Screen.width > Screen.height)
         {

@@ -36,8 +36,8 @@ public class ExportInfo : MonoBehaviour
 	//Lng
 
 
-	public readonly string[] widthDepth = new string[] { "Width × depth", "Breite × Tiefe", "", "" };
-	public readonly string[] widthExtend = new string[] { "Width × projection", "Breite × Ausfall", " × projection", " × uitval" };
+	public readonly string[] widthDepth = new string[] { "Width × depth", "Breite × Tiefe", "Largeur × profondeur", "Breedte × diepte" };
+	public readonly string[] widthExtend = new string[] { "Width × projection", "Breite × Ausfall", "Largeur × avancée", "Breedte × uitval" };
 	public readonly string[] quad = new string[] { "115 (square)", "115 (eckig)", "115 (carré)", "115 (hoekig)" };
 	public readonly string[] round = new string[] { "90 (round)", "90 (rund)", "90 (rond)", "90 (rond)" };
 	public readonly string[] gutterHeader = new string[] { "Eave type", "Dachrinnen-Typ", "Chéneau", "Dakgoot type" };

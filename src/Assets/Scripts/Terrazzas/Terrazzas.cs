@@ -381,7 +381,7 @@ public class Terrazzas : MonoBehaviour
                     }
 
                     Systems[i].roof.Set(overallDepth, extend, roofOverhang, terrazza.widths[i].vector.z, roofCount, singleFront, ventItems);
-                    extend += terrazza.model.roofOverhangs[0].vector.z;
+                    extend += roofOverhang;
                 }
                 else
                 {
@@ -403,6 +403,7 @@ public class Terrazzas : MonoBehaviour
                     {
                         // if modi at overall stretching - retry
                         Setup(terrazza, false);
+                        return;
                     }
 
                     for (int j = 0; j < terrazza.shadowing.roof.segments.vector.z; j++)
@@ -421,6 +422,7 @@ public class Terrazzas : MonoBehaviour
                     else
                     {
                         Setup(terrazza, false);
+                        return;
                     }
                 }
             }
@@ -965,7 +967,7 @@ public class Terrazzas : MonoBehaviour
             if (terrazza.depths[0].vector.z + terrazza.shadowing.roof.extend.vector.z > 4000)
             {
                 terrazza.addOns.fabricBars[0].selected = true;
-                SetFabricBars(new bool[] { terrazza.addOns.fabricBars[0].available, terrazza.addOns.fabricBars[1].selected });
+                SetFabricBars(new bool[] { terrazza.addOns.fabricBars[0].selected, terrazza.addOns.fabricBars[1].selected });
             }
             else
             {

@@ -18,7 +18,6 @@ public class BuildingSystem : MonoBehaviour
     public void Set(bool active, float width = 3, float depth = 3, float ext = 3, float leftPosition = 0, bool myHome = false, int type = 1)
     {
         gameObject.SetActive(active);
-        myHome = true;
         if(active)
         {
             transform.localPosition = Vector3.forward * leftPosition;

@@ -455,7 +455,8 @@ public class ShadowingInspector : MonoBehaviour
                         case 9:
                             if (shadowing.roof.segments.vector.z > 1)
                             {
-                                RoofItems[i].SetSlider(ShadowingController.Instance, "RoofsInOut", terrazza.shadowing.roof.inOuts[0].vector.y, terrazza.shadowing.roof.inOuts[0].vector.z, 1, "vertitexBetweenPillarsHeightPreview");
+                                RoofItems[i].gameObject.SetActive(true);
+                                RoofItems[i].SetSlider(ShadowingController.Instance, "RoofsInOut", terrazza.shadowing.roof.inOuts[1].vector.y, terrazza.shadowing.roof.inOuts[1].vector.z, 1, "vertitexBetweenPillarsHeightPreview");
                             }
                             else
                             {
