@@ -46,8 +46,8 @@ public partial class TerrazzaController : MonoBehaviour
     {
         AwningsController awnings = ProjectController.Instance.AwningsControllerScript;
         defaultVerticalFabric = new FabricModel { fabric = awnings.defaultVolantFabricName, fabricGroupKeys = awnings.defaultVolantFabricGroupKeys, tiling = 4 };
-        defaultSubFabric = new FabricModel { fabric = awnings.defaultFabricName, fabricGroupKeys = awnings.defaultfabricGroupKeys, tiling = 4 };
-        defaultTopFabric = new FabricModel { fabric = awnings.defaultFabricName, fabricGroupKeys = awnings.defaultfabricGroupKeys, tiling = 4 };
+        defaultSubFabric = new FabricModel { fabric = awnings.defaultFabricName, fabricGroupKeys = awnings.defaultFabricGroupKeys, tiling = 4 };
+        defaultTopFabric = new FabricModel { fabric = awnings.defaultFabricName, fabricGroupKeys = awnings.defaultFabricGroupKeys, tiling = 4 };
 
         // Left, right and front, each with the count of each type
         singleFrontUBE = new UBE { underSystems = new UnderSystem[3] };
@@ -91,7 +91,7 @@ public partial class TerrazzaController : MonoBehaviour
         actualTerrazzas.Setup(terrazza, initialSetup);
     }
 
-    public void LoadExiting(Terrazza terrazza)
+    public void LoadExisting(Terrazza terrazza)
     {
         TerrazzaSetup(terrazza, true);
     }

@@ -556,7 +556,7 @@ public class ProjectController : MonoBehaviour
                 }
                 else
                 {
-                    AwningsControllerScript.LoadExiting(actualProject.awning);
+                    AwningsControllerScript.LoadExisting(actualProject.awning);
                 }
 
                 AwningInspectorScript.Set(actualProject.awning);
@@ -570,7 +570,7 @@ public class ProjectController : MonoBehaviour
                 }
                 else
                 {
-                    TerrazzaControllerScript.LoadExiting(actualProject.terrazza);
+                    TerrazzaControllerScript.LoadExisting(actualProject.terrazza);
                 }
 
                 TerrazzaInspectorScript.Set(actualProject.terrazza);
@@ -667,7 +667,7 @@ public class ProjectController : MonoBehaviour
                         switch (actualProject.terrazza.cat)
                         {
                             case 3:
-                                filtered = AwningsControllerScript.defaultfabricGroupKeys;
+                                filtered = AwningsControllerScript.defaultFabricGroupKeys;
                                 break;
                             case 4:
                                 filtered = AwningsControllerScript.pergoTexFabricGroupKeys;
@@ -676,7 +676,7 @@ public class ProjectController : MonoBehaviour
                     }
                     else
                     {
-                        filtered = AwningsControllerScript.defaultfabricGroupKeys;
+                        filtered = AwningsControllerScript.defaultFabricGroupKeys;
                     }
 
                     break;
@@ -944,7 +944,7 @@ public class ProjectController : MonoBehaviour
     public List<int> transportProfilesClamped = new List<int>();
 
     public readonly string[] lngHeight = new string[] { "LEW", "UKW", "BIM", "OKWA" };
-    public readonly string[] lngHeightFrontTerraza = new string[] { "LEE", "UKR", "BIG", "OKG" };
+    public readonly string[] lngHeightFrontTerrazza = new string[] { "LEE", "UKR", "BIG", "OKG" };
     public readonly string[] lngHeightFrontAwning = new string[] { "UK", "UK", "UK", "UK" };
     public readonly string[] lngHeightTop = new string[] { "TEW", "OKW", "OKW", "BKWA" };
     public enum Directions

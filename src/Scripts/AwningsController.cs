@@ -30,7 +30,7 @@ public class AwningsController : MonoBehaviour
 
     readonly string[] groupKeys = new string[2] { "PatioAndBalconyAwnings", "PergolaAwnings" };
     public readonly string[][] tempuraTypes = new string[][] { new string[] { "None", "Tempura", "Tempura Quadra" }, new string[] { "Keine", "Tempura", "Tempura Quadra" }, new string[] { "Aucun", "Tempura", "Tempura Quadra" }, new string[] { "Geen", "Tempura", "Tempura Quadra" } };
-    public readonly string[] defaultfabricGroupKeys = new string[3] { "my_collections_2_mbb", "my_collections_2_hihello", "my_collections_2_evermore" };
+    public readonly string[] defaultFabricGroupKeys = new string[3] { "my_collections_2_mbb", "my_collections_2_hihello", "my_collections_2_evermore" };
     public readonly string[] defaultVolantFabricGroupKeys = new string[6] { "glasfaserscreen", "my_collections_2_mbb", "my_collections_2_hihello", "my_collections_2_evermore", "starscreen", "soltis" };
     public readonly string[] pergoTexFabricGroupKeys = new string[1] { "pergona" };
 
@@ -119,7 +119,7 @@ public class AwningsController : MonoBehaviour
             consoleMinDist = 5001,
             fabric = "029 A 3-626 limestone",
             tiling = 4,
-            fabricGroupKeys = defaultfabricGroupKeys,
+            fabricGroupKeys = defaultFabricGroupKeys,
             roof = noBool,
             led = new Led { available = true, offset = 500, distance = 600 },
             volant = new AwningVolant
@@ -159,7 +159,7 @@ public class AwningsController : MonoBehaviour
             arms = new Vector3Int(2, 2, 2),
             fabric = "3-831",
             tiling = 4,
-            fabricGroupKeys = defaultfabricGroupKeys,
+            fabricGroupKeys = defaultFabricGroupKeys,
             led = new Led { available = true, distance = 600, offset = 200 },
             volant = noVolant,
             roof = noBool,
@@ -187,7 +187,7 @@ public class AwningsController : MonoBehaviour
             arms = new Vector3Int(2, 2, 4),
             fabric = "029 A 3-626 limestone_17",
             tiling = 4,
-            fabricGroupKeys = defaultfabricGroupKeys,
+            fabricGroupKeys = defaultFabricGroupKeys,
             led = new Led { available = true, distance = 600, offset = 250 },
             volant = noVolant,
             roof = noBool,
@@ -216,7 +216,7 @@ public class AwningsController : MonoBehaviour
             arms = new Vector3Int(2, 2, 4),
             fabric = "029 A 3-626 limestone",
             tiling = 4,
-            fabricGroupKeys = defaultfabricGroupKeys,
+            fabricGroupKeys = defaultFabricGroupKeys,
             led = noLed,
             roof = noBool,
             volant = new AwningVolant
@@ -251,7 +251,7 @@ public class AwningsController : MonoBehaviour
             consoleMinDist = 5501,
             fabric = "029 A 3-626 limestone",
             tiling = 4,
-            fabricGroupKeys = defaultfabricGroupKeys,
+            fabricGroupKeys = defaultFabricGroupKeys,
             roof = noBool,
             led = new Led { available = true, distance = 600, offset = 500 },
             volant = new AwningVolant
@@ -292,7 +292,7 @@ public class AwningsController : MonoBehaviour
             consoleMinDist = 4001,
             fabric = "029 A 3-626 limestone",
             tiling = 4,
-            fabricGroupKeys = defaultfabricGroupKeys,
+            fabricGroupKeys = defaultFabricGroupKeys,
             led = noLed,
             roof = noBool,
             volant = new AwningVolant
@@ -327,7 +327,7 @@ public class AwningsController : MonoBehaviour
             consoleMinDist = 4001,
             fabric = "029 A 3-626 limestone",
             tiling = 4,
-            fabricGroupKeys = defaultfabricGroupKeys,
+            fabricGroupKeys = defaultFabricGroupKeys,
             led = noLed,
             volant = new AwningVolant
             {
@@ -456,7 +456,7 @@ public class AwningsController : MonoBehaviour
                 {
                     available = true,
                     fabric = defaultFabricName,
-                    fabricGroupKeys = defaultfabricGroupKeys,
+                    fabricGroupKeys = defaultFabricGroupKeys,
                     tiling = 4,
                     extraColor = noBool,
                     segments = new ConditionsVector { key = "", vector = new Vector3Int(1, 1, 1) },
@@ -702,7 +702,7 @@ public class AwningsController : MonoBehaviour
         }
     }
 
-    public void LoadExiting(Awning awning)
+    public void LoadExisting(Awning awning)
     {
         ActivateParts(true);
         InstantiatePrefab(awning.index);

@@ -144,16 +144,16 @@ public class ExportInfo : MonoBehaviour
 			{
 				EmptyLine();
 				InstantiateText(null, PILLARS, Left);
-				string pillarTypo = "";
+				string pillarType = "";
 				if (terrazza.terrazzaPillars.typeIndex == 0)
 				{
-					pillarTypo = quad[lng];
+					pillarType = quad[lng];
 				}
 				else
 				{
-					pillarTypo = round[lng];
+					pillarType = round[lng];
 				}
-				InstantiateText(pillarTypo/*"115 (square)" / "90 (round)"*/, null, Right);
+				InstantiateText(pillarType/*"115 (square)" / "90 (round)"*/, null, Right);
 				EmptyLine();
 				InstantiateText(gutterHeader[lng]/*"Eave type"*/, null, Left);
 				InstantiateText(gutterType[lng]/*"Eave 160"*/, null, Right);

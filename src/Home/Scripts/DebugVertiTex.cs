@@ -8,8 +8,8 @@ public class DebugVertiTex : MonoBehaviour
     {
         if (debug)
         {
-            Transform[] childs = transform.GetComponentsInChildren<Transform>();
-            foreach (Transform child in childs)
+            Transform[] children = transform.GetComponentsInChildren<Transform>();
+            foreach (Transform child in children)
             {
                 Debug.Log(child.name + "\n" + child.localPosition.ToString("f3") + "\n" + child.localScale.ToString("f3") + "\n\n");
             }

@@ -18,7 +18,7 @@ public class Dimensioning : MonoBehaviour
     public Transform[] ArrowLinePositions;
 
     Camera Eye;
-    bool visibile;
+    bool visible;
     bool initialized;
 
     VectorLine line;
@@ -57,7 +57,7 @@ public class Dimensioning : MonoBehaviour
             Init();
         }
 
-        visibile = show;
+        visible = show;
         Refresh(show);
 
         if (show)
@@ -86,7 +86,7 @@ public class Dimensioning : MonoBehaviour
                     {
                         if (ProjectController.Instance.actualProject.terrazza.cat != 3)
                         {
-                            dimString = ProjectController.Instance.lngHeightFrontTerraza[LanguageController.Instance.actualLng];
+                            dimString = ProjectController.Instance.lngHeightFrontTerrazza[LanguageController.Instance.actualLng];
                         }
                         else
                         {
@@ -145,7 +145,7 @@ public class Dimensioning : MonoBehaviour
 
     void LateUpdate()
     {
-        if (visibile)
+        if (visible)
         {
             TextTransform.position = Eye.WorldToScreenPoint(Vector3.Lerp(ArrowLinePositions[0].position, ArrowLinePositions[1].position, 0.5f));
 

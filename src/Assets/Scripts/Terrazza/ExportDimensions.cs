@@ -21,7 +21,7 @@ public class ExportDimensions : MonoBehaviour
 
     readonly Vector3 rightAngles = Vector3.forward * 90;
     readonly Vector3 frontAngles = new Vector3(0, 270, 90);
-    readonly Vector3 lefttAngles = new Vector3(0, 180, 90);
+    readonly Vector3 leftAngles = new Vector3(0, 180, 90);
 
     readonly Vector3 underAngles = new Vector3(90, 0, 90);
     readonly Vector3 underRightAngles = new Vector3(90, 270, 90);
@@ -100,12 +100,12 @@ public class ExportDimensions : MonoBehaviour
                     arrowLines = new VectorLine[3];
 
                     arrowLinePositions.Add(new List<Vector3>() { new Vector3(projectDepth + 1.5f, 0), new Vector3(projectDepth + 1.5f, topHeight) });
-                    ShowText(0, (topHeight * 1e3f).ToString(), new Vector3(projectDepth + 1.5f, topHeight * .5f, 0), lefttAngles);
+                    ShowText(0, (topHeight * 1e3f).ToString(), new Vector3(projectDepth + 1.5f, topHeight * .5f, 0), leftAngles);
                     arrowLinePositions.Add(new List<Vector3>() { new Vector3(projectDepth + 1f, 0), new Vector3(projectDepth + 1, roofGirder) });
-                    ShowText(1, (roofGirder * 1e3f).ToString(), new Vector3(projectDepth + 1, roofGirder * .5f, 0), lefttAngles);
+                    ShowText(1, (roofGirder * 1e3f).ToString(), new Vector3(projectDepth + 1, roofGirder * .5f, 0), leftAngles);
                     arrowLinePositions.Add(new List<Vector3>() { new Vector3(projectDepth + .5f, 0), new Vector3(projectDepth + .5f, frontGirder) });
                     offset = 1.5f;
-                    ShowText(2, (frontGirder * 1e3f).ToString(), new Vector3(projectDepth + .5f, frontGirder * .5f, 0), lefttAngles);
+                    ShowText(2, (frontGirder * 1e3f).ToString(), new Vector3(projectDepth + .5f, frontGirder * .5f, 0), leftAngles);
                     break;
                 case 4: // TopView
                     

@@ -805,10 +805,10 @@ public class Terrazzas : MonoBehaviour
                 offset = bearingOffset;
             }
 
-            int[] centralBarOffets = { roofBarOffsets[0][0], roofBarOffsets[roofBarOffsets.Length - 1][1] };
+            int[] centralBarOffsets = { roofBarOffsets[0][0], roofBarOffsets[roofBarOffsets.Length - 1][1] };
             PillarSystems[0].Set(terrazza, terrazza.terrazzaPillars.pillarSets[0], terrazza.terrazzaPillars.steelInGutter.selected, overallWidth,
                 terrazza.depths[0].vector.z + offset, terrazza.heightFront.vector.z,
-                terrazza.walls[1].vector.z, terrazza.terrazzaPillars.typeIndex, centralBarOffets, false, false, out pillarOffsets[0]);
+                terrazza.walls[1].vector.z, terrazza.terrazzaPillars.typeIndex, centralBarOffsets, false, false, out pillarOffsets[0]);
             terrazza.terrazzaPillars.pillarSets[0].count.vector.z = pillarOffsets[0].Length;
 
             for (int i = 0; i < Dimensions.Length; i++)
