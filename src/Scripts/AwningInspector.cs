@@ -91,7 +91,7 @@ public class AwningInspector : MonoBehaviour
                 heights[j] = (volant.possibleExt[j] / 1000f).ToString() + "m";
             }
             VolantItems[2].SetDropdown(VolantController.Instance.SwitchExtend, heights, volant.ext, "volantHeight");
-            VolantItems[3].SetSlider(VolantController.Instance, "IndexInOut", (float)volant.possibleExt[volant.ext], (float)volant.inOut, 0, "previewState");
+            VolantItems[3].SetSlider(VolantController.Instance, "IndexInOut", volant.possibleExt[volant.ext], volant.inOut, 0, "previewState");
         }
 
         for (int i = 0; i < Headers.Length; i++)

@@ -353,8 +353,7 @@ public class AwningsController : MonoBehaviour
         }
 
         float vertSpace = GroupParent.GetComponent<VerticalLayoutGroup>().spacing * 2;
-        float height = BuildUI(0, groupKeys[0], AwningGroupIcon, AwningIcons, awnings.ToArray());
-        vertSpace += height;
+        vertSpace += BuildUI(0, groupKeys[0], AwningGroupIcon, AwningIcons, awnings.ToArray());
 
         GroupParent.sizeDelta = new Vector2(GroupParent.sizeDelta.x, vertSpace);
         ProductScroller.normalizedPosition = new Vector2(ProductScroller.normalizedPosition.x, 1f);
@@ -650,8 +649,7 @@ public class AwningsController : MonoBehaviour
         }
 
         float vertSpace = GroupParent.GetComponent<VerticalLayoutGroup>().spacing * 2;
-        float height = BuildUI(0, groupKeys[1], PergolaGroupIcon, PergolaIcons, null, terrazzas.ToArray());
-        vertSpace += height;
+        vertSpace += BuildUI(0, groupKeys[1], PergolaGroupIcon, PergolaIcons, null, terrazzas.ToArray());
 
         GroupParent.sizeDelta = new Vector2(GroupParent.sizeDelta.x, vertSpace);
         ProductScroller.normalizedPosition = new Vector2(ProductScroller.normalizedPosition.x, 1f);
@@ -730,8 +728,7 @@ public class AwningsController : MonoBehaviour
         awningsModel.transform.localScale = Vector3.one;
         awningsModel.transform.position = Vector3.zero;
 
-        AwningVariables AwningVariablesScript = awningsModel.GetComponent<AwningVariables>();
-        actualAwnings.AwningVariablesScript = AwningVariablesScript;
+        actualAwnings.AwningVariablesScript = awningsModel.GetComponent<AwningVariables>();
     }
 
     public void ClearAwnings()
@@ -751,9 +748,9 @@ public class AwningsController : MonoBehaviour
         actualAwnings.Setup(awning, initialSetup);
     }
 
-    Vector3Int SetDefaultInVector(Vector3Int vector, string stringValue, int index, bool tensOnly, List<int> clampList)
+    Vector3Int SetDefaultInVector(Vector3Int vector, string stringValue, int index, bool roundToHundreds, List<int> clampList)
     {
-        int value = CheckConditions(StringToInt(stringValue, tensOnly), vector, index, clampList);
+        int value = CheckConditions(StringToInt(stringValue, roundToHundreds), vector, index, clampList);
 
         return new Vector3Int(vector.x, vector.y, value);
     }
@@ -763,16 +760,16 @@ public class AwningsController : MonoBehaviour
         return new Vector3Int(vector.x, vector.y, value);
     }
 
-    int StringToInt(string stringValue, bool tensOnly = false)
+    int StringToInt(string stringValue, bool roundToHundreds = false)
     {
-        if (int.TryParse(stringValue, NumberStyles.Float, LanguageController.Instance.culture, out int num))
+        if (int.TryParse(stringValue, NumberStyles.Float, LanguageController.Instance.culture, out int parsed))
         {
-            if (tensOnly)
+            if (roundToHundreds)
             {
-                num = Mathf.CeilToInt(num * 0.01f) * 100;
+                parsed = Mathf.CeilToInt(parsed * 0.01f) * 100;
             }
 
-            return num;
+            return parsed;
         }
         return 0;
     }
@@ -794,7 +791,7 @@ public class AwningsController : MonoBehaviour
             ProjectController.Instance.AddUndo();
             ProjectController.Instance.actualProject.awning.width = SetDefaultInVector(ProjectController.Instance.actualProject.awning.width, value, 1, false, ProjectController.Instance.basicsClamped);
 
-            int v;
+            int maxExt;
             int width = ProjectController.Instance.actualProject.awning.width.z;
             switch (ProjectController.Instance.actualProject.awning.index)
             {
@@ -802,78 +799,77 @@ public class AwningsController : MonoBehaviour
                     {
                         if (width <= 2000)
                         {
-                            v = 1500;
+                            maxExt = 1500;
                         }
                         else if (width <= 2500)
                         {
-                            v = 2000;
+                            maxExt = 2000;
                         }
                         else if (width <= 3000)
                         {
-                            v = 2500;
+                            maxExt = 2500;
                         }
                         else if (width <= 3500)
                         {
-                            v = 3000;
+                            maxExt = 3000;
                         }
                         else if (width <= 4000)
                         {
-                            v = 3500;
+                            maxExt = 3500;
                         }
                         else if (width <= 6500)
                         {
-                            v = 4000;
+                            maxExt = 4000;
                         }
                         else if (width <= 7000)
                         {
-                            v = 2500;
+                            maxExt = 2500;
                         }
                         else if (width <= 8000)
                         {
-                            v = 3000;
+                            maxExt = 3000;
                         }
                         else if (width <= 9000)
                         {
-                            v = 3500;
+                            maxExt = 3500;
                         }
                         else
                         {
-                            v = 4000;
+                            maxExt = 4000;
                         }
 
-                        if (ProjectController.Instance.actualProject.awning.ext.z > v)
+                        if (ProjectController.Instance.actualProject.awning.ext.z > maxExt)
                         {
                             ProjectController.Instance.basicsClamped.Add(2);
-                            ProjectController.Instance.actualProject.awning.ext.z = v;
+                            ProjectController.Instance.actualProject.awning.ext.z = maxExt;
                         }
                         break;
                     }
                 default:
                     {
-                        int v2 = ProjectController.Instance.actualProject.awning.width.z - 500; //minimum met
-                        if (v2 < ProjectController.Instance.actualProject.awning.ext.z)
+                        int maxExtByWidth = ProjectController.Instance.actualProject.awning.width.z - 500; //minimum met
+                        if (maxExtByWidth < ProjectController.Instance.actualProject.awning.ext.z)
                         {
-                            ProjectController.Instance.actualProject.awning.ext = SetDefaultInVector(ProjectController.Instance.actualProject.awning.ext, v2);
+                            ProjectController.Instance.actualProject.awning.ext = SetDefaultInVector(ProjectController.Instance.actualProject.awning.ext, maxExtByWidth);
                             ProjectController.Instance.basicsClamped.Add(2);
                         }
 
                         if (ProjectController.Instance.actualProject.awning.index == 1)
                         {
-                            int v3 = ProjectController.Instance.actualProject.awning.width.z; //minimum met
-                            int v4 = 0; //maximum ext
-                            if (v3 <= 6500)
+                            int kubataMaxExt = 0; //maximum ext
+                            if (width <= 6500)
                             {
-                                v4 = 4000;
+                                kubataMaxExt = 4000;
                             }
                             else
                             {
-                                v4 = 3000;
+                                kubataMaxExt = 3000;
                             }
 
-                            if (ProjectController.Instance.actualProject.awning.ext.z > v4)
+                            if (ProjectController.Instance.actualProject.awning.ext.z > kubataMaxExt)
                             {
                                 ProjectController.Instance.basicsClamped.Add(2);
-                                ProjectController.Instance.actualProject.awning.ext.z = v4;
+                                ProjectController.Instance.actualProject.awning.ext.z = kubataMaxExt;
                             }
                         }
 
@@ -988,30 +984,29 @@ public class AwningsController : MonoBehaviour
                     }
                     break;
                 default:
-                    int v2 = ProjectController.Instance.actualProject.awning.ext.z + 500; //width minimum
-                    if (v2 > ProjectController.Instance.actualProject.awning.width.z)
+                    int minWidth = ProjectController.Instance.actualProject.awning.ext.z + 500; //width minimum
+                    if (minWidth > ProjectController.Instance.actualProject.awning.width.z)
                     {
-                        ProjectController.Instance.actualProject.awning.width = SetDefaultInVector(ProjectController.Instance.actualProject.awning.width, v2);
+                        ProjectController.Instance.actualProject.awning.width = SetDefaultInVector(ProjectController.Instance.actualProject.awning.width, minWidth);
                         ProjectController.Instance.basicsClamped.Add(1);
                     }
 
                     if(ProjectController.Instance.actualProject.awning.index == 1)
                     {
-                        int i = ProjectController.Instance.actualProject.awning.ext.z;
-                        int v3;
-                        if (i <= 3000)
+                        int kubataMaxWidth;
+                        if (ext <= 3000)
                         {
-                            v3 = 7000;
+                            kubataMaxWidth = 7000;
                         }
                         else
                         {
-                            v3 = 6500;
+                            kubataMaxWidth = 6500;
                         }
 
-                        if (ProjectController.Instance.actualProject.awning.width.z > v3)
+                        if (ProjectController.Instance.actualProject.awning.width.z > kubataMaxWidth)
                         {
                             ProjectController.Instance.basicsClamped.Add(1);
-                            ProjectController.Instance.actualProject.awning.width.z = v3;
+                            ProjectController.Instance.actualProject.awning.width.z = kubataMaxWidth;
                         }
                     }
                     break;

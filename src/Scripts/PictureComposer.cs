@@ -187,23 +187,23 @@ public class PictureComposer : MonoBehaviour
                myName = ProjectController.Instance.actualProject.name + " " + (i + 1).ToString();
             }
 
-            if (TextureFromProject(ProjectController.Instance.actualProject.myHome.comps[i].photo, out Texture2D resolveTex))
+            if (TextureFromProject(ProjectController.Instance.actualProject.myHome.comps[i].photo, out Texture2D photoTex))
             {
-               resolveTex.name = myName + ".photo";
+               photoTex.name = myName + ".photo";
                if (TextureFromProject(ProjectController.Instance.actualProject.myHome.comps[i].mask, out Texture2D maskTex))
                {
                   maskTex.name = myName + ".mask";
                }
                else
                {
-                  maskTex = NewMask(resolveTex);
+                  maskTex = NewMask(photoTex);
                   maskTex.name = "new.mask";
                }
-               userPhotos.Add(resolveTex);
+               userPhotos.Add(photoTex);
                userMasks.Add(maskTex);
 
                PictureConfigButton newButton = Instantiate(UserPrefab, UserContent);
-               newButton.Set(resolveTex, null, myName);
+               newButton.Set(photoTex, null, myName);
                userConfigButtons.Add(newButton);
 
                int index = userConfigButtons.IndexOf(newButton);
@@ -212,9 +212,9 @@ public class PictureComposer : MonoBehaviour
          }
       }
 
-      float hei = Mathf.Ceil((len + 1) * 0.5f) * 180f;
-      UserContent.sizeDelta = new Vector2(UserContent.sizeDelta.x, hei);
-      MainContent.sizeDelta = new Vector2(MainContent.sizeDelta.x, hei + 590f);
+      float contentHeight = Mathf.Ceil((len + 1) * 0.5f) * 180f;
+      UserContent.sizeDelta = new Vector2(UserContent.sizeDelta.x, contentHeight);
+      MainContent.sizeDelta = new Vector2(MainContent.sizeDelta.x, contentHeight + 590f);
       ThumbsScroller.normalizedPosition = new Vector2(ThumbsScroller.normalizedPosition.x, 1f);
    }
 
@@ -279,8 +279,7 @@ public class PictureComposer : MonoBehaviour
          var extensions = new[] {
             new SFB.ExtensionFilter("Image Files", "jpg", "png"),
          };
-         var stp = SFB.StandaloneFileBrowser.OpenFilePanel("", "", extensions, false);
-         StandalonePath(stp);
+         StandalonePath(SFB.StandaloneFileBrowser.OpenFilePanel("", "", extensions, false));
       }
    }
 
@@ -384,7 +383,7 @@ public class PictureComposer : MonoBehaviour
    void ScaleFitters(int width, int height)
    {
       Vector2 newSize = Vector2.zero;
-      if (originalSize.x / originalSize.y > (float)width / (float)height)
+      if (originalSize.x / originalSize.y > (float)width / height)
       {
          newSize = new Vector2(originalSize.y * width / height, originalSize.y);
       }
