@@ -65,22 +65,20 @@ public class ExportDIN : MonoBehaviour
 
             height = ProjectController.Instance.actualProject.terrazza.height.vector.z;
 
-            float off = 0;
             for (int i = 0; i < ProjectController.Instance.actualProject.terrazza.depths.Length; i++)
             {
-                off = ProjectController.Instance.actualProject.terrazza.depths[i].vector.z;
-                depth = Mathf.Max(depth, off);
+                depth = Mathf.Max(depth, ProjectController.Instance.actualProject.terrazza.depths[i].vector.z);
             }
 
-            int max = 0;
+            int buildingDepth = 0;
             for (int i = 0; i < ProjectController.Instance.actualProject.terrazza.bldgWalls.Length; i++)
             {
-                max = Mathf.Max(max, ProjectController.Instance.actualProject.terrazza.bldgWalls[i].vector.z);
+                buildingDepth = Mathf.Max(buildingDepth, ProjectController.Instance.actualProject.terrazza.bldgWalls[i].vector.z);
             }
 
-            overallDepth = depth + max;
+            overallDepth = depth + buildingDepth;
 
-            depth = depth - max; // panels are in build-wall-mounting!
+            depth = depth - buildingDepth; // panels are in build-wall-mounting!
 
             width = width * 0.001f;
             height = height * 0.001f;
@@ -145,9 +143,8 @@ public class ExportDIN : MonoBehaviour
             Head.eulerAngles = headRotation;
             Head.Translate(Vector3.forward * -eyeDistance, Space.Self);
 
-            float factor = ExportDimensionsScript.Set(i);
+            float factor = ExportDimensionsScript.Set(i) * 0.5f;
 
-            factor = factor * 0.5f;
             if (i == 4)
             {
                 Head.Translate(new Vector3(factor, 0, 0), Space.Self);
@@ -160,18 +157,18 @@ public class ExportDIN : MonoBehaviour
         Eye.enabled = false;
         ExportEye.enabled = true;
 
-        Texture2D textureTest = new Texture2D(2970, 2100, TextureFormat.RGB24, false);
-        RenderTexture renderTest = new RenderTexture(2970, 2100, 16);
+        Texture2D sheet = new Texture2D(2970, 2100, TextureFormat.RGB24, false);
+        RenderTexture sheetRender = new RenderTexture(2970, 2100, 16);
 
-        ExportEye.targetTexture = renderTest;
+        ExportEye.targetTexture = sheetRender;
 
-        RenderTexture.active = renderTest;
+        RenderTexture.active = sheetRender;
         ExportEye.Render();
 
-        textureTest.ReadPixels(new Rect(0, 0, 2970, 2100), 0, 0);
-        textureTest.Apply();
+        sheet.ReadPixels(new Rect(0, 0, 2970, 2100), 0, 0);
+        sheet.Apply();
         RenderTexture.active = null;
-        Destroy(renderTest);
+        Destroy(sheetRender);
 
         ExportEye.enabled = false;
 
@@ -181,35 +178,35 @@ public class ExportDIN : MonoBehaviour
         }
         ExportObject.SetActive(false);
         MyHomeObject.SetActive(true);
-        SharingScript.AddTexture(textureTest);
+        SharingScript.AddTexture(sheet);
         VectorLine.SetCamera3D(ProjectController.Instance.Eye);
     }
 
     Texture2D TakePhoto()
     {
-        int y0 = Mathf.FloorToInt(Mathf.Max(0, 1 - (float)Screen.height / (float)Screen.width) * 0.5f);
-        int max = 0;
+        int x0 = Mathf.FloorToInt(Mathf.Max(0, 1 - (float)Screen.height / Screen.width) * 0.5f);
+        int size = 0;
         if (Screen.width > Screen.height)
         {
-            max = Screen.height;
+            size = Screen.height;
         }
         else
         {
-            max = Screen.width;
+            size = Screen.width;
         }
-        RenderTexture renderTexture = new RenderTexture(max, max, 16);
+        RenderTexture renderTexture = new RenderTexture(size, size, 16);
         Eye.targetTexture = renderTexture;
 
         RenderTexture.active = renderTexture;
         Eye.Render();
 
-        Texture2D df = new Texture2D(max, max, TextureFormat.RGB24, false);
-        df.ReadPixels(new Rect(y0, 0, max, max), 0, 0);
-        df.Apply();
+        Texture2D photo = new Texture2D(size, size, TextureFormat.RGB24, false);
+        photo.ReadPixels(new Rect(x0, 0, size, size), 0, 0);
+        photo.Apply();
         Eye.targetTexture = null;
         RenderTexture.active = null;
         Destroy(renderTexture);
-        return df;
+        return photo;
     }
 
     void SetTextBox(string[] infos)

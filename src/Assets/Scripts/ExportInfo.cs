@@ -71,22 +71,22 @@ public class ExportInfo : MonoBehaviour
 		}
 
 		Version.text = "fenvero 3D Designer " + Application.version;
-		string name = "";
+		string projectName = "";
 		if (!string.IsNullOrEmpty(ProjectController.Instance.actualProject.name) && ProjectController.Instance.actualProject.name != ProjectController.Instance.autosaveFileName)
 		{
-			name = ProjectController.Instance.actualProject.name;
+			projectName = ProjectController.Instance.actualProject.name;
 		}
 		else
 		{
-			name = "fenvero 3D Designer";
+			projectName = "fenvero 3D Designer";
 		}
 
 
 		string[] infos = new string[CUSTOMER + 1];
 		infos[DATE] = projectDate;
-		infos[PROJECT] = name;
+		infos[PROJECT] = projectName;
 		infos[CUSTOMER] = IntroScript.GetCustomerName();
-		InstantiateText(name, "", Left, true);
+		InstantiateText(projectName, "", Left, true);
 		InstantiateText(projectDate, "", Right);
 		EmptyLine();
 		EmptyLine();
@@ -94,26 +94,26 @@ public class ExportInfo : MonoBehaviour
 		if (ProjectController.Instance.isTerrazza)
 		{
 			Terrazza terrazza = ProjectController.Instance.actualProject.terrazza;
-			string tName = "";
+			string productName = "";
 			switch (terrazza.cat)
 			{
-				case 0: tName = "Terrazza Originale";
+				case 0: productName = "Terrazza Originale";
 					break;
-				case 1: tName = "Terrazza Sempra";
+				case 1: productName = "Terrazza Sempra";
 					break;
-				case 2: tName = "Terrazza Pure";
+				case 2: productName = "Terrazza Pure";
 					break;
-				case 3: tName = terrazza.key;
+				case 3: productName = terrazza.key;
 					break;
-				case 4: tName = "Artares";
+				case 4: productName = "Artares";
 					break;
 			}
 			if (terrazza.model.index == 1)
 			{
-				tName = tName + " Plus";
+				productName = productName + " Plus";
 			}
-			infos[PRODUCT_TYPE] = tName;
-			InstantiateText(tName, null, Left, true);
+			infos[PRODUCT_TYPE] = productName;
+			InstantiateText(productName, null, Left, true);
 			InstantiateText(null, null, Right);
 			EmptyLine();
 			int width = 0;
@@ -124,18 +124,16 @@ public class ExportInfo : MonoBehaviour
 			int depth = 0;
 			for (int i = 0; i < terrazza.depths.Length; i++)
 			{
-				depth = (int)Mathf.Max(depth, terrazza.depths[i].vector.z);
+				depth = Mathf.Max(depth, terrazza.depths[i].vector.z);
 			}
 			InstantiateText(widthDepth[lng]/*"Width × depth"*/, null, Left);
 			InstantiateText(width.ToString() + " mm" + " × " + depth.ToString() + " mm", null, Right);
 			EmptyLine();
 			InstantiateText(null, HEIGHT, Left);
-			int all = terrazza.height.vector.z;
-			InstantiateText(all.ToString() + " mm", null, Right);
+			InstantiateText(terrazza.height.vector.z.ToString() + " mm", null, Right);
 			EmptyLine();
 			InstantiateText(null, HEIGHT_FRONT, Left);
-			all = terrazza.heightFront.vector.z;
-			InstantiateText(all.ToString() + " mm", null, Right);
+			InstantiateText(terrazza.heightFront.vector.z.ToString() + " mm", null, Right);
 			EmptyLine();
 			infos[PRODUCT_COLOR] = terrazza.color.name;
 			InstantiateText(null, FRAME_COLOR, Left);
@@ -299,16 +297,16 @@ public class ExportInfo : MonoBehaviour
 					if (has)
 					{
 						EmptyLine();
-						string v = "VertiTex II ";
-						v = v + TerrazzaController.Instance.vertitexTypeOptions[lng][type];
-						v = v + " (" + TerrazzaController.Instance.vertitexFormOptions[lng][form];
+						string vertitexText = "VertiTex II ";
+						vertitexText = vertitexText + TerrazzaController.Instance.vertitexTypeOptions[lng][type];
+						vertitexText = vertitexText + " (" + TerrazzaController.Instance.vertitexFormOptions[lng][form];
 						if (plus)
 						{
-							v = v + ", VertiPlus";
+							vertitexText = vertitexText + ", VertiPlus";
 						}
-						v = v + ")";
+						vertitexText = vertitexText + ")";
 						InstantiateText(null, SHADOWING_TYPE, Left);
-						InstantiateText(v, null, Right);
+						InstantiateText(vertitexText, null, Right);
 						InstantiateText(dessin[lng]/*"Pattern"*/, null, Left);
 						InstantiateText(terrazza.shadowing.verticalFabric.fabric, null, Right);
 					}
@@ -338,15 +336,15 @@ public class ExportInfo : MonoBehaviour
 							break;
 					}
 				}
-				bool summary = false;
+				bool anyUbe = false;
 				for (int i = 0; i < hasUbe.Length; i++)
 				{
 					if (hasUbe[i])
 					{
-						summary = true;
+						anyUbe = true;
 					}
 				}
-				if (summary)
+				if (anyUbe)
 				{
 					EmptyLine();
 					EmptyLine();

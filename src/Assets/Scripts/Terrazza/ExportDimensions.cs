@@ -37,7 +37,7 @@ public class ExportDimensions : MonoBehaviour
         {
             Terrazza terrazza = ProjectController.Instance.actualProject.terrazza;
 
-            float attachHeight = Highest(terrazza.bldgWalls);
+            float buildingDepth = Highest(terrazza.bldgWalls);
             float projectDepth = Highest(terrazza.depths);
             float projectWidth = 0;
             for (int i = 0; i < terrazza.widths.Length; i++)
@@ -53,10 +53,10 @@ public class ExportDimensions : MonoBehaviour
                 case 0: // SideView
                     lines = new VectorLine[4];
 
-                    linePositions.Add(new List<Vector3>() { Vector3.right * (-attachHeight), Vector3.right * (projectDepth + 1.5f) });
+                    linePositions.Add(new List<Vector3>() { Vector3.right * (-buildingDepth), Vector3.right * (projectDepth + 1.5f) });
 
-                    linePositions.Add(new List<Vector3>() { new Vector3(-attachHeight, topHeight), new Vector3(projectDepth + 1.5f, topHeight) });
-                    linePositions.Add(new List<Vector3>() { new Vector3(-attachHeight, roofGirder), new Vector3(projectDepth + 1f, roofGirder) });
+                    linePositions.Add(new List<Vector3>() { new Vector3(-buildingDepth, topHeight), new Vector3(projectDepth + 1.5f, topHeight) });
+                    linePositions.Add(new List<Vector3>() { new Vector3(-buildingDepth, roofGirder), new Vector3(projectDepth + 1f, roofGirder) });
                     linePositions.Add(new List<Vector3>() { new Vector3(projectDepth, frontGirder), new Vector3(projectDepth + .5f, frontGirder) });
 
                     arrowLines = new VectorLine[3];
@@ -91,10 +91,10 @@ public class ExportDimensions : MonoBehaviour
                 case 2:
                     lines = new VectorLine[4];
 
-                    linePositions.Add(new List<Vector3>() { Vector3.right * (-attachHeight), Vector3.right * (projectDepth + 1.5f) });
+                    linePositions.Add(new List<Vector3>() { Vector3.right * (-buildingDepth), Vector3.right * (projectDepth + 1.5f) });
 
-                    linePositions.Add(new List<Vector3>() { new Vector3(-attachHeight, topHeight), new Vector3(projectDepth + 1.5f, topHeight) });
-                    linePositions.Add(new List<Vector3>() { new Vector3(-attachHeight, roofGirder), new Vector3(projectDepth + 1f, roofGirder) });
+                    linePositions.Add(new List<Vector3>() { new Vector3(-buildingDepth, topHeight), new Vector3(projectDepth + 1.5f, topHeight) });
+                    linePositions.Add(new List<Vector3>() { new Vector3(-buildingDepth, roofGirder), new Vector3(projectDepth + 1f, roofGirder) });
                     linePositions.Add(new List<Vector3>() { new Vector3(projectDepth, frontGirder), new Vector3(projectDepth + .5f, frontGirder) });
 
                     arrowLines = new VectorLine[3];
@@ -113,38 +113,38 @@ public class ExportDimensions : MonoBehaviour
 
                     int dimIndex = 0;
 
-                    List<int> list = new List<int>();
+                    List<int> positions = new List<int>();
                     for (int wallIndex = 0; wallIndex < terrazza.bldgWalls.Length; wallIndex++)
                     {
                         int wallValue = -terrazza.bldgWalls[wallIndex].vector.z;
-                        if (!list.Contains(wallValue))
+                        if (!positions.Contains(wallValue))
                         {
-                            list.Add(wallValue);
+                            positions.Add(wallValue);
                         }
                     }
                     for (int depthIndex = 0; depthIndex < terrazza.depths.Length; depthIndex++)
                     {
                         int depthValue = terrazza.depths[depthIndex].vector.z;
-                        if (!list.Contains(depthValue))
+                        if (!positions.Contains(depthValue))
                         {
-                            list.Add(depthValue);
+                            positions.Add(depthValue);
                         }
                     }
-                    int[] array = list.ToArray();
-                    System.Array.Sort(array);
-                    if (array.Length > 2)
+                    int[] sortedPositions = positions.ToArray();
+                    System.Array.Sort(sortedPositions);
+                    if (sortedPositions.Length > 2)
                     {
-                        for (int valueIndex = 1; valueIndex < array.Length - 1; valueIndex++)
+                        for (int valueIndex = 1; valueIndex < sortedPositions.Length - 1; valueIndex++)
                         {
                             dimIndex++;
 
-                            linePositions.Add(new List<Vector3>() { new Vector3(array[valueIndex] * 1e-3f, 0, projectWidth * .5f), new Vector3(array[valueIndex] * 1e-3f, 0, projectWidth * .5f + dimIndex * .5f) });
-                            arrowLinePositions.Add(new List<Vector3>() { new Vector3(array[0] * 1e-3f, 0, projectWidth * .5f + dimIndex * .5f), new Vector3(array[valueIndex] * 1e-3f, 0, projectWidth * .5f + dimIndex * .5f) });
+                            linePositions.Add(new List<Vector3>() { new Vector3(sortedPositions[valueIndex] * 1e-3f, 0, projectWidth * .5f), new Vector3(sortedPositions[valueIndex] * 1e-3f, 0, projectWidth * .5f + dimIndex * .5f) });
+                            arrowLinePositions.Add(new List<Vector3>() { new Vector3(sortedPositions[0] * 1e-3f, 0, projectWidth * .5f + dimIndex * .5f), new Vector3(sortedPositions[valueIndex] * 1e-3f, 0, projectWidth * .5f + dimIndex * .5f) });
 
                             texts.Add(new DINText()
                             {
-                                info = Mathf.Abs(array[valueIndex] - array[0]).ToString(),
-                                pos = new Vector3((float)array[0] * 1e-3f + Mathf.Abs(array[valueIndex] - array[0]) * .5e-3f, 0, projectWidth * .5f + dimIndex * .5f),
+                                info = Mathf.Abs(sortedPositions[valueIndex] - sortedPositions[0]).ToString(),
+                                pos = new Vector3(sortedPositions[0] * 1e-3f + Mathf.Abs(sortedPositions[valueIndex] - sortedPositions[0]) * .5e-3f, 0, projectWidth * .5f + dimIndex * .5f),
                                 angles = underRightAngles
                             });
                         }
@@ -176,7 +176,7 @@ public class ExportDimensions : MonoBehaviour
                         for (int i = 0; i < terrazza.widths.Length; i++)
                         {
                             int bearingDimensions = TerrazzaController.Instance.actualTerrazzas.roofInnerBarCounts[i] + 1;
-                            string barDistance = GetRoofBarDistance(terrazza.cat, (int)terrazza.widths[i].vector.z, bearingDimensions);
+                            string barDistance = GetRoofBarDistance(terrazza.cat, terrazza.widths[i].vector.z, bearingDimensions);
                             float barSpacing = terrazza.widths[i].vector.z * 1e-3f / bearingDimensions;
 
                             if (i > 0)
@@ -374,10 +374,10 @@ public class ExportDimensions : MonoBehaviour
 
     float GetTopHeight(Terrazza terrazza, float ukw)
     {
-        int num = 0;
+        int topOffset = 0;
         if (terrazza.addOns.bearings.selected)
         {
-            num = 290;
+            topOffset = 290;
         }
         else
         {
@@ -389,135 +389,135 @@ public class ExportDimensions : MonoBehaviour
                     {
                         if (terrazza.roofGirder.index == 0)
                         {
-                            num = 152;
+                            topOffset = 152;
                         }
                         else
                         {
-                            num = 192;
+                            topOffset = 192;
                         }
                     }
                     else if (terrazza.pitch <= 10f)
                     {
                         if (terrazza.roofGirder.index == 0)
                         {
-                            num = 153;
+                            topOffset = 153;
                         }
                         else
                         {
-                            num = 194;
+                            topOffset = 194;
                         }
                     }
                     else if (terrazza.pitch <= 15f)
                     {
                         if (terrazza.roofGirder.index == 0)
                         {
-                            num = 156;
+                            topOffset = 156;
                         }
                         else
                         {
-                            num = 197;
+                            topOffset = 197;
                         }
                     }
                     else if (terrazza.pitch <= 20f)
                     {
                         if (terrazza.roofGirder.index == 0)
                         {
-                            num = 159;
+                            topOffset = 159;
                         }
                         else
                         {
-                            num = 202;
+                            topOffset = 202;
                         }
                     }
                     else if (terrazza.pitch <= 25f)
                     {
                         if (terrazza.roofGirder.index == 0)
                         {
-                            num = 164;
+                            topOffset = 164;
                         }
                         else
                         {
-                            num = 208;
+                            topOffset = 208;
                         }
                     }
                     else if (terrazza.pitch <= 30f)
                     {
                         if (terrazza.roofGirder.index == 0)
                         {
-                            num = 171;
+                            topOffset = 171;
                         }
                         else
                         {
-                            num = 217;
+                            topOffset = 217;
                         }
                     }
                     else if (terrazza.pitch <= 35f)
                     {
                         if (terrazza.roofGirder.index == 0)
                         {
-                            num = 180;
+                            topOffset = 180;
                         }
                         else
                         {
-                            num = 229;
+                            topOffset = 229;
                         }
                     }
                     else if (terrazza.pitch <= 40f)
                     {
                         if (terrazza.roofGirder.index == 0)
                         {
-                            num = 192;
+                            topOffset = 192;
                         }
                         else
                         {
-                            num = 245;
+                            topOffset = 245;
                         }
                     }
                     else if (terrazza.roofGirder.index == 0)
                     {
-                        num = 208;
+                        topOffset = 208;
                     }
                     else
                     {
-                        num = 264;
+                        topOffset = 264;
                     }
                     break;
                 case 2:
-                    num = 228;
+                    topOffset = 228;
                     break;
                 case 3:
                     if (terrazza.addOns.housing.selected)
                     {
-                        num = 230;
+                        topOffset = 230;
                     }
                     else
                     {
-                        num = 166;
+                        topOffset = 166;
                     }
                     break;
                 case 4:
-                    num = 157;
+                    topOffset = 157;
                     break;
                 case 5:
-                    num = 0;
+                    topOffset = 0;
                     break;
             }
         }
 
-        return ukw + num * 1e-3f;
+        return ukw + topOffset * 1e-3f;
     }
 
     string GetRoofBarDistance(int cat, int width, int count)
     {
-        float num = 0;
+        float distance = 0;
         switch (cat)
         {
             case 0:
             case 1:
-                num = Mathf.FloorToInt((width - 86) / count);
+                distance = Mathf.FloorToInt((width - 86) / count);
                 break;
             case 2:
-                num = Mathf.FloorToInt((width - 66) / count);
+                distance = Mathf.FloorToInt((width - 66) / count);
                 break;
             case 3:
                 break;
@@ -526,9 +526,9 @@ public class ExportDimensions : MonoBehaviour
             case 5:
                 break;
         }
-        num *= 1e-3f;
-        string res = num.ToString();
-        if (num < 1 && res.Length > 5)
+        distance *= 1e-3f;
+        string res = distance.ToString();
+        if (distance < 1 && res.Length > 5)
         {
             res = res.Substring(0, 5);
         }
@@ -538,46 +538,46 @@ public class ExportDimensions : MonoBehaviour
 
     float Lowest(ConditionsVector[] conditionsVectors)
     {
-        float num = 100000f;
+        float lowest = 100000f;
         for (int i = 0; i < conditionsVectors.Length; i++)
         {
-            num = Mathf.Min(num, conditionsVectors[i].vector.z);
+            lowest = Mathf.Min(lowest, conditionsVectors[i].vector.z);
         }
-        return num * 1e-3f;
+        return lowest * 1e-3f;
     }
 
     float Highest(ConditionsVector[] conditionsVectors)
     {
-        float num = 0;
+        float highest = 0;
         for (int i = 0; i < conditionsVectors.Length; i++)
         {
-            num = Mathf.Max(num, conditionsVectors[i].vector.z);
+            highest = Mathf.Max(highest, conditionsVectors[i].vector.z);
         }
-        return num * 1e-3f;
+        return highest * 1e-3f;
     }
 
     float Highest(int[] values)
     {
-        float num = 0;
+        float highest = 0;
         for (int i = 0; i < values.Length; i++)
         {
-            num = Mathf.Max(num, values[i]);
+            highest = Mathf.Max(highest, values[i]);
         }
-        return num * 1e-3f;
+        return highest * 1e-3f;
     }
 
     float[] SortVectors(ConditionsVector[] conditionsVectors)
     {
-        int[] array = new int[conditionsVectors.Length];
-        for (int i = 0; i < array.Length; i++)
+        int[] values = new int[conditionsVectors.Length];
+        for (int i = 0; i < values.Length; i++)
         {
-            array[i] = conditionsVectors[i].vector.z;
+            values[i] = conditionsVectors[i].vector.z;
         }
-        System.Array.Sort(array);
-        float[] result = new float[array.Length];
+        System.Array.Sort(values);
+        float[] result = new float[values.Length];
         for (int i = 0; i < result.Length; i++)
         {
-            result[i] = array[i] * 1e-3f;
+            result[i] = values[i] * 1e-3f;
         }
         return result;
     }
