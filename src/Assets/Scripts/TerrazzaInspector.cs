@@ -83,8 +83,7 @@ public class TerrazzaInspector : MonoBehaviour {
                     break;
                 case 10:
                     BasicItems[i].gameObject.SetActive(true);
-                    bool isFront2 = (terrazza.cat == 2);
-                    BasicItems[i].SetInt(TerrazzaControllerScript.FrontHeight, isFront2, clamp, terrazza.heightFront.key, mm, terrazza.heightFront.vector.z.ToString());
+                    BasicItems[i].SetInt(TerrazzaControllerScript.FrontHeight, terrazza.cat == 2, clamp, terrazza.heightFront.key, mm, terrazza.heightFront.vector.z.ToString());
                     actualTopSelectors.Add(BasicItems[i]);
                     break;
                 case 11:
@@ -168,11 +167,7 @@ public class TerrazzaInspector : MonoBehaviour {
                             }
                             break;
                         case 2:
-                            bool isFront = false;
-                            if (terrazza.cat == 4) {
-                                isFront = true;
-                            }
-                            PillarItems[i].SetInt(TerrazzaControllerScript, "PillarCount", new System.Object[] { 0 }, isFront, IsClamped(ProjectController.Instance.pillarCountClamped, 0), terrazza.terrazzaPillars.pillarSets[0].count.key, null, terrazza.terrazzaPillars.pillarSets[0].count.vector.z.ToString());
+                            PillarItems[i].SetInt(TerrazzaControllerScript, "PillarCount", new System.Object[] { 0 }, terrazza.cat == 4, IsClamped(ProjectController.Instance.pillarCountClamped, 0), terrazza.terrazzaPillars.pillarSets[0].count.key, null, terrazza.terrazzaPillars.pillarSets[0].count.vector.z.ToString());
                             break;
                         case 3:
                             //pillarType set line or left-right
@@ -273,7 +268,7 @@ public class TerrazzaInspector : MonoBehaviour {
         }
         //Addition
         newAvailables[8] = true;
-        List<InspectorItem> currentSelectors2 = new List<InspectorItem>();
+        List<InspectorItem> addOnSelectors = new List<InspectorItem>();
         for (int i = 0; i < AddOnItems.Length; i++) {
             AddOnItems[i].gameObject.SetActive(false);
         }
@@ -348,7 +343,7 @@ public class TerrazzaInspector : MonoBehaviour {
                                 if (j + 12 == i) {
                                     AddOnItems[i].gameObject.SetActive(true);
                                     AddOnItems[i].SetInt(TerrazzaControllerScript, "HeatingsCountBack", new System.Object[] { j }, false, clamp, terrazza.addOns.heating.backCounts[j].key, null, terrazza.addOns.heating.backCounts[j].vector.z.ToString());
-                                    currentSelectors2.Add(AddOnItems[i]);
+                                    addOnSelectors.Add(AddOnItems[i]);
                                 }
                             }
                         }
@@ -371,7 +366,7 @@ public class TerrazzaInspector : MonoBehaviour {
                         AddOnItems[i].gameObject.SetActive(true);
                         string[] options = new string[terrazza.addOns.volant.possibleExt.Length];
                         for (int j = 0; j < options.Length; j++) {
-                            options[j] = ((float)terrazza.addOns.volant.possibleExt[j] * 0.001f).ToString() + "m";
+                            options[j] = (terrazza.addOns.volant.possibleExt[j] * 0.001f).ToString() + "m";
                         }
                         AddOnItems[i].SetDropdown(VolantController.Instance.SwitchExtend, options, terrazza.addOns.volant.ext, "volantHeight", null);
                     }
@@ -380,7 +375,7 @@ public class TerrazzaInspector : MonoBehaviour {
                 case 21:
                     if (terrazza.addOns.volant != null && terrazza.addOns.volant.available && terrazza.addOns.volant.type == 5) {
                         AddOnItems[i].gameObject.SetActive(true);
-                        AddOnItems[i].SetSlider(VolantController.Instance, "IndexInOut", (float)(terrazza.addOns.volant.possibleExt[terrazza.addOns.volant.ext]), (float)(terrazza.addOns.volant.inOut), 0, "previewState", null, 0);
+                        AddOnItems[i].SetSlider(VolantController.Instance, "IndexInOut", terrazza.addOns.volant.possibleExt[terrazza.addOns.volant.ext], terrazza.addOns.volant.inOut, 0, "previewState", null, 0);
                     }
                     break;
                 case 22:
@@ -488,7 +483,7 @@ public class TerrazzaInspector : MonoBehaviour {
                     break;
             }
         }
-        SetNextSelectors(currentSelectors2);
+        SetNextSelectors(addOnSelectors);
 
         if (terrazza.walls == null) {
             Headers[9].gameObject.SetActive(false);
@@ -522,7 +517,7 @@ public class TerrazzaInspector : MonoBehaviour {
                         break;
                     case 1:
                         RoofItems[i].gameObject.SetActive(true);
-                        RoofItems[i].SetSlider(ShadowingController.Instance, "RoofsInOut", (float)(terrazza.shadowing.roof.inOuts[0].vector.y), (float)(terrazza.shadowing.roof.inOuts[0].vector.z), 0, terrazza.shadowing.roof.inOuts[0].key, null, 0);
+                        RoofItems[i].SetSlider(ShadowingController.Instance, "RoofsInOut", terrazza.shadowing.roof.inOuts[0].vector.y, terrazza.shadowing.roof.inOuts[0].vector.z, 0, terrazza.shadowing.roof.inOuts[0].key, null, 0);
                         break;
                     default:
                         break;
@@ -566,7 +561,7 @@ public class TerrazzaInspector : MonoBehaviour {
                         break;
                     case 6:
                         PergoTexItems[i].gameObject.SetActive(true);
-                        PergoTexItems[i].SetSlider(ShadowingController.Instance, "RoofsInOut", (float)(terrazza.shadowing.roof.inOuts[0].vector.y), (float)(terrazza.shadowing.roof.inOuts[0].vector.z), 0, terrazza.shadowing.roof.inOuts[0].key, null, (float)(terrazza.shadowing.roof.inOuts[0].vector.x));
+                        PergoTexItems[i].SetSlider(ShadowingController.Instance, "RoofsInOut", terrazza.shadowing.roof.inOuts[0].vector.y, terrazza.shadowing.roof.inOuts[0].vector.z, 0, terrazza.shadowing.roof.inOuts[0].key, null, terrazza.shadowing.roof.inOuts[0].vector.x);
                         break;
                     default:
                         break;

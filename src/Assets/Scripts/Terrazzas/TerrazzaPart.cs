@@ -7,7 +7,7 @@ public class TerrazzaPart : MonoBehaviour
 
     Vector3 baseScale;
 
-    public void Offsets()
+    public void StoreBaseScale()
     {
         baseScale = transform.localScale;
     }

@@ -117,7 +117,7 @@ public class Terrazzas : MonoBehaviour
 
                 for (int j = 0; j < Systems[i].parts.Length; j++)
                 {
-                    Systems[i].parts[j].Offsets();
+                    Systems[i].parts[j].StoreBaseScale();
                     if (Systems[i].roof != null)
                     {
                         Systems[i].roof.AddToggleBehavior(TerrazzaController.Instance, i);
@@ -205,7 +205,7 @@ public class Terrazzas : MonoBehaviour
 
         Vector3 offsets = Vector3.zero;
         float overallLeft = 0;
-        float pitchOffset = 0;
+        float pitch = 0;
 
         if(terrazza.depths.Length > 1)
         {
@@ -301,12 +301,12 @@ public class Terrazzas : MonoBehaviour
             }
 
             float baseAlpha = Mathf.Atan(baseExtend / baseHeightFront);
-            pitchOffset = 90 - baseAlpha * Mathf.Rad2Deg;
+            pitch = 90 - baseAlpha * Mathf.Rad2Deg;
 
             if(terrazza.bldgWalls.Length > 1)
             {
                 baseExtend += terrazza.bldgWalls[i].vector.z * 0.001f;
-                baseHeightFront = baseExtend * 1 / Mathf.Tan(baseAlpha);
+                baseHeightFront = baseExtend / Mathf.Tan(baseAlpha);
             }
 
             baseHeightFront += TerrazzaController.Instance.frontGutterOffsets[terrazza.cat] * 0.001f;
@@ -434,7 +434,7 @@ public class Terrazzas : MonoBehaviour
             }
             else
             {
-                ProjectController.Instance.actualProject.terrazza.pitch = pitchOffset;
+                ProjectController.Instance.actualProject.terrazza.pitch = pitch;
             }
 
             // Offsets for all depedent
@@ -481,7 +481,7 @@ public class Terrazzas : MonoBehaviour
                         float frontHeight = terrazza.heightFront.vector.z + innerFrontHeights[i];
                         if(terrazza.cat == 2)
                         {
-                            frontHeight = terrazza.height.vector.z - 95;
+                            frontHeight = terrazza.height.vector.z + pureFrontOffset;
                         }
                         Systems[i].parts[j].Set(frontHeight);
                         break;
@@ -493,9 +493,7 @@ public class Terrazzas : MonoBehaviour
 
             if (terrazza.cat < 3)
             {
-                int innerBarCount;
-                roofBarOffsets[i] = Systems[i].distributedRoofBars.GetOffsets(roofCount - 1, terrazza.widths[i].vector.z / Mathf.Max(1, roofCount), out innerBarCount);
-                roofInnerBarCounts[i] = innerBarCount;
+                roofBarOffsets[i] = Systems[i].distributedRoofBars.GetOffsets(roofCount - 1, terrazza.widths[i].vector.z / Mathf.Max(1, roofCount), out roofInnerBarCounts[i]);
 
                 // Length correction for side plates, since mesh contain vertices
                 roofBarOffsets[i][1] -= terrazza.widths[i].vector.z;
@@ -578,8 +576,8 @@ public class Terrazzas : MonoBehaviour
             {
                 for (int j = 0; j < Systems[i].distributedHeatingsBack.Length; j++)
                 {
-                    int heating = terrazza.addOns.heating.backCounts[i].vector.z;
-                    Systems[i].distributedHeatingsBack[j].Set(heating, terrazza.widths[i].vector.z / (heating + 1), 0);
+                    int heatingCount = terrazza.addOns.heating.backCounts[i].vector.z;
+                    Systems[i].distributedHeatingsBack[j].Set(heatingCount, terrazza.widths[i].vector.z / (heatingCount + 1), 0);
                     Systems[i].distributedHeatingsBack[j].Show(terrazza.addOns.heating.type > 0);
                 }
                 for (int j = 0; j < Systems[i].distributedHeatingsFront.Length; j++)
@@ -615,7 +613,7 @@ public class Terrazzas : MonoBehaviour
                         terrazza.shadowing.tops[i].inOut.vector.y = topExtend;
                         terrazza.shadowing.tops[i].inOut.vector.z = Mathf.Min(terrazza.shadowing.tops[i].inOut.vector.z, terrazza.shadowing.tops[i].inOut.vector.y);
 
-                        float stripeOffset = Mathf.Lerp(175, topExtend, (float)terrazza.shadowing.tops[i].inOut.vector.z / (float)terrazza.shadowing.tops[i].inOut.vector.y);
+                        float stripeOffset = Mathf.Lerp(175, topExtend, (float)terrazza.shadowing.tops[i].inOut.vector.z / terrazza.shadowing.tops[i].inOut.vector.y);
                         Systems[i].Toppers[j].Set(terrazza.widths[i].vector.z, extend, topExtend, stripeOffset, roofBarOffsets[i][0]);
 
                         bool barTopSwitch = false;
@@ -670,7 +668,7 @@ public class Terrazzas : MonoBehaviour
                                 depth += terrazza.bldgWalls[i].vector.z;
                             }
 
-                            subExtend = Mathf.RoundToInt((depth - 107) / Mathf.Sin((90 - pitchOffset) * Mathf.Deg2Rad));
+                            subExtend = Mathf.RoundToInt((depth - 107) / Mathf.Sin((90 - pitch) * Mathf.Deg2Rad));
                         }
                         // Sub extend has max limit, need for validation in factorial calculation in configurator
                         subExtend = Mathf.Min(subExtend, maxSubExtend);
@@ -698,7 +696,7 @@ public class Terrazzas : MonoBehaviour
             {
                 for (int j = 0; j < Systems[i].rotationPivots.Length; j++)
                 {
-                    Systems[i].rotationPivots[j].localEulerAngles = Vector3.forward * -pitchOffset;
+                    Systems[i].rotationPivots[j].localEulerAngles = Vector3.forward * -pitch;
                 }
             }
 
@@ -980,7 +978,7 @@ public class Terrazzas : MonoBehaviour
             if (terrazza.addOns.volant.available && terrazza.addOns.volant.type > 0)
             {
                 VolantController.Instance.ShowPlus(0, true, terrazza.addOns.volant.ext > 0);
-                VolantController.Instance.SetVertical(pitchOffset);
+                VolantController.Instance.SetVertical(pitch);
                 SwitchSpecials(new bool[] { true });
             }
             else

@@ -10,7 +10,7 @@ public class ShadowingController : MonoBehaviour
     public InspectorItem[] CombiItems;
 
     // Plaza Viva's verticals keep no height; their sliders start here
-    private readonly int pvInOut = 1000;
+    public readonly int pvInOut = 1000;
 
     public static ShadowingController Instance;
 

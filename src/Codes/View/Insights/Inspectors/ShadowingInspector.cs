@@ -69,12 +69,12 @@ public class ShadowingInspector : MonoBehaviour
                         {
                             if (TerrazzaController.Instance.actualTerrazzas.singleFront)
                             {
-                                int _front = 0;
+                                int _frontWidth = 0;
                                 for (int j = 0; j < terrazza.widths.Length; j++)
                                 {
-                                    _front += terrazza.widths[j].vector.z;
+                                    _frontWidth += terrazza.widths[j].vector.z;
                                 }
-                                _free = _front > 6000 & shadowing.verticals[2].selected;
+                                _free = _frontWidth > 6000 & shadowing.verticals[2].selected;
                             }
                             else
                             {
@@ -193,8 +193,7 @@ public class ShadowingInspector : MonoBehaviour
                 {
                     PlazaVivaItems[i].gameObject.SetActive(false);
                 }
-                float _height = terrazza.heightFront.vector.z - 115;
-                float _heightMax = 1000;
+                float _maxHeight = terrazza.heightFront.vector.z - 115;
                 
                 for (int i = 0; i < PlazaVivaItems.Length; i++)
                 {
@@ -221,21 +220,21 @@ public class ShadowingInspector : MonoBehaviour
                             if (shadowing.pvCombi.combi == 1 || shadowing.pvCombi.combi == 3 || shadowing.pvCombi.combi == 4 || shadowing.pvCombi.combi == 7 || shadowing.pvCombi.combi == 8)
                             {
                                 PlazaVivaItems[i].gameObject.SetActive(true);
-                                PlazaVivaItems[i].SetSlider(ShadowingController.Instance, "VerticalsInOut", _height, _heightMax, 2, "vertitexHeightPreview");
+                                PlazaVivaItems[i].SetSlider(ShadowingController.Instance, "VerticalsInOut", _maxHeight, ShadowingController.Instance.pvInOut, 2, "vertitexHeightPreview");
                             }
                             break;
                         case 4:
                             if (shadowing.pvCombi.combi == 1 || shadowing.pvCombi.combi == 2 || shadowing.pvCombi.combi == 3 || shadowing.pvCombi.combi == 5)
                             {
                                 PlazaVivaItems[i].gameObject.SetActive(true);
-                                PlazaVivaItems[i].SetSlider(ShadowingController.Instance, "VerticalsInOut", _height, _heightMax, 0, "vertitexHeightPreviewLeftSide");
+                                PlazaVivaItems[i].SetSlider(ShadowingController.Instance, "VerticalsInOut", _maxHeight, ShadowingController.Instance.pvInOut, 0, "vertitexHeightPreviewLeftSide");
                             }
                             break;
                         case 5:
                             if (shadowing.pvCombi.combi == 1 || shadowing.pvCombi.combi == 2 || shadowing.pvCombi.combi == 4 || shadowing.pvCombi.combi == 6)
                             {
                                 PlazaVivaItems[i].gameObject.SetActive(true);
-                                PlazaVivaItems[i].SetSlider(ShadowingController.Instance, "VerticalsInOut", _height, _heightMax, 1, "vertitexHeightPreviewRightSide");
+                                PlazaVivaItems[i].SetSlider(ShadowingController.Instance, "VerticalsInOut", _maxHeight, ShadowingController.Instance.pvInOut, 1, "vertitexHeightPreviewRightSide");
                             }
                             break;
                     }
