@@ -46,10 +46,9 @@ public class LanguageController : MonoBehaviour
 
         culture = CultureInfo.GetCultureInfo(cultureNames[actualLng]);
 
-        TextAsset _language = Resources.Load<TextAsset>("language");
         translations = new Dictionary<string, Entry>();
 
-        foreach (Entry entry in JsonConvert.DeserializeObject<LanguageEntries>(_language.ToString()).entry)
+        foreach (Entry entry in JsonConvert.DeserializeObject<LanguageEntries>(Resources.Load<TextAsset>("language").ToString()).entry)
         {
             translations[entry._key] = entry;
         }

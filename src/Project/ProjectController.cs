@@ -235,7 +235,7 @@ public class ProjectController : MonoBehaviour
             Destroy(ProjectParent.GetChild(i).gameObject);
         }
 
-        float projectParentSizeY = 40 + Mathf.Ceil((float)AllProjects.Count * 0.5f) * 180;
+        float projectParentSizeY = 40 + Mathf.Ceil(AllProjects.Count * 0.5f) * 180;
         ProjectButtons = new UIProject[AllProjects.Count];
 
         for (int i = 0; i < AllProjects.Count; i++)
@@ -244,7 +244,6 @@ public class ProjectController : MonoBehaviour
             projectChild.localPosition = Vector3.zero;
             projectChild.localScale = Vector3.one;
 
-            int projectIndex = i;
             Sprite icon;
 
             if (AllProjects[i] == autosaveProject)
@@ -252,9 +251,9 @@ public class ProjectController : MonoBehaviour
             else
                 icon = DefaultIcon;
 
-            UIProject UIButton = projectChild.GetComponent<UIProject>();
-            UIButton.Set(AllProjects[i], projectIndex, icon);
-            ProjectButtons[i] = UIButton;
+            UIProject projectButton = projectChild.GetComponent<UIProject>();
+            projectButton.Set(AllProjects[i], i, icon);
+            ProjectButtons[i] = projectButton;
         }
 
         ProjectParent.sizeDelta = new Vector2(ProjectParent.sizeDelta.x, projectParentSizeY);
@@ -402,8 +401,7 @@ public class ProjectController : MonoBehaviour
 
             actualProject.fileName = fileName;
 
-            DateTime myDateTime = DateTime.Now;
-            actualProject.date = myDateTime.ToString("yyyy-MM-dd_HHmm");
+            actualProject.date = DateTime.Now.ToString("yyyy-MM-dd_HHmm");
 
             string jsonString = JsonConvert.SerializeObject(actualProject, Formatting.None);
 
@@ -725,21 +723,21 @@ public class ProjectController : MonoBehaviour
 
     private void ProjectnameToUI(bool newProject)
     {
-        LanguageEntry Entry = ProjectName.GetComponent<LanguageEntry>();
+        LanguageEntry entry = ProjectName.GetComponent<LanguageEntry>();
 
         if (newProject)
         {
             NameInput.text = "";
             ProjectName.text = "";
 
-            LanguageController.Instance.AddEntry(Entry);
+            LanguageController.Instance.AddEntry(entry);
         }
         else
         {
             NameInput.text = actualProject.name;
             ProjectName.text = actualProject.name;
 
-            LanguageController.Instance.RemoveEntry(Entry);
+            LanguageController.Instance.RemoveEntry(entry);
         }
     }
 
@@ -802,14 +800,14 @@ public class ProjectController : MonoBehaviour
         JsonSerializerSettings settings = new JsonSerializerSettings();
         settings.ObjectCreationHandling = ObjectCreationHandling.Replace;
 
-        Project undoS = JsonConvert.DeserializeObject<Project>(JsonConvert.SerializeObject(actualProject), settings);
+        Project snapshot = JsonConvert.DeserializeObject<Project>(JsonConvert.SerializeObject(actualProject), settings);
 
         if (UndoList.Count >= 20)
         {
             UndoList.RemoveAt(0);
         }
 
-        UndoList.Add(undoS);
+        UndoList.Add(snapshot);
     }
 
 
@@ -899,9 +897,9 @@ public class ProjectController : MonoBehaviour
 
         for (int i = 0; i < files.Length; i++)
         {
-            string extension = new FileInfo(files[i]).Name.ToLower();
+            string fileName = new FileInfo(files[i]).Name.ToLower();
 
-            if (!extension.EndsWith(fileExtension, StringComparison.InvariantCulture))
+            if (!fileName.EndsWith(fileExtension, StringComparison.InvariantCulture))
             {
                 DeleteFile(files[i]);
             }

@@ -68,11 +68,11 @@ public class QualityManager : MonoBehaviour
     public void Init()
     {
         //Device quality saved?
-        int level = PlayerPrefs.GetInt(qualityPrefs, -1);
+        int savedLevel = PlayerPrefs.GetInt(qualityPrefs, -1);
 
-        if (level > -1)
+        if (savedLevel > -1)
         {
-            Set(level);
+            Set(savedLevel);
         }
         else
         {
@@ -121,27 +121,27 @@ public class QualityManager : MonoBehaviour
         //Contrast
         isCC = (level > 1);
 
-        Vignette v;
-        Volume.profile.TryGetSettings(out v);
-        v.active = isVignette;
+        Vignette vignette;
+        Volume.profile.TryGetSettings(out vignette);
+        vignette.active = isVignette;
 
-        AmbientOcclusion o;
-        Volume.profile.TryGetSettings(out o);
-        o.active = isAO;
+        AmbientOcclusion ambientOcclusion;
+        Volume.profile.TryGetSettings(out ambientOcclusion);
+        ambientOcclusion.active = isAO;
 
-        ColorGrading c;
-        Volume.profile.TryGetSettings(out c);
-        c.active = isCC;
+        ColorGrading colorGrading;
+        Volume.profile.TryGetSettings(out colorGrading);
+        colorGrading.active = isCC;
 
         if (isCC)
         {
             if (level == max)
             {
-                c.contrast.value = 10;
+                colorGrading.contrast.value = 10;
             }
             else
             {
-                c.contrast.value = 0;
+                colorGrading.contrast.value = 0;
             }
         }
 
@@ -163,32 +163,32 @@ public class QualityManager : MonoBehaviour
 
     public void SetBloom(bool isOn = true)
     {
-        Bloom B;
-        Volume.profile.TryGetSettings(out B);
+        Bloom bloom;
+        Volume.profile.TryGetSettings(out bloom);
 
         if (!isOn)
         {
-            B.active = false;
+            bloom.active = false;
             return;
         }
 
         if (isBloom)
         {
-            float val = ProjectController.Instance.actualProject.myHome.sunInt;
+            float sunIntensity = ProjectController.Instance.actualProject.myHome.sunInt;
 
-            if (val < 0.5f)
+            if (sunIntensity < 0.5f)
             {
-                B.active = true;
-                B.intensity.value = (0.5f - val) * 20f;
+                bloom.active = true;
+                bloom.intensity.value = (0.5f - sunIntensity) * 20f;
             }
             else
             {
-                B.active = false;
+                bloom.active = false;
             }
         }
         else
         {
-            B.active = false;
+            bloom.active = false;
         }
     }
 

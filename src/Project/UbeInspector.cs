@@ -44,8 +44,8 @@ public class UbeInspector : MonoBehaviour
         }
         for (int i = 0; i < under.frontTypes.Length; i++)
         {
-            int field = i;
-            Choice(under.possibleBetweens, UbeController.Instance.frontTypes[lng], under.frontTypes[i], underSystemKeys[system], type => under.frontTypes[field] = type);
+            int frontIndex = i;
+            Choice(under.possibleBetweens, UbeController.Instance.frontTypes[lng], under.frontTypes[i], underSystemKeys[system], type => under.frontTypes[frontIndex] = type);
         }
 
         switch (under.classicType)
@@ -68,10 +68,10 @@ public class UbeInspector : MonoBehaviour
                     WFiftyElement element = under.fiftys[0].elements[i];
                     string number = "# " + (i + 1);
                     // Marked by side and element
-                    int clamped = i * underSystemKeys.Length + system;
+                    int clampIndex = i * underSystemKeys.Length + system;
                     Next().SetToggle(isOn => TerrazzaController.Instance.Change(terrazza => element.autoWidth = isOn), element.autoWidth, "autoWidth", number);
-                    Input(element.width, element.autoWidth, ProjectController.Instance.ubeElementWidthClamped, clamped, number + " [mm]");
-                    Input(element.height, false, ProjectController.Instance.ubeElementHeightClamped, clamped, number + " [mm]");
+                    Input(element.width, element.autoWidth, ProjectController.Instance.ubeElementWidthClamped, clampIndex, number + " [mm]");
+                    Input(element.height, false, ProjectController.Instance.ubeElementHeightClamped, clampIndex, number + " [mm]");
                 }
                 break;
         }

@@ -75,11 +75,9 @@ public class ColorFabricController : MonoBehaviour
         // Add loading
         ProjectController.Instance.AddTask();
 
-        TextAsset _colors = Resources.Load<TextAsset>("colors");
-        AllColors = JsonConvert.DeserializeObject<FenveroColors>(_colors.ToString());
+        AllColors = JsonConvert.DeserializeObject<FenveroColors>(Resources.Load<TextAsset>("colors").ToString());
 
-        TextAsset _fabrics = Resources.Load<TextAsset>("fabrics");
-        AllFabrics = JsonConvert.DeserializeObject<FenveroFabrics>(_fabrics.ToString());
+        AllFabrics = JsonConvert.DeserializeObject<FenveroFabrics>(Resources.Load<TextAsset>("fabrics").ToString());
 
         // Remove loading
         ProjectController.Instance.RemoveTask();
@@ -176,15 +174,15 @@ public class ColorFabricController : MonoBehaviour
 
         FabricUI.SetActive(true);
 
-        string[] tempKeys = ProjectController.Instance.GetAllowedFabricKeys(menuType, isVolant);
+        string[] allowedKeys = ProjectController.Instance.GetAllowedFabricKeys(menuType, isVolant);
 
         float fabricGroupsHeight = 0f;
         for (int i = 0; i < FabricObjects.Length; i++)
         {
             bool allowed = false;
-            for (int j = 0; j < tempKeys.Length; j++)
+            for (int j = 0; j < allowedKeys.Length; j++)
             {
-                if (tempKeys[j] == FabricObjects[i].name)
+                if (allowedKeys[j] == FabricObjects[i].name)
                 {
                     allowed = true;
                 }
@@ -210,7 +208,7 @@ public class ColorFabricController : MonoBehaviour
 
         int count = 0;
         RectTransform groupParent = null;
-        float scrollHeight = ColorGroupParent.GetComponent<VerticalLayoutGroup>().spacing * (float)count;
+        float scrollHeight = ColorGroupParent.GetComponent<VerticalLayoutGroup>().spacing * count;
 
         if (!isColor)
         {
@@ -255,46 +253,46 @@ public class ColorFabricController : MonoBehaviour
             Searcher.Instance.ResetFabrics();
         }
 
-        scrollHeight = ColorGroupParent.GetComponent<VerticalLayoutGroup>().spacing * (float)count;
+        scrollHeight = ColorGroupParent.GetComponent<VerticalLayoutGroup>().spacing * count;
 
         for (int i = 0; i < count; i++)
         {
-            RectTransform instantiate = Instantiate(ColorFabricGroupPrefab, groupParent);
-            instantiate.localPosition = Vector3.zero;
-            instantiate.localScale = Vector3.one;
-            int count2 = 0;
+            RectTransform groupRect = Instantiate(ColorFabricGroupPrefab, groupParent);
+            groupRect.localPosition = Vector3.zero;
+            groupRect.localScale = Vector3.one;
+            int itemCount = 0;
             if (isColor)
             {
-                count2 = AllColors.colorSet[i].color.Length;
+                itemCount = AllColors.colorSet[i].color.Length;
             }
             else
             {
-                count2 = AllFabrics.groups[i].fabrics.Length;
-                FabricObjects[i] = instantiate.gameObject;
+                itemCount = AllFabrics.groups[i].fabrics.Length;
+                FabricObjects[i] = groupRect.gameObject;
                 wasFabricsMenu = true;
             }
 
             // Calcul the height of the current color/fabric group
             float groupHeight = 0;
 
-            ColorFabricGroup currentGroupScript = instantiate.GetComponent<ColorFabricGroup>();
+            ColorFabricGroup currentGroupScript = groupRect.GetComponent<ColorFabricGroup>();
 
             if (isColor)
             {
-                currentGroupScript.SetColors(AllColors.colorSet[i].color, i, AllColors.colorSet[i]._id, instantiate.gameObject);
-                groupHeight = Mathf.Ceil((float)count2 * 0.5f) * 180;
+                currentGroupScript.SetColors(AllColors.colorSet[i].color, i, AllColors.colorSet[i]._id, groupRect.gameObject);
+                groupHeight = Mathf.Ceil(itemCount * 0.5f) * 180;
                 groupHeight += 90;
-                instantiate.name = AllColors.colorSet[i]._id;
+                groupRect.name = AllColors.colorSet[i]._id;
             }
             else
             {
-                currentGroupScript.SetFabrics(AllFabrics.groups[i], AllFabrics.groups[i].key, AllFabrics.groups[i].key + "Info", menuType, instantiate.gameObject);
-                groupHeight = Mathf.Ceil((float)count2 * 0.5f) * 180;
+                currentGroupScript.SetFabrics(AllFabrics.groups[i], AllFabrics.groups[i].key, AllFabrics.groups[i].key + "Info", menuType, groupRect.gameObject);
+                groupHeight = Mathf.Ceil(itemCount * 0.5f) * 180;
                 groupHeight += 90;
-                instantiate.name = AllFabrics.groups[i].key;
+                groupRect.name = AllFabrics.groups[i].key;
             }
 
-            instantiate.sizeDelta = new Vector2(instantiate.sizeDelta.x, groupHeight);
+            groupRect.sizeDelta = new Vector2(groupRect.sizeDelta.x, groupHeight);
             scrollHeight += groupHeight;
         }
 
@@ -750,10 +748,10 @@ public class ColorFabricController : MonoBehaviour
     {
         string fabricFile = null;
         string fabricPath = GetFabricGroupPath(awning.fabric, AwningsControllerScript.defaultFabricPath);
-        FenveroFabric fabricGroup;
-        if (GetFabric(awning.fabric, out fabricGroup))
+        FenveroFabric fabric;
+        if (GetFabric(awning.fabric, out fabric))
         {
-            fabricFile = fabricGroup.front;
+            fabricFile = fabric.front;
         }
         else
         {
@@ -766,13 +764,13 @@ public class ColorFabricController : MonoBehaviour
         if (awning.volant.plus)
         {
             plusPath = GetFabricGroupPath(awning.volant.fabric, AwningsControllerScript.defaultVolantPath);
-            FenveroFabric fabricVolantGroup;
-            if (GetFabric(awning.volant.fabric, out fabricVolantGroup))
+            FenveroFabric volantFabric;
+            if (GetFabric(awning.volant.fabric, out volantFabric))
             {
-                plusFrontFile = fabricVolantGroup.front;
-                if (!string.IsNullOrEmpty(fabricVolantGroup.back))
+                plusFrontFile = volantFabric.front;
+                if (!string.IsNullOrEmpty(volantFabric.back))
                 {
-                    plusBackFile = fabricVolantGroup.back;
+                    plusBackFile = volantFabric.back;
                 }
                 else
                 {
@@ -835,10 +833,10 @@ public class ColorFabricController : MonoBehaviour
         string fabricFile = defaultFabricName;
         path = GetFabricGroupPath(fabricName, GetFabricGroupPath(defaultFabricName, defaultFabricName));
 
-        FenveroFabric fabricGroup;
-        if (GetFabric(fabricName, out fabricGroup))
+        FenveroFabric fabric;
+        if (GetFabric(fabricName, out fabric))
         {
-            fabricFile = fabricGroup.front;
+            fabricFile = fabric.front;
         }
         else
         {
@@ -881,6 +879,6 @@ public class ColorFabricController : MonoBehaviour
 
     public void SetTiling(Material material, int tiling, int x, int y)
     {
-        material.SetTextureScale("_MainTex", new Vector2((float)(x * tiling), (float)(y * tiling)) * 0.001f);
+        material.SetTextureScale("_MainTex", new Vector2(x * tiling, y * tiling) * 0.001f);
     }
 }

@@ -10,7 +10,7 @@ public class Distributor : MonoBehaviour
 
     public int[] GetOffsets(int count, int distance, out int resultingCount)
     {
-        int[] returner = new int[count];
+        int[] offsets = new int[count];
 
         Set(count, distance, 0);
 
@@ -19,24 +19,24 @@ public class Distributor : MonoBehaviour
             switch (direction)
             {
                 case ProjectController.Directions.Width:
-                    returner[i] = Mathf.FloorToInt(Centers[i].localPosition.z * 1000);
+                    offsets[i] = Mathf.FloorToInt(Centers[i].localPosition.z * 1000);
                     break;
                 case ProjectController.Directions.Extend:
                 case ProjectController.Directions.Depth:
-                    returner[i] = Mathf.FloorToInt(Centers[i].localPosition.x * 1000);
+                    offsets[i] = Mathf.FloorToInt(Centers[i].localPosition.x * 1000);
                     break;
                 default:
                     break;
             }
         }
-        resultingCount = returner.Length;
+        resultingCount = offsets.Length;
         if (count == 1)
         {
-            return new int[] { returner[0], returner[0] };
+            return new int[] { offsets[0], offsets[0] };
         }
         else
         {
-            return new int[] { returner[0], returner[count - 1] };
+            return new int[] { offsets[0], offsets[count - 1] };
         }
     }
 

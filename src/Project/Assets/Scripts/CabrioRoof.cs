@@ -36,18 +36,18 @@ public class CabrioRoof : MonoBehaviour
     public void Set(TerrazzaRoof roof, int width, int extend, int system)
     {
         roof.inOuts[system].vector.y = extend - barEndOffset;
-        int myCount = roof.transportProfiles[system].vector.z;
+        int profileCount = roof.transportProfiles[system].vector.z;
         if (width > minAdditionalArmWidth)
         {
-            myCount = Mathf.Max(3, myCount);
+            profileCount = Mathf.Max(3, profileCount);
         }
         else
         {
-            myCount = 2;
+            profileCount = 2;
         }
-        roof.transportProfiles[system].vector.z = myCount;
-        myCount -= 2;
-        AdditionalBars.Set(myCount, width / 2, 0);
+        roof.transportProfiles[system].vector.z = profileCount;
+        profileCount -= 2;
+        AdditionalBars.Set(profileCount, width / 2, 0);
         int barCount = GetFabricPacks(extend);
         backX = BackPositions(barCount, roof.inOuts[system].vector.x * 0.001f);
         if (init || extend != lastExtend || width != lastWidth)
